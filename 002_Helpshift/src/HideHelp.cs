@@ -1,0 +1,7 @@
+using UnityEngine;
+
+public class HideHelp : MonoBehaviour {
+
+	void OnEnable () {
+	}
+}
