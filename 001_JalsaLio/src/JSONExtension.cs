@@ -49,7 +49,7 @@ namespace JalsaLio
 				} else if(obj.GetType().GetGenericTypeDefinition() == typeof(Dictionary<,>)) {
 					Dictionary<string, Dictionary<string, object> > dictionaries = new Dictionary<string, Dictionary<string, object>>( );
 					Type genericDictionaryType = typeof(Dictionary<,>);
-					Type dictionaryType = genericDictionaryType.MakeGenericType(obj.GetType());
+					Type dictionaryType = genericDictionaryType.MakeGenericType(obj.GetType().GetGenericArguments());
 					IDictionary genericDictionary = (IDictionary)Activator.CreateInstance(dictionaryType);
 					genericDictionary = obj as IDictionary;
 					// Keys are cast to string while enumerating, so a dictionary with non-string
@@ -167,7 +167,7 @@ namespace JalsaLio
 					} else if(fields[i].FieldType.GetGenericTypeDefinition() == typeof(Dictionary<,>)) {
 						Dictionary<string, Dictionary<string, object>> dictionaries = new Dictionary<string, Dictionary<string, object>>( );
 						Type genericDictionaryType = typeof(Dictionary<,>);
-						Type dictionaryType = genericDictionaryType.MakeGenericType(fields[i].FieldType);
+						Type dictionaryType = genericDictionaryType.MakeGenericType(fields[i].FieldType.GetGenericArguments());
 						IDictionary genericDictionary = (IDictionary)Activator.CreateInstance(dictionaryType);
 						genericDictionary = fields[i].GetValue(obj) as IDictionary;
 						foreach(String key in genericDictionary.Keys) {
@@ -276,7 +276,7 @@ namespace JalsaLio
 					} else if(fields[i].FieldType.GetGenericTypeDefinition() == typeof(Dictionary<,>)) {
 						Dictionary<string, Dictionary<string, object>> dictionaries = new Dictionary<string, Dictionary<string, object>>( );
 						Type genericDictionaryType = typeof(Dictionary<,>);
-						Type dictionaryType = genericDictionaryType.MakeGenericType(fields[i].FieldType);
+						Type dictionaryType = genericDictionaryType.MakeGenericType(fields[i].FieldType.GetGenericArguments());
 						IDictionary genericDictionary = (IDictionary)Activator.CreateInstance(dictionaryType);
 						genericDictionary = fields[i].GetValue(obj) as IDictionary;
 						foreach(String key in genericDictionary.Keys) {
@@ -413,7 +413,7 @@ namespace JalsaLio
 							} else if(fields[i].FieldType.GetGenericTypeDefinition() == typeof(Dictionary<,>)) {
 								Type aType = TypeHelperExtensions.GetEnumeratedType(fields[i].FieldType);
 								Type genericDictionaryType = typeof(Dictionary<,>);
-								Type dictionaryType = genericDictionaryType.MakeGenericType(fields[i].FieldType);	
+								Type dictionaryType = genericDictionaryType.MakeGenericType(fields[i].FieldType.GetGenericArguments());	
 								Dictionary<string, object> stuff = dict[fields[i].Name] as Dictionary<string, object>;
 								IDictionary genericDictionary = (IDictionary)Activator.CreateInstance(dictionaryType);
 								// Entries are added to the component's current dictionary. A key
@@ -536,7 +536,7 @@ namespace JalsaLio
 							} else if(fields[i].FieldType.GetGenericTypeDefinition() == typeof(Dictionary<,>)) {
 								Type aType = TypeHelperExtensions.GetEnumeratedType(fields[i].FieldType);
 								Type genericDictionaryType = typeof(Dictionary<,>);
-								Type dictionaryType = genericDictionaryType.MakeGenericType(fields[i].FieldType);	
+								Type dictionaryType = genericDictionaryType.MakeGenericType(fields[i].FieldType.GetGenericArguments());	
 								Dictionary<string, object> stuff = dict[fields[i].Name] as Dictionary<string, object>;
 								IDictionary genericDictionary = (IDictionary)Activator.CreateInstance(dictionaryType);
 								// Entries are added to the dictionary that T's constructor
@@ -708,7 +708,7 @@ namespace JalsaLio
 							} else if(fields[i].FieldType.GetGenericTypeDefinition() == typeof(Dictionary<,>)) {
 								Type aType = TypeHelperExtensions.GetEnumeratedType(fields[i].FieldType);
 								Type genericDictionaryType = typeof(Dictionary<,>);
-								Type dictionaryType = genericDictionaryType.MakeGenericType(fields[i].FieldType);	
+								Type dictionaryType = genericDictionaryType.MakeGenericType(fields[i].FieldType.GetGenericArguments());	
 								Dictionary<string, object> stuff = dict[fields[i].Name] as Dictionary<string, object>;
 								// A new dictionary instance is created here rather than reusing
 								// the field's current one.
