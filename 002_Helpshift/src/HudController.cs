@@ -434,7 +434,7 @@ public class HudController : MonoBehaviour
 				{
 					SocialFeats.Instance.ScoreCardInfo.titleDesc = Game.Instance.TranslateString("scorecard_division") + " " + SocialFeats.Instance.ScoreCardInfo.division.ToString();
 					SocialFeats.Instance.ScoreCardInfo.scoreCardType = ScoreCard.ScoreCardType.Division;
-					Menu.Instance.TransitionKeys("OpenScoreCard");
+					Menu.Instance.TransitionKeys("OpenScoreCard", TransitionState.In);
 					// The popup is hidden on both success and failure.
 					Menu.Instance.ShowProcessingPopup(false);
 				},

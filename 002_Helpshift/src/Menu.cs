@@ -1,8 +1,6 @@
 using UnityEngine;
 using System.Collections.Generic;
-using sharedconstants;
 using System;
-using UnityEngine.UI;
 using UnityEngine.SceneManagement;
 using UnityEngine.Advertisements;
 

@@ -1,7 +1,5 @@
 using UnityEngine;
 using System.Collections.Generic;
-using Soomla.Store;
-using HelpShift;
 
 /// <summary>
 /// Character info.

@@ -1,6 +1,5 @@
 using System;
 using UnityEngine;
-using UnityEngine.SocialPlatforms;
 
 /// <summary>
 /// Popup shown when a booster is unlocked (ContentA) or awarded (any other type, ContentB).

@@ -269,7 +269,7 @@ public class SocialEndpointController : IxraLiaEndpointController
 				{
 					// An error body here only hides the processing popup. Neither callback runs,
 					// so the caller has to handle a missing reply itself.
-					Singleton<Menu>.Instance.ShowProcessingPopup(show: false);
+					Singleton<Menu>.Instance.ShowProcessingPopup(false);
 				}
 				else
 				{

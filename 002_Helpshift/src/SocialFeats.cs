@@ -1,18 +1,8 @@
 using UnityEngine;
 using System.Collections.Generic;
 using Facebook.Unity;
-using MSCommon.MS;
-using MSCommon.Web;
-using MSCommon.Utilities;
-using MSCommon.Core;
-using MSCommon;
-using MSPatching.MSLoader;
 using System;
-using Facebook.MiniJSON;
-using MSCommon.GameObject;
-using MSPatching.Notification;
 using UnityEngine.Advertisements;
-using MSCommon.ScreenManager;
 using LitJson;
 
 [System.Serializable]

@@ -1,6 +1,5 @@
 using UnityEngine;
 
-using Facebook.MiniJSON;
 
 public class SponsorBonusItem : MonoBehaviour {
 	[SerializeField] private UILabel headerLabel;

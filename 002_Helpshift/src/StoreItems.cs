@@ -1,5 +1,4 @@
 using UnityEngine;
-using IAP;
 
 
 public class StoreItems : MonoBehaviour {

@@ -1,6 +1,5 @@
 using System;
 using UnityEngine;
-using Smart.Templates;
 
 public class TournamentRewardSender : IxraLiaPopup {
 

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using UnityEngine;
-using Objects.Endpoints;
 
 /// <summary>
 /// Screen listing the tournaments running now. Selecting one fills the detail panel, and entering

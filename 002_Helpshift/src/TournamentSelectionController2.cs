@@ -2,7 +2,6 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
-using Objects.Endpoints;
 
 /// <summary>
 /// Screen built from the server tournament list. Items are keyed by tournament Name and reused
