@@ -2,6 +2,7 @@
 // Hands the work on to Newtonsoft.Json and returns the plain shapes MiniJSON's callers expect:
 // Dictionary<string, object>, List<object>, long, double, bool, string and null.
 using System.Collections.Generic;
+using System.Globalization;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
 
@@ -45,7 +46,7 @@ namespace MiniJSON
 				return list;
 			case JTokenType.Integer:
 				var v = ((JValue)token).Value;
-				return v is long ? v : (object)token.Value<double>();
+				return v is long ? v : (object)double.Parse(v.ToString(), CultureInfo.InvariantCulture);
 			case JTokenType.Float:
 				return token.Value<double>();
 			case JTokenType.Boolean:
