@@ -3,6 +3,7 @@ using TimeStamper;
 
 public class DailyLoginRewardContainer : MonoBehaviour
 {
+	public enum RewardState { Received, Locked, Current }
 	#region Initialize Reward Container
 	[SerializeField]
 	UILabel dayLabel;
