@@ -1,0 +1,102 @@
+using System;
+using System.Collections;
+using UnityEngine;
+using Facebook.Unity;
+
+/// <summary>
+/// The race result screen. Enabling the result object (postgamescreenEnable) starts it: it reads
+/// the race's score and coins, sends them, counts the coins up and then shows the buttons below.
+/// A quit race (PauseController sets isQuit) earns and sends nothing.
+/// </summary>
+public class PostGameController : MonoBehaviour {
+	[SerializeField]
+	private UILabel scoreLabel;
+	[SerializeField]
+	private UILabel coinsLabel;
+	[SerializeField]
+	private GameObject belowButtons;
+	[SerializeField]
+	private float coinsAnimationTime = 1f;
+
+	public bool isQuit;
+	// The 100-coin bonus for a Facebook login or a social connection, as RaceResultAdWatchController counts it.
+	public bool paidSocialBonus;
+	// Coins earned in the race itself, without the bonus.
+	public int totalbetearn;
+	public ulong score;
+
+	public int TotalCoinsEarn {
+		get { return totalbetearn + (paidSocialBonus ? 100 : 0); }
+	}
+
+	public void StartPostRaceAnimation() {
+		belowButtons.SetActive(false);
+		IxraLiaGameplay gameplay = IxraLiaGameplay.Instance;
+		score = isQuit ? 0 : (ulong)gameplay.gGameScore;
+		totalbetearn = isQuit ? 0 : gameplay.gCoinCount;
+		paidSocialBonus = !isQuit && (FB.IsLoggedIn || Singleton<Player>.Instance.SocialConnection);
+		scoreLabel.text = score.ToString("n0");
+
+		if (!isQuit) {
+			SendScore(gameplay);
+		}
+		AnimateTotalEarnCoins(0, TotalCoinsEarn, () => { StartCoroutine(ShowBelowButtons()); });
+	}
+
+	/// <summary>
+	/// Same '+'-joined, AES-encrypted payload as the coin doubling of RaceResultAdWatchController,
+	/// with the score and the coins in the two fields after the bike id and no ad watched.
+	/// </summary>
+	private void SendScore(IxraLiaGameplay gameplay) {
+		string s1 = Singleton<Player>.Instance.Id + "+" +
+					Singleton<Game>.Instance.CircuitId + "+" +
+					Singleton<Bikes>.Instance.equippedBike.UserBikeId + "+" +
+					score + "+" + TotalCoinsEarn + "+" +
+					DateTime.UtcNow.AddHours(8).ToString("yyyy-MM-dd HH:mm:ss") + "+" +
+					Singleton<Player>.Instance.Nonce + "+0+" +
+					gameplay.mRacerType + "+" +
+					((int)(gameplay.gCoinPassMultiplier * 100)) + "+" +
+					(paidSocialBonus ? 1 : 0) + "+0+0+" +
+					gameplay.gPassString +
+					"+0+0";
+
+		Singleton<Endpoints>.Instance.PostQuickRaceScore(AesEncryptionWrapper.AES_encrypt(s1), (dict, errorMessage) => {
+			if (dict.ContainsKey("coins")) {
+				Singleton<Player>.Instance.PlayerCoins = Convert.ToInt32(dict["coins"]);
+			}
+			if (dict.ContainsKey("diamonds")) {
+				Singleton<Player>.Instance.PlayerDiamond = Convert.ToInt32(dict["diamonds"]);
+			}
+		});
+	}
+
+	/// <summary>
+	/// Counts the coins label from one amount to the other over coinsAnimationTime, then calls
+	/// onFinished.
+	/// </summary>
+	public void AnimateTotalEarnCoins(int from, int to, Action onFinished) {
+		StartCoroutine(CountCoins(from, to, onFinished));
+	}
+
+	IEnumerator CountCoins(int from, int to, Action onFinished) {
+		float t = 0;
+		while (t < coinsAnimationTime) {
+			coinsLabel.text = Mathf.RoundToInt(Mathf.Lerp(from, to, t / coinsAnimationTime)).ToString("n0");
+			t += Time.deltaTime;
+			yield return null;
+		}
+		coinsLabel.text = to.ToString("n0");
+		if (onFinished != null) {
+			onFinished();
+		}
+	}
+
+	public IEnumerator ShowBelowButtons() {
+		yield return new WaitForSeconds(0.5f);
+		belowButtons.SetActive(true);
+	}
+
+	public Texture GetRiderTexture(string imageUrl) {
+		return Singleton<Images>.Instance.GetTexture("Riders", imageUrl);
+	}
+}
