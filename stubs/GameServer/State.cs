@@ -1,0 +1,208 @@
+// Part of the stand-in of the game's backend server (not rebuilt): the in-memory state of every player
+// (account and access token, currencies, bikes and their upgrades and boosts, race tickets, level and XP,
+// rewards, sponsor, friends and secret code, messages, challenges, tournament entries, ranks), seeded with
+// a few bot riders and tournaments so lists and leaderboards have rows.
+using System;
+using System.Collections.Generic;
+using System.Linq;
+
+namespace GameServer
+{
+	public class UserBike
+	{
+		public int Id, BikeId, SponsorId, Score;
+		public bool Equipped;
+		// Upgrade levels bought per stat, in Stats order: speed, acceleration, handling,
+		// personalTrainer, generalManager, headMechanic, publicist.
+		public int[] Upgrades = new int[7];
+		public bool[] Unlocked = new bool[7];
+		// Acceleration/braking boosts bought for this bike, by economy id.
+		public Dictionary<int, int> AccBrake = new Dictionary<int, int>();
+		public BikeRow Row { get { return Catalogue.Rows.First(r => r.Id == BikeId); } }
+	}
+
+	public class Message
+	{
+		public int Id, FromUserId, ToUserId, TypeId, ChallengeId;
+		public string Subject, Text, State = "initialized";
+		public bool Read, Popup;
+		public DateTime Sent;
+	}
+
+	public class Challenge
+	{
+		public int Id, ChallengerId, OpponentId, CircuitId, ChallengerScore, OpponentScore;
+		// initialized -> accepted -> finished, or rejected
+		public string State = "initialized";
+	}
+
+	public class TournamentEntryState
+	{
+		public int Score, UserBikeId, BikeId, Races;
+		public bool Claimed;
+	}
+
+	public class Tournament
+	{
+		public int Id, CircuitId, Fee, FeeCurrency, Laps, PrizeCoins;
+		public string Name;
+		public DateTime Start, End;
+		public Dictionary<int, TournamentEntryState> Entries = new Dictionary<int, TournamentEntryState>();
+	}
+
+	public class User
+	{
+		public int Id, Coins, Diamonds, Tickets, Level = 1, LoginCount, RaceCount, LanguageId = 1, Division = 5;
+		public ulong Xp;
+		public string Guid, Token, Username, Secret, ProfilePicture = "", Email = "", FacebookId = "", FirstName = "", LastName = "";
+		public bool Bot, ScoreCardUnlocked;
+		public int TrophyChallenge, TrophyGold, TrophySilver, TrophyBronze;
+		public long GlobalScore, QuickRaceBest;
+		public List<UserBike> Bikes = new List<UserBike>();
+		public Dictionary<string, int> Boosts = new Dictionary<string, int>();
+		public HashSet<int> Friends = new HashSet<int>(), Favorites = new HashSet<int>(), Follows = new HashSet<int>();
+		public DateTime TicketsUpdated, Created;
+		public DateTime? HourlyClaimed, QuestionAnswered, DailyClaimed;
+		public int DailyDay;
+		public int PendingQuestionId;
+		public int FwcRiderId;
+		public long FwcScore;
+		public bool FwcSeasonClaimed, FwcRoundClaimed;
+		public UserBike Equipped { get { return Bikes.FirstOrDefault(b => b.Equipped); } }
+	}
+
+	public class State
+	{
+		public const int MaxTickets = 5;
+		public static readonly TimeSpan TicketRegen = TimeSpan.FromMinutes(20);
+		public static readonly TimeSpan HourlyEvery = TimeSpan.FromHours(3);
+		public static readonly int[] DailyCoins = { 500, 750, 1000, 1500, 10, 2000, 25 };
+		public static readonly string[] DailyCurrency = { "coins", "coins", "coins", "coins", "diamonds", "coins", "diamonds" };
+
+		public readonly List<User> Users = new List<User>();
+		public readonly List<Message> Messages = new List<Message>();
+		public readonly List<Challenge> Challenges = new List<Challenge>();
+		public readonly List<Tournament> Tournaments = new List<Tournament>();
+		public readonly string[] Circuits = { "Circuit 1", "Circuit 2", "Circuit 3", "Circuit 4", "Circuit 5" };
+		public User Last;
+		int nextUserBikeId = 1, nextMessageId = 1, nextChallengeId = 1;
+
+		// Bot riders: name, bike id, score; each also holds a secret code "BOT<n>".
+		static readonly object[][] BotSeed = {
+			new object[] { "Rider Ana", 41, 18200L }, new object[] { "Rider Ben", 42, 15400L },
+			new object[] { "Rider Cai", 43, 12100L }, new object[] { "Rider Dee", 1, 9800L },
+			new object[] { "Rider Eli", 2, 6500L },
+		};
+
+		public State()
+		{
+			var now = DateTime.UtcNow;
+			for (int i = 0; i < BotSeed.Length; i++)
+			{
+				var b = NewUser("bot-" + (i + 1), now);
+				b.Bot = true;
+				b.Username = (string)BotSeed[i][0];
+				b.Secret = "BOT" + (i + 1);
+				b.Level = 10 - i;
+				b.Xp = (ulong)(50000 - i * 8000);
+				b.GlobalScore = (long)BotSeed[i][2];
+				b.QuickRaceBest = b.GlobalScore / 10;
+				b.Division = 1 + i / 2;
+				b.TrophyGold = 5 - i; b.TrophySilver = i; b.TrophyBronze = 2;
+				b.Bikes[0].BikeId = (int)BotSeed[i][1];
+				b.Bikes[0].Score = (int)(b.GlobalScore / 10);
+				b.Bikes[0].Upgrades[0] = 3 - i / 2;
+				b.FwcRiderId = b.Bikes[0].BikeId;
+				b.FwcScore = b.GlobalScore / 4;
+			}
+			string[] names = { "Sprint Cup", "Weekend Trophy", "Masters Series" };
+			for (int i = 0; i < names.Length; i++)
+			{
+				var t = new Tournament
+				{
+					Id = i + 1, Name = names[i], CircuitId = i + 1, Fee = (i + 1) * 100, FeeCurrency = i == 2 ? 2 : 1,
+					Laps = 2 + i, PrizeCoins = (i + 1) * 1000, Start = now.Date.AddDays(-1), End = now.Date.AddDays(7 + i),
+				};
+				for (int b = 0; b < Users.Count; b++)
+					t.Entries[Users[b].Id] = new TournamentEntryState { Score = (int)(Users[b].GlobalScore / (i + 2)), UserBikeId = Users[b].Bikes[0].Id, BikeId = Users[b].Bikes[0].BikeId, Races = 1 };
+				Tournaments.Add(t);
+			}
+		}
+
+		public User NewUser(string guid, DateTime now)
+		{
+			var u = new User
+			{
+				Id = Users.Count + 1, Guid = guid, Coins = 5000, Diamonds = 50, Tickets = MaxTickets,
+				TicketsUpdated = now, Created = now,
+			};
+			u.Token = "tok-" + u.Id + "-" + guid;
+			u.Username = "Player" + u.Id;
+			u.Secret = "S" + (1000 + u.Id);
+			int first = Catalogue.Rows.Where(r => r.Category == "Open" && r.SortOrder != -1).OrderBy(r => r.SortOrder).First().Id;
+			u.Bikes.Add(NewBike(first, true));
+			foreach (var k in new[] { "SmallMysteryBox", "BigMysteryBox", "CheckpointInsurance", "PerfectScoreIncrease", "MiniMultiplierShield", "MaxiMultiplierShield", "ExtraTimeAtRaceStart", "SmallBoxCheckpointInsurance" })
+				u.Boosts[k] = 0;
+			Users.Add(u);
+			return u;
+		}
+
+		public UserBike NewBike(int bikeId, bool equipped)
+		{
+			return new UserBike { Id = nextUserBikeId++, BikeId = bikeId, Equipped = equipped };
+		}
+
+		// A new account starts with the first three bots as friends and one challenge from the first bot.
+		public void Welcome(User u, DateTime now)
+		{
+			foreach (var b in Users.Where(x => x.Bot).Take(3))
+			{
+				u.Friends.Add(b.Id);
+				b.Friends.Add(u.Id);
+			}
+			var bot = Users[0];
+			var c = AddChallenge(bot, u, 1, (int)bot.QuickRaceBest);
+			AddMessage(0, u.Id, 1, "Welcome", "Welcome to the paddock, " + u.Username + "!", now);
+			var m = AddMessage(bot.Id, u.Id, 2, "Challenge", bot.Username + " challenges you on " + Circuits[0] + ".", now);
+			m.ChallengeId = c.Id;
+		}
+
+		public Challenge AddChallenge(User from, User to, int circuit, int score)
+		{
+			var c = new Challenge { Id = nextChallengeId++, ChallengerId = from.Id, OpponentId = to.Id, CircuitId = circuit, ChallengerScore = score };
+			Challenges.Add(c);
+			return c;
+		}
+
+		public Message AddMessage(int from, int to, int type, string subject, string text, DateTime now)
+		{
+			var m = new Message { Id = nextMessageId++, FromUserId = from, ToUserId = to, TypeId = type, Subject = subject, Text = text, Sent = now };
+			Messages.Add(m);
+			return m;
+		}
+
+		public List<Message> Inbox(int userId) { return Messages.Where(m => m.ToUserId == userId).OrderByDescending(m => m.Id).ToList(); }
+
+		public User ById(int id) { return Users.FirstOrDefault(u => u.Id == id); }
+
+		// Race tickets grow back one per TicketRegen up to MaxTickets.
+		public void RegenTickets(User u, DateTime now)
+		{
+			if (u.Tickets >= MaxTickets) { u.TicketsUpdated = now; return; }
+			int gained = (int)((now - u.TicketsUpdated).Ticks / TicketRegen.Ticks);
+			if (gained <= 0) return;
+			u.Tickets = Math.Min(MaxTickets, u.Tickets + gained);
+			u.TicketsUpdated = u.Tickets >= MaxTickets ? now : u.TicketsUpdated + TimeSpan.FromTicks(TicketRegen.Ticks * gained);
+		}
+
+		// XP needed to reach level+1 from level 1: 1000 * level * (level + 1) / 2.
+		public static ulong XpForLevel(int level) { return (ulong)(1000L * level * (level - 1) / 2); }
+
+		public static int LevelForXp(ulong xp)
+		{
+			int l = 1;
+			while (XpForLevel(l + 1) <= xp) l++;
+			return l;
+		}
+	}
+}
