@@ -12,11 +12,9 @@ namespace GameServer
 	{
 		public int Id, BikeId, SponsorId, Score;
 		public bool Equipped;
-		// Upgrade levels bought per stat, in Stats order: speed, acceleration, handling,
-		// personalTrainer, generalManager, headMechanic, publicist.
-		public int[] Upgrades = new int[7];
-		public bool[] Unlocked = new bool[7];
-		// Acceleration/braking boosts bought for this bike, by economy id.
+		// Stat levels, in BikeRow.Stats order, starting at the catalogue's base levels.
+		public int[] Levels;
+		// Acceleration (34) and braking (33) boosts held for this bike, by economy id.
 		public Dictionary<int, int> AccBrake = new Dictionary<int, int>();
 		public BikeRow Row { get { return Catalogue.Rows.First(r => r.Id == BikeId); } }
 	}
@@ -59,31 +57,52 @@ namespace GameServer
 		public int TrophyChallenge, TrophyGold, TrophySilver, TrophyBronze;
 		public long GlobalScore, QuickRaceBest;
 		public List<UserBike> Bikes = new List<UserBike>();
-		public Dictionary<string, int> Boosts = new Dictionary<string, int>();
+		// Performance boosts held, by boost id.
+		public Dictionary<int, int> Boosts = new Dictionary<int, int>();
 		public HashSet<int> Friends = new HashSet<int>(), Favorites = new HashSet<int>(), Follows = new HashSet<int>();
-		public DateTime TicketsUpdated, Created;
+		public DateTime TicketsUpdated, Created, LastActive;
 		public DateTime? HourlyClaimed, QuestionAnswered, DailyClaimed;
-		public int DailyDay;
+		public int DailyDay, NonceCount;
 		public int PendingQuestionId;
-		public int FwcRiderId;
-		public long FwcScore;
-		public bool FwcSeasonClaimed, FwcRoundClaimed;
+		public bool FwcSeasonClaimed;
+		public int FwcRoundClaimed;
 		public UserBike Equipped { get { return Bikes.FirstOrDefault(b => b.Equipped); } }
+	}
+
+	// World championship points a player's race earned for the rider of the Pro Team bike ridden.
+	public class Contribution
+	{
+		public int UserId, UserBikeId, RiderId, Round;
+		public long Score;
 	}
 
 	public class State
 	{
+		// The championship runs one round a week from this Monday, 18 rounds a season.
+		public static readonly DateTime SeasonStart = new DateTime(2026, 1, 5, 0, 0, 0, DateTimeKind.Utc);
+		public const int MaxRound = 18;
+		public readonly List<Contribution> Contributions = new List<Contribution>();
+
+		public static int Round(DateTime now) { return (int)((now - SeasonStart).TotalDays / 7) % MaxRound + 1; }
+
+		public static DateTime RoundEnd(DateTime now)
+		{
+			return SeasonStart.AddDays(7 * ((int)((now - SeasonStart).TotalDays / 7) + 1));
+		}
+
 		public const int MaxTickets = 5;
-		public static readonly TimeSpan TicketRegen = TimeSpan.FromMinutes(20);
+		public static readonly TimeSpan TicketRegen = TimeSpan.FromHours(1);
 		public static readonly TimeSpan HourlyEvery = TimeSpan.FromHours(3);
 		public static readonly int[] DailyCoins = { 500, 750, 1000, 1500, 10, 2000, 25 };
-		public static readonly string[] DailyCurrency = { "coins", "coins", "coins", "coins", "diamonds", "coins", "diamonds" };
+		public static readonly string[] DailyCurrency = { "Coins", "Coins", "Coins", "Coins", "Diamonds", "Coins", "Diamonds" };
 
 		public readonly List<User> Users = new List<User>();
 		public readonly List<Message> Messages = new List<Message>();
 		public readonly List<Challenge> Challenges = new List<Challenge>();
 		public readonly List<Tournament> Tournaments = new List<Tournament>();
-		public readonly string[] Circuits = { "Circuit 1", "Circuit 2", "Circuit 3", "Circuit 4", "Circuit 5" };
+		// Circuits in race order (the track ids of Store.2.cs).
+		public readonly string[] Circuits = { "QATAR", "ARGENTINA", "AUSTIN", "JEREZ", "LEMANS", "MUGELLO", "CATALUNYA", "ASSEN",
+			"SACHSENRING", "SPIELBERG", "BRNO", "SILVERSTONE", "SANMARINO", "ARAGON", "MOTEGI", "PHILLIPISLAND", "SEPANG", "VALENCIA" };
 		public User Last;
 		int nextUserBikeId = 1, nextMessageId = 1, nextChallengeId = 1;
 
@@ -103,17 +122,18 @@ namespace GameServer
 				b.Bot = true;
 				b.Username = (string)BotSeed[i][0];
 				b.Secret = "BOT" + (i + 1);
+				b.LastActive = now.AddHours(-(i + 1));
 				b.Level = 10 - i;
 				b.Xp = (ulong)(50000 - i * 8000);
 				b.GlobalScore = (long)BotSeed[i][2];
 				b.QuickRaceBest = b.GlobalScore / 10;
 				b.Division = 1 + i / 2;
 				b.TrophyGold = 5 - i; b.TrophySilver = i; b.TrophyBronze = 2;
-				b.Bikes[0].BikeId = (int)BotSeed[i][1];
+				b.Bikes[0] = NewBike((int)BotSeed[i][1], true);
 				b.Bikes[0].Score = (int)(b.GlobalScore / 10);
-				b.Bikes[0].Upgrades[0] = 3 - i / 2;
-				b.FwcRiderId = b.Bikes[0].BikeId;
-				b.FwcScore = b.GlobalScore / 4;
+				b.Bikes[0].Levels[0] += 3 - i / 2;
+				if (b.Bikes[0].Row.Category == "Pro Team")
+					Contributions.Add(new Contribution { UserId = b.Id, UserBikeId = b.Bikes[0].Id, RiderId = b.Bikes[0].BikeId, Round = Round(now), Score = b.GlobalScore / 4 });
 			}
 			string[] names = { "Sprint Cup", "Weekend Trophy", "Masters Series" };
 			for (int i = 0; i < names.Length; i++)
@@ -134,22 +154,21 @@ namespace GameServer
 			var u = new User
 			{
 				Id = Users.Count + 1, Guid = guid, Coins = 5000, Diamonds = 50, Tickets = MaxTickets,
-				TicketsUpdated = now, Created = now,
+				TicketsUpdated = now, Created = now, LastActive = now,
 			};
 			u.Token = "tok-" + u.Id + "-" + guid;
 			u.Username = "Player" + u.Id;
 			u.Secret = "S" + (1000 + u.Id);
 			int first = Catalogue.Rows.Where(r => r.Category == "Open" && r.SortOrder != -1).OrderBy(r => r.SortOrder).First().Id;
 			u.Bikes.Add(NewBike(first, true));
-			foreach (var k in new[] { "SmallMysteryBox", "BigMysteryBox", "CheckpointInsurance", "PerfectScoreIncrease", "MiniMultiplierShield", "MaxiMultiplierShield", "ExtraTimeAtRaceStart", "SmallBoxCheckpointInsurance" })
-				u.Boosts[k] = 0;
 			Users.Add(u);
 			return u;
 		}
 
 		public UserBike NewBike(int bikeId, bool equipped)
 		{
-			return new UserBike { Id = nextUserBikeId++, BikeId = bikeId, Equipped = equipped };
+			var row = Catalogue.Rows.First(r => r.Id == bikeId);
+			return new UserBike { Id = nextUserBikeId++, BikeId = bikeId, Equipped = equipped, Levels = (int[])row.Stats.Clone() };
 		}
 
 		// A new account starts with the first three bots as friends and one challenge from the first bot.

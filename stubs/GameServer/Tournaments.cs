@@ -1,0 +1,188 @@
+// Part of the stand-in of the game's backend server (not rebuilt): the keys of
+// TournamentEndpointSettings.json - the tournament list (both generations of the client's tournament
+// screens), joining (entry fee), tournament races and leaderboards, reward claims, the quick race
+// score and race analytics.
+using System;
+using System.Collections.Generic;
+using System.Linq;
+
+namespace GameServer
+{
+	public partial class Server
+	{
+		void AddTournament()
+		{
+			On("TournamentList", r => J("division", r.Me.Division, "countryCode", "ALL", "iap", 0,
+				"data", S.Tournaments.Where(t => t.End > r.Now).Select(t => (object)TournamentJson(t, r.Now)).ToList(),
+				"data1", S.Tournaments.Where(t => t.Entries.ContainsKey(r.Me.Id) && t.End > r.Now)
+					.Select(t => (object)J("d", t.Id + "|" + Instance(t) + "|" + t.Entries[r.Me.Id].UserBikeId)).ToList()));
+			On("LoadTournaments", r => S.Tournaments.Where(t => t.End > r.Now).Select(t => (object)J("Id", t.Id, "Name", t.Name,
+				"Circuit_id", t.CircuitId, "Circuit_name", S.Circuits[t.CircuitId - 1], "Time_left", Left(t.End - r.Now),
+				"On_race", t.Entries.ContainsKey(r.Me.Id) ? 1 : 0, "start_date", Time(t.Start), "end_date", Time(t.End),
+				"Amount_1st", t.PrizeCoins, "Amount_2nd", t.PrizeCoins / 2, "Amount_3rd", t.PrizeCoins / 4,
+				"Currency_1st", "Coins", "Currency_2nd", "Coins", "Currency_3rd", "Coins", "Competitors", t.Entries.Count,
+				"Entry_fee", t.Fee, "Currency_entry_fee", CurrencyName(t.FeeCurrency))).ToList());
+			On("TournamentJoin", r =>
+			{
+				var t = Join(r);
+				return J("currency_id", t.FeeCurrency, "amount", Balance(r.Me, t.FeeCurrency), "tournament_id", t.Id);
+			});
+			On("JoinTournament", r =>
+			{
+				var t = Join(r);
+				return J("Currency", CurrencyName(t.FeeCurrency), "Amount", Balance(r.Me, t.FeeCurrency));
+			});
+			On("TournamentRace", r =>
+			{
+				var t = Open(r);
+				if (!t.Entries.TryGetValue(r.Me.Id, out var e)) throw new Refused("not entered in this tournament");
+				var bike = MyBike(r, r.Need("user_bike_id"));
+				int score = r.Need("score");
+				if (score < 0) throw new Refused("invalid score");
+				e.Races++;
+				if (score > e.Score) { e.Score = score; e.UserBikeId = bike.Id; e.BikeId = bike.BikeId; }
+				Raced(r.Me, bike, score, r.Now);
+				return J("tournament_id", t.Id, "score", e.Score, "rank", Ranked(t).FindIndex(x => x.Key == r.Me.Id) + 1);
+			});
+			On("TournamentLeaderboard", r =>
+			{
+				var t = TournamentById(r.Need("tournament_id"));
+				var rows = Ranked(t).Select((kv, i) => (object)LeaderRow(t, kv.Key, i + 1)).ToList();
+				var d = J("data", rows);
+				if (t.Entries.ContainsKey(r.Me.Id)) d["player"] = LeaderRow(t, r.Me.Id, Ranked(t).FindIndex(x => x.Key == r.Me.Id) + 1);
+				return d;
+			});
+			On("LoadLeaderboard", r =>
+			{
+				var t = TournamentById(r.Need("tournament_id"));
+				return Ranked(t).Select((kv, i) =>
+				{
+					var u = S.ById(kv.Key);
+					var bike = u.Bikes.FirstOrDefault(b => b.Id == kv.Value.UserBikeId) ?? u.Bikes[0];
+					return (object)J("UserId", u.Id, "UserName", u.Username, "Score", kv.Value.Score, "Rank", i + 1,
+						"ProfilePic", u.ProfilePicture, "BikeImage", Img("bike_" + bike.BikeId),
+						"BikeStatsCurrent", bike.Levels.Sum().ToString(), "BikeStatsTotal", bike.Row.StatMax.Sum().ToString());
+				}).ToList();
+			});
+			// A finished tournament's top three may claim their prize once (physical prizes need the
+			// winner's details).
+			On("ClaimTournamentReward", r =>
+			{
+				if (r.Str("name").Trim().Length == 0 || r.Str("email").Trim().Length == 0 || r.Str("shipping_address").Trim().Length == 0)
+					throw new Refused("name, email and shipping address are required");
+				var t = S.Tournaments.Where(x => x.End <= r.Now && x.Entries.TryGetValue(r.Me.Id, out var e) && !e.Claimed)
+					.FirstOrDefault(x => Ranked(x).Take(3).Any(kv => kv.Key == r.Me.Id));
+				if (t == null) throw new Refused("no tournament reward to claim");
+				t.Entries[r.Me.Id].Claimed = true;
+				int msg = r.Int("message_id");
+				var m = S.Messages.FirstOrDefault(x => x.Id == msg && x.ToUserId == r.Me.Id);
+				if (m != null) m.State = "claimed";
+				return J("tournament_id", t.Id);
+			});
+			// The race result comes encrypted with a block size this server can't read, so the answer
+			// is the player's balances; a readable '+'-joined payload is checked against the player.
+			On("QuickRaceScore", r =>
+			{
+				string data = r.Str("data");
+				if (data.Length == 0) throw new Refused("missing data");
+				var parts = data.Split('+');
+				if (parts.Length > 6 && int.TryParse(parts[0], out int uid))
+				{
+					if (uid != r.Me.Id) throw new Refused("race result of another player");
+					if (parts[6] != Nonce(r.Me)) throw new Refused("race result already posted");
+					r.Me.RaceCount++;
+					r.Me.NonceCount++;
+				}
+				return J("coins", r.Me.Coins, "diamonds", r.Me.Diamonds, "nonce", Nonce(r.Me));
+			});
+			On("RaceAnalytics", r =>
+			{
+				if (r.Str("data").Length == 0) throw new Refused("missing data");
+				return J("received", r.Str("data").Length);
+			});
+		}
+
+		// The nonce the next race result must carry (FNV-1a of token and race count).
+		static string Nonce(User u)
+		{
+			uint h = 2166136261;
+			foreach (char c in u.Token + "#" + u.NonceCount) h = (h ^ c) * 16777619;
+			return h.ToString("x8");
+		}
+
+		static string Instance(Tournament t) { return "T" + t.Id + "-" + t.Start.ToString("yyyyMMdd"); }
+
+		static string Left(TimeSpan left) { return (int)left.TotalDays + "d " + left.Hours + "h"; }
+
+		Tournament TournamentById(int id)
+		{
+			var t = S.Tournaments.FirstOrDefault(x => x.Id == id);
+			if (t == null) throw new Refused("unknown tournament " + id);
+			return t;
+		}
+
+		Tournament Open(Req r)
+		{
+			var t = TournamentById(r.Need("tournament_id"));
+			if (t.End <= r.Now || t.Start > r.Now) throw new Refused("tournament is closed");
+			return t;
+		}
+
+		Tournament Join(Req r)
+		{
+			var t = Open(r);
+			if (t.Entries.ContainsKey(r.Me.Id)) throw new Refused("already entered");
+			var bike = r.Me.Equipped ?? r.Me.Bikes[0];
+			Pay(r.Me, t.FeeCurrency, t.Fee);
+			t.Entries[r.Me.Id] = new TournamentEntryState { UserBikeId = bike.Id, BikeId = bike.BikeId };
+			return t;
+		}
+
+		static List<KeyValuePair<int, TournamentEntryState>> Ranked(Tournament t)
+		{
+			return t.Entries.OrderByDescending(kv => kv.Value.Score).ThenBy(kv => kv.Key).ToList();
+		}
+
+		// A race posted for a score: the player's best, global score and championship points.
+		void Raced(User u, UserBike bike, long score, DateTime now)
+		{
+			u.RaceCount++;
+			u.GlobalScore += score;
+			if (score > u.QuickRaceBest) u.QuickRaceBest = score;
+			if (score > bike.Score) bike.Score = (int)score;
+			Contribute(u, bike, score, now);
+		}
+
+		// One tournament of the list read by the client's Tournament.GenerateTournamentList:
+		// timestamp "instance|start|end|expire|now", desc "type|name", prize "class|rank|desc|number|url",
+		// configs (level, bike level, races, iap and division limits; 0 = none).
+		Dictionary<string, object> TournamentJson(Tournament t, DateTime now)
+		{
+			return J("id", t.Id, "name", t.Name, "circuit_id", t.CircuitId, "circuit_name", S.Circuits[t.CircuitId - 1],
+				"timestamp", Instance(t) + "|" + Time(t.Start) + "|" + Time(t.End) + "|" + Time(t.End) + "|" + Time(now),
+				"desc", "1|" + t.Name, "excl", "", "countryWhiteList", "ALL",
+				"prize1", "1|1|Coins|" + t.PrizeCoins + "|", "prize2", "1|2|Coins|" + t.PrizeCoins / 2 + "|", "prize3", "1|3|Coins|" + t.PrizeCoins / 4 + "|",
+				"configs", string.Join("|", Enumerable.Repeat("0", 22)),
+				"entry_cost", t.Fee, "entry_currency", t.FeeCurrency, "laps", t.Laps, "sort_order", t.Id, "num_entrants", t.Entries.Count,
+				"start_date", Time(t.Start), "end_date", Time(t.End), "current_date", Time(now));
+		}
+
+		Dictionary<string, object> LeaderRow(Tournament t, int userId, int rank)
+		{
+			var u = S.ById(userId);
+			var e = t.Entries[userId];
+			var bike = u.Bikes.FirstOrDefault(b => b.Id == e.UserBikeId) ?? u.Bikes[0];
+			var d = RankRow(u);
+			d["id"] = u.Id;
+			d["userId"] = u.Id;
+			d["username"] = u.Username;
+			d["profilePicture"] = u.ProfilePicture;
+			d["score"] = e.Score;
+			d["rank"] = rank;
+			d["userBikeId"] = e.UserBikeId;
+			d["bikeId"] = e.BikeId;
+			for (int s = 0; s < StatKeys.Length; s++) d[new[] { "speed", "acceleration", "handling", "personalTrainer", "generalManager", "headMechanic", "publicist" }[s]] = bike.Levels[s];
+			return d;
+		}
+	}
+}
