@@ -50,7 +50,7 @@ namespace GameServer
 
 	public class User
 	{
-		public int Id, Coins, Diamonds, Tickets, Level = 1, LoginCount, RaceCount, LanguageId = 1, Division = 5;
+		public int Id, Coins, Diamonds, Tickets, Level = 1, LoginCount, RaceCount, LanguageId = 1, Division = 3;
 		public ulong Xp;
 		public string Guid, Token, Username, Secret, ProfilePicture = "", Email = "", FacebookId = "", FirstName = "", LastName = "";
 		public bool Bot, ScoreCardUnlocked;
