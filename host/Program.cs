@@ -1,5 +1,14 @@
-// The start: does Unity's part for this game (builds the scenes, runs frames, reads typed commands).
+// The start: does Unity's part for this game and no more. It builds each scene in code when the game
+// loads it (Scenes.cs), runs the frames, and reads typed commands from standard input, one a line:
+//   send <object name> <method> [argument]   the engine's SendMessage, as a tapped button's event would call
+//   wait <seconds>                           runs frames, so requests, tweens and timers finish
+//   screen                                   prints the open screens and the text of their active labels
+//   quit
 using System;
+using System.Globalization;
+using System.Reflection;
+using UnityEngine;
+using UnityEngine.SceneManagement;
 
 namespace Host
 {
@@ -7,8 +16,68 @@ namespace Host
 	{
 		public static int Main(string[] args)
 		{
-			Console.WriteLine("Host: not written yet");
+			Scenes.Install();
+			SceneManager.LoadScene("Start");
+			Engine.Run(0.5f);
+			string line;
+			while ((line = Console.ReadLine()) != null)
+			{
+				if (!Execute(line.Trim())) break;
+			}
 			return 0;
+		}
+
+		/// <summary>Runs one typed command; false on quit.</summary>
+		public static bool Execute(string line)
+		{
+			string[] parts = line.Split(new[] { ' ' }, 4, StringSplitOptions.RemoveEmptyEntries);
+			if (parts.Length == 0) return true;
+			switch (parts[0])
+			{
+				case "quit":
+					return false;
+				case "wait":
+					Engine.Run(parts.Length > 1 ? float.Parse(parts[1], CultureInfo.InvariantCulture) : 1f);
+					break;
+				case "screen":
+					Console.Write(Scenes.Describe());
+					break;
+				case "send":
+					if (parts.Length < 3) { Console.WriteLine("usage: send <object name> <method> [argument]"); break; }
+					Send(parts[1], parts[2], parts.Length > 3 ? parts[3] : null);
+					Engine.Frame();
+					break;
+				default:
+					Console.WriteLine("commands: send <object> <method> [argument] | wait <seconds> | screen | quit");
+					break;
+			}
+			return true;
+		}
+
+		static void Send(string objectName, string method, string argument)
+		{
+			GameObject target = Scenes.FindAny(objectName);
+			if (target == null) { Console.WriteLine("no object named " + objectName); return; }
+			if (argument == null) { target.SendMessage(method); return; }
+			foreach (MonoBehaviour mb in target.GetComponents<MonoBehaviour>())
+			{
+				for (Type t = mb.GetType(); t != null; t = t.BaseType)
+				{
+					MethodInfo m = t.GetMethod(method, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly);
+					if (m == null || m.GetParameters().Length != 1) continue;
+					target.SendMessage(method, Convert(argument, m.GetParameters()[0].ParameterType));
+					return;
+				}
+			}
+			target.SendMessage(method, argument);
+		}
+
+		static object Convert(string text, Type type)
+		{
+			if (type == typeof(GameObject)) return Scenes.FindAny(text);
+			if (type.IsEnum) return Enum.Parse(type, text, true);
+			if (type == typeof(string) || type == typeof(object)) return text;
+			return System.Convert.ChangeType(text, type, CultureInfo.InvariantCulture);
 		}
 	}
 }
