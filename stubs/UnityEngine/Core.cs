@@ -98,6 +98,7 @@ namespace UnityEngine
 			}
 		}
 
+		internal static void Reload() { data = null; }
 		public static void SetInt(string key, int value) { Data[key] = (long)value; Save(); }
 		public static void SetFloat(string key, float value) { Data[key] = (double)value; Save(); }
 		public static void SetString(string key, string value) { Data[key] = value; Save(); }

@@ -112,6 +112,7 @@ namespace UnityEngine
 			Time.ResetClock();
 			Input.touches.Clear();
 			Resources.cache.Clear();
+			PlayerPrefs.Reload();
 		}
 
 		/// <summary>Sends a message (e.g. "OnApplicationPause", true) to every live script that has the method.</summary>
@@ -327,10 +328,10 @@ namespace UnityEngine
 				{
 					x.destroyed = true;
 					foreach (Component c in x.components) { c.destroyed = true; if (c is MonoBehaviour mb) Forget(mb); }
-					objects.Remove(x);
+					RemoveRef(objects, x);
 				}
 				Transform p = g.transform.parentTr;
-				if ((object)p != null) p.children.Remove(g.transform);
+				if ((object)p != null) RemoveRef(p.children, g.transform);
 			}
 			else if (o is Component c)
 			{
@@ -341,15 +342,18 @@ namespace UnityEngine
 					SendMagic(b, "OnDestroy");
 				}
 				c.destroyed = true;
-				c.go?.components.Remove(c);
+				if ((object)c.go != null) RemoveRef(c.go.components, c);
 				if (c is MonoBehaviour mb) Forget(mb);
 			}
 			else o.destroyed = true;
 		}
 
+		// Destroyed objects compare equal to each other (as in Unity), so lists drop them by reference.
+		internal static void RemoveRef<T>(List<T> list, T item) where T : class { list.RemoveAll(x => ReferenceEquals(x, item)); }
+
 		static void Forget(MonoBehaviour mb)
 		{
-			behaviours.Remove(mb);
+			RemoveRef(behaviours, mb);
 			coroutines.RemoveAll(co => { if (co.owner == (object)mb) { co.done = true; return true; } return false; });
 			invokes.RemoveAll(i => i.owner == (object)mb);
 		}

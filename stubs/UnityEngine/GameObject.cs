@@ -165,7 +165,7 @@ namespace UnityEngine
 			if (ReferenceEquals(p, parentTr)) return;
 			Vector3 world = position;
 			bool was = go.activeInHierarchy;
-			if ((object)parentTr != null) parentTr.children.Remove(this);
+			if ((object)parentTr != null) Engine.RemoveRef(parentTr.children, this);
 			parentTr = p;
 			if ((object)p != null) p.children.Add(this);
 			if (worldPositionStays) position = world;

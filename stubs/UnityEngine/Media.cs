@@ -87,7 +87,21 @@ namespace UnityEngine
 
 	public class Camera : Behaviour
 	{
-		public static Camera main { get { return (Camera)Object.FindObjectOfType(typeof(Camera)); } }
+		// The enabled camera tagged "MainCamera" (else the first camera).
+		public static Camera main
+		{
+			get
+			{
+				Camera first = null;
+				foreach (Object o in Engine.FindLive(typeof(Camera)))
+				{
+					var c = (Camera)o;
+					if (c.isEnabled && c.CompareTag("MainCamera")) return c;
+					if ((object)first == null) first = c;
+				}
+				return first;
+			}
+		}
 		public float fieldOfView { get; set; } = 60f;
 		public float orthographicSize { get; set; } = 5f;
 		public float nearClipPlane { get; set; } = 0.3f;
