@@ -113,6 +113,7 @@ namespace UnityEngine
 			Input.touches.Clear();
 			Resources.cache.Clear();
 			PlayerPrefs.Reload();
+			Random.InitState(Random.DefaultSeed);
 		}
 
 		/// <summary>Sends a message (e.g. "OnApplicationPause", true) to every live script that has the method.</summary>
@@ -439,7 +440,7 @@ namespace UnityEngine
 				foreach (object e in (IList)v) nl.Add(CopyValue(e, map, depth + 1, out _));
 				return nl;
 			}
-			if (t.IsSerializable && !(v is Delegate) && depth < 8)
+			if (t.IsDefined(typeof(SerializableAttribute), false) && !(v is Delegate) && depth < 8)
 			{
 				object n = System.Runtime.CompilerServices.RuntimeHelpers.GetUninitializedObject(t);
 				for (Type bt = t; bt != null && bt != typeof(object); bt = bt.BaseType)

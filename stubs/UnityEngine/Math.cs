@@ -233,7 +233,9 @@ namespace UnityEngine
 
 	public static class Random
 	{
-		static System.Random rng = new System.Random();
+		internal const int DefaultSeed = 12345;
+		// Seeded so that runs repeat; Engine.Reset seeds it again.
+		static System.Random rng = new System.Random(DefaultSeed);
 		public static void InitState(int seed) { rng = new System.Random(seed); }
 		/// <summary>Integer in [min, max) (min when max &lt;= min).</summary>
 		public static int Range(int min, int max) { return max <= min ? min : rng.Next(min, max); }
