@@ -243,7 +243,7 @@ namespace UnityEngine
 
 		static bool Serialized(FieldInfo f)
 		{
-			return !f.IsStatic && !f.IsInitOnly && !f.IsNotSerialized && (f.IsPublic || f.IsDefined(typeof(SerializeField), true));
+			return !f.IsStatic && !f.IsInitOnly && !f.IsDefined(typeof(NonSerializedAttribute), false) && (f.IsPublic || f.IsDefined(typeof(SerializeField), true));
 		}
 
 		static IEnumerable<FieldInfo> ScriptFields(Type type)
