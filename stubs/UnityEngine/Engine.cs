@@ -112,6 +112,8 @@ namespace UnityEngine
 			Time.ResetClock();
 			Input.touches.Clear();
 			Resources.cache.Clear();
+			PlayerPrefs.Reload();
+			Random.InitState(Random.DefaultSeed);
 		}
 
 		/// <summary>Sends a message (e.g. "OnApplicationPause", true) to every live script that has the method.</summary>
@@ -241,7 +243,7 @@ namespace UnityEngine
 
 		static bool Serialized(FieldInfo f)
 		{
-			return !f.IsStatic && !f.IsInitOnly && !f.IsNotSerialized && (f.IsPublic || f.IsDefined(typeof(SerializeField), true));
+			return !f.IsStatic && !f.IsInitOnly && !f.IsDefined(typeof(NonSerializedAttribute), false) && (f.IsPublic || f.IsDefined(typeof(SerializeField), true));
 		}
 
 		static IEnumerable<FieldInfo> ScriptFields(Type type)
@@ -327,10 +329,10 @@ namespace UnityEngine
 				{
 					x.destroyed = true;
 					foreach (Component c in x.components) { c.destroyed = true; if (c is MonoBehaviour mb) Forget(mb); }
-					objects.Remove(x);
+					RemoveRef(objects, x);
 				}
 				Transform p = g.transform.parentTr;
-				if ((object)p != null) p.children.Remove(g.transform);
+				if ((object)p != null) RemoveRef(p.children, g.transform);
 			}
 			else if (o is Component c)
 			{
@@ -341,15 +343,18 @@ namespace UnityEngine
 					SendMagic(b, "OnDestroy");
 				}
 				c.destroyed = true;
-				c.go?.components.Remove(c);
+				if ((object)c.go != null) RemoveRef(c.go.components, c);
 				if (c is MonoBehaviour mb) Forget(mb);
 			}
 			else o.destroyed = true;
 		}
 
+		// Destroyed objects compare equal to each other (as in Unity), so lists drop them by reference.
+		internal static void RemoveRef<T>(List<T> list, T item) where T : class { list.RemoveAll(x => ReferenceEquals(x, item)); }
+
 		static void Forget(MonoBehaviour mb)
 		{
-			behaviours.Remove(mb);
+			RemoveRef(behaviours, mb);
 			coroutines.RemoveAll(co => { if (co.owner == (object)mb) { co.done = true; return true; } return false; });
 			invokes.RemoveAll(i => i.owner == (object)mb);
 		}
@@ -435,7 +440,7 @@ namespace UnityEngine
 				foreach (object e in (IList)v) nl.Add(CopyValue(e, map, depth + 1, out _));
 				return nl;
 			}
-			if (t.IsSerializable && !(v is Delegate) && depth < 8)
+			if (t.IsDefined(typeof(SerializableAttribute), false) && !(v is Delegate) && depth < 8)
 			{
 				object n = System.Runtime.CompilerServices.RuntimeHelpers.GetUninitializedObject(t);
 				for (Type bt = t; bt != null && bt != typeof(object); bt = bt.BaseType)
