@@ -8,21 +8,13 @@ public class UIButtonColor : MonoBehaviour
 {
 	public enum State { Normal, Hover, Pressed, Disabled }
 
-	// The object whose widget takes the state's colour; this object when not set.
-	public GameObject tweenTarget;
 	public Color disabledColor = new Color(0.5f, 0.5f, 0.5f, 1f);
 	[SerializeField] protected Color mDefaultColor = Color.white;
 	[SerializeField] protected bool mColorKnown;
 	[SerializeField] protected State mState = State.Normal;
 
-	protected UIWidget targetWidget
-	{
-		get
-		{
-			GameObject go = tweenTarget != null ? tweenTarget : gameObject;
-			return go.GetComponent<UIWidget>();
-		}
-	}
+	// The widget on this object takes the state's colour.
+	protected UIWidget targetWidget { get { return GetComponent<UIWidget>(); } }
 
 	// The colour of the Normal state: the widget's own colour until one is set.
 	public Color defaultColor
@@ -96,8 +88,7 @@ public class UIButton : UIButtonColor
 
 	void SetSprite(string sprite)
 	{
-		GameObject go = tweenTarget != null ? tweenTarget : gameObject;
-		UISprite sp = go.GetComponent<UISprite>();
+		UISprite sp = GetComponent<UISprite>();
 		if (sp != null) sp.spriteName = sprite;
 	}
 
@@ -123,6 +114,7 @@ public class UIToggle : MonoBehaviour
 	{
 		if (state == mValue) return;
 		mValue = state;
+		all.RemoveAll(t => t == null);
 		if (state && group != 0)
 		{
 			foreach (UIToggle t in all.ToArray())
@@ -146,8 +138,6 @@ public class UIToggle : MonoBehaviour
 
 public class UIInput : MonoBehaviour
 {
-	// The label that shows the text, if any.
-	public UILabel label;
 	[SerializeField] protected string mValue = "";
 
 	public string value
@@ -156,7 +146,6 @@ public class UIInput : MonoBehaviour
 		set
 		{
 			mValue = value ?? "";
-			if (label != null) label.text = mValue;
 		}
 	}
 }

@@ -98,12 +98,15 @@ public class UICenterOnChild : MonoBehaviour
 {
 	public float springStrength = 8f;
 	public SpringPanel.OnFinished onFinished;
-	public GameObject centeredObject;
+	GameObject mCentered;
+
+	// The child last centred on.
+	public GameObject centeredObject { get { return mCentered; } }
 
 	// Centres the view on target: the panel springs so the target comes to its middle, then onFinished runs.
 	public void CenterOn(Transform target)
 	{
-		centeredObject = target != null ? target.gameObject : null;
+		mCentered = target != null ? target.gameObject : null;
 		UIPanel panel = GetComponentInParent<UIPanel>();
 		if (target == null || panel == null)
 		{
@@ -163,11 +166,7 @@ public static class NGUITools
 		GameObject go = Object.Instantiate(prefab);
 		if (parent != null)
 		{
-			Transform t = go.transform;
-			t.parent = parent.transform;
-			t.localPosition = prefab.transform.localPosition;
-			t.localRotation = prefab.transform.localRotation;
-			t.localScale = prefab.transform.localScale;
+			go.transform.SetParent(parent.transform, false);
 			go.layer = parent.layer;
 		}
 		return go;
