@@ -178,11 +178,7 @@ public static class NGUITools
 		GameObject go = new GameObject();
 		if (parent != null)
 		{
-			Transform t = go.transform;
-			t.parent = parent.transform;
-			t.localPosition = Vector3.zero;
-			t.localRotation = Quaternion.identity;
-			t.localScale = Vector3.one;
+			go.transform.SetParent(parent.transform, false);
 			go.layer = parent.layer;
 		}
 		return go;
