@@ -60,7 +60,7 @@ namespace GameServer
 					var u = S.ById(kv.Key);
 					var bike = u.Bikes.FirstOrDefault(b => b.Id == kv.Value.UserBikeId) ?? u.Bikes[0];
 					return (object)J("UserId", u.Id, "UserName", u.Username, "Score", kv.Value.Score, "Rank", i + 1,
-						"ProfilePic", u.ProfilePicture, "BikeImage", Img("bike_" + bike.BikeId),
+						"ProfilePic", u.ProfilePicture, "BikeImage", bike.Row.ImageUrl,
 						"BikeStatsCurrent", bike.Levels.Sum().ToString(), "BikeStatsTotal", bike.Row.StatMax.Sum().ToString());
 				}).ToList();
 			});
