@@ -119,8 +119,6 @@ namespace GameServer
 
 		static string Time(DateTime t) { return t.ToString("yyyy-MM-dd HH:mm:ss", CultureInfo.InvariantCulture); }
 
-		string Img(string name) { return Base + "/img/" + name + ".png"; }
-
 		// "coins"/"1" = 1, "diamonds"/"2" = 2; anything else is refused.
 		static int CurrencyId(string c)
 		{

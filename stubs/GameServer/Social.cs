@@ -188,15 +188,17 @@ namespace GameServer
 			return d;
 		}
 
-		// One row of a ranking: the player's equipped bike, its upgrades and the player's best score.
+		static readonly string[] RankStatKeys = { "speed", "acceleration", "handling", "personalTrainer", "generalManager", "headMechanic", "publicist" };
+
+		// One row of a ranking: the player's equipped bike, its stat levels and the player's best score.
 		Dictionary<string, object> RankRow(User u)
 		{
 			var b = u.Equipped ?? u.Bikes[0];
-			return J("id", b.Id, "bikeId", b.BikeId, "userId", u.Id, "userName", u.Username, "userProfilePicture", u.ProfilePicture,
+			var d = J("id", b.Id, "bikeId", b.BikeId, "userId", u.Id, "userName", u.Username, "userProfilePicture", u.ProfilePicture,
 				"level", u.Level, "xp", u.Xp, "score", u.QuickRaceBest, "trophy_count_challenge", u.TrophyChallenge,
-				"trophy_count_gold", u.TrophyGold, "trophy_count_silver", u.TrophySilver, "trophy_count_bronze", u.TrophyBronze,
-				"speed", b.Levels[0], "acceleration", b.Levels[1], "handling", b.Levels[2], "personalTrainer", b.Levels[3],
-				"generalManager", b.Levels[4], "headMechanic", b.Levels[5], "publicist", b.Levels[6]);
+				"trophy_count_gold", u.TrophyGold, "trophy_count_silver", u.TrophySilver, "trophy_count_bronze", u.TrophyBronze);
+			for (int s = 0; s < RankStatKeys.Length; s++) d[RankStatKeys[s]] = b.Levels[s];
+			return d;
 		}
 
 		Dictionary<string, object> PlayerJson(User u)

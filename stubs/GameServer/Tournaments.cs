@@ -177,11 +177,12 @@ namespace GameServer
 			d["userId"] = u.Id;
 			d["username"] = u.Username;
 			d["profilePicture"] = u.ProfilePicture;
+			d["profile_picture"] = u.ProfilePicture;
 			d["score"] = e.Score;
 			d["rank"] = rank;
 			d["userBikeId"] = e.UserBikeId;
 			d["bikeId"] = e.BikeId;
-			for (int s = 0; s < StatKeys.Length; s++) d[new[] { "speed", "acceleration", "handling", "personalTrainer", "generalManager", "headMechanic", "publicist" }[s]] = bike.Levels[s];
+			for (int s = 0; s < RankStatKeys.Length; s++) d[RankStatKeys[s]] = bike.Levels[s];
 			return d;
 		}
 	}
