@@ -60,7 +60,7 @@ namespace GameServer
 					var u = S.ById(kv.Key);
 					var bike = u.Bikes.FirstOrDefault(b => b.Id == kv.Value.UserBikeId) ?? u.Bikes[0];
 					return (object)J("UserId", u.Id, "UserName", u.Username, "Score", kv.Value.Score, "Rank", i + 1,
-						"ProfilePic", u.ProfilePicture, "BikeImage", Img("bike_" + bike.BikeId),
+						"ProfilePic", u.ProfilePicture, "BikeImage", bike.Row.ImageUrl,
 						"BikeStatsCurrent", bike.Levels.Sum().ToString(), "BikeStatsTotal", bike.Row.StatMax.Sum().ToString());
 				}).ToList();
 			});
@@ -177,11 +177,12 @@ namespace GameServer
 			d["userId"] = u.Id;
 			d["username"] = u.Username;
 			d["profilePicture"] = u.ProfilePicture;
+			d["profile_picture"] = u.ProfilePicture;
 			d["score"] = e.Score;
 			d["rank"] = rank;
 			d["userBikeId"] = e.UserBikeId;
 			d["bikeId"] = e.BikeId;
-			for (int s = 0; s < StatKeys.Length; s++) d[new[] { "speed", "acceleration", "handling", "personalTrainer", "generalManager", "headMechanic", "publicist" }[s]] = bike.Levels[s];
+			for (int s = 0; s < RankStatKeys.Length; s++) d[RankStatKeys[s]] = bike.Levels[s];
 			return d;
 		}
 	}
