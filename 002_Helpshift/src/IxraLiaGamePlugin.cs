@@ -45,7 +45,7 @@ public class IxraLiaGamePlugin : MonoBehaviour
 
 	// Track: four corners on a closed loop of trackLength metres; the start line is at 0.
 	public float trackLength = 2400f;
-	public float[] brakeMarkers = new float[] { 400f, 1000f, 1600f, 2200f };
+	public float[] brakeMarkers = new float[] { 450f, 1050f, 1650f, 2250f };
 	public float[] accelMarkers = new float[] { 550f, 1150f, 1750f, 2350f };
 
 	public const float kTopSpeed = 75f;		// m/s on the straights
@@ -53,6 +53,7 @@ public class IxraLiaGamePlugin : MonoBehaviour
 	const float kAccelRate = 8f;
 	const float kBrakeRate = 20f;
 	const float kCoastRate = 3f;
+	const float kBrakeSpeed = 20f;
 	const float kGridSpacing = 8f;
 
 	/// <summary>Set by IxraLiaGameplay on the green light; until then the grid stands still.</summary>
@@ -136,8 +137,9 @@ public class IxraLiaGamePlugin : MonoBehaviour
 
 			if (i == 0)
 			{
+				// The brakes bring the bike down to corner pace (72 km/h), not to a stop.
 				if (playerBrake)
-					speed -= kBrakeRate * (1f + 0.5f * IxraLiaGameplay.gBrakingUpgrade) * dt;
+					speed = Mathf.Min(speed, Mathf.Max(kBrakeSpeed, speed - kBrakeRate * (1f + 0.5f * IxraLiaGameplay.gBrakingUpgrade) * dt));
 				else if (playerAccelerate)
 					speed += kAccelRate * (1f + 0.5f * IxraLiaGameplay.gAccelUpgrade) * dt;
 				else
@@ -211,7 +213,7 @@ public class IxraLiaGamePlugin : MonoBehaviour
 	/// <summary>True between a corner's brake marker and its accelerate marker.</summary>
 	public bool IsInBrakeZone(float distance)
 	{
-		float s = Mathf.Repeat(distance, trackLength);
+		float s = Wrap(distance);
 		for (int c = 0; c < brakeMarkers.Length; c++)
 		{
 			if (s >= brakeMarkers[c] && s < accelMarkers[c])
@@ -220,10 +222,17 @@ public class IxraLiaGamePlugin : MonoBehaviour
 		return false;
 	}
 
+	/// <summary>Where a distance falls within the lap, 0 to trackLength.</summary>
+	public float Wrap(float distance)
+	{
+		float s = distance % trackLength;
+		return (s < 0f) ? s + trackLength : s;
+	}
+
 	/// <summary>Metres from a distance to the next marker of the list ahead.</summary>
 	public float DistanceToNext(float[] markers, float distance)
 	{
-		float s = Mathf.Repeat(distance, trackLength);
+		float s = Wrap(distance);
 		float best = float.MaxValue;
 		for (int c = 0; c < markers.Length; c++)
 		{
@@ -255,8 +264,9 @@ public class IxraLiaGamePlugin : MonoBehaviour
 			for (int j = 0; j < count; j++)
 				gEngineAudioClip[j] = Resources.Load<AudioClip>("EngineAudio/engine" + j);
 		}
-		engineAudio = new EngineAudioManager();
-		engineAudio.SetupAudio(gEngineAudioClip);
+		EngineAudioManager audio = new EngineAudioManager();
+		audio.SetupAudio(gEngineAudioClip);
+		engineAudio = audio;
 	}
 
 	/// <summary>

@@ -56,7 +56,7 @@ public class IxraLiaGameplay : MonoBehaviour
 	public float gSteerMultiplier = 3.5f;
 
 	public const float kStartTime = 20f;
-	public const float kTimeExtension = 12f;
+	public const float kTimeExtension = 15f;
 	public const float kContinueTime = 10f;
 	public const float kPassMeterTime = 2f;
 	/// <summary>A press further than this (seconds) from its marker is not timed at all.</summary>
@@ -195,9 +195,9 @@ public class IxraLiaGameplay : MonoBehaviour
 
 		UpdatePassing(dt);
 
-		int speed = (int)(plugin.vehicleSpeed[0] * 3.6f);
-		if (speed > gMaxSpeed)
-			gMaxSpeed = speed;
+		int kmh = (int)(plugin.vehicleSpeed[0] * 3.6f);
+		if (kmh > gMaxSpeed)
+			gMaxSpeed = kmh;
 
 		if (gEnableFTUE && !brakeLessonStarted && MarkerBillboard.BrakeMarkerDistance < 20f)
 		{
@@ -225,7 +225,7 @@ public class IxraLiaGameplay : MonoBehaviour
 		float behind = plugin.trackLength - plugin.DistanceToNext(markers, plugin.vehicleDistance[0]);
 		for (int c = 0; c < markers.Length; c++)
 		{
-			float d = Mathf.Repeat(plugin.vehicleDistance[0], plugin.trackLength) - markers[c];
+			float d = plugin.Wrap(plugin.vehicleDistance[0]) - markers[c];
 			if (d >= 0f && d < behind)
 				behind = d;
 		}
@@ -333,6 +333,7 @@ public class IxraLiaGameplay : MonoBehaviour
 	/// </summary>
 	void UpdatePassing(float dt)
 	{
+		UpdatePlayerGameState();
 		if (gPlayerGameState.mStanding == gPlayerGameState.mOfficialPosition)
 		{
 			gPlayerGameState.mShowPassingMeter = false;

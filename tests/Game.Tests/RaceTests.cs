@@ -1,0 +1,183 @@
+using UnityEngine;
+using Xunit;
+
+// The race is built as the host builds it: the simulation and the rules on one object, the two
+// buttons that NGUI presses, and the finish line banner.
+public class RaceTests
+{
+	static IxraLiaGameplay NewRace()
+	{
+		Engine.Reset();
+		PlayerPrefs.SetInt("PlayerFTUE", 1);
+		IxraLiaGamePlugin.gPauseSimulation = false;
+		GameObject race = new GameObject("Race");
+		race.AddComponent<IxraLiaGamePlugin>();
+		return race.AddComponent<IxraLiaGameplay>();
+	}
+
+	static void RunToGreenLight(IxraLiaGameplay race)
+	{
+		race.OnAccelerateButtonDown();
+		while (race.gCheckpointTimer < 0f)
+			Engine.Frame();
+	}
+
+	static float Step()
+	{
+		return IxraLiaGamePlugin.Instance.vehicleSpeed[0] * Engine.FixedStep;
+	}
+
+	/// <summary>Runs frames until the player is within one frame of the next marker of a kind.</summary>
+	static void RunToMarker(bool brake)
+	{
+		while ((brake ? MarkerBillboard.BrakeMarkerDistance : MarkerBillboard.AccelMarkerDistance) > Step())
+			Engine.Frame();
+	}
+
+	[Fact]
+	public void Accelerating_and_braking_at_the_markers_finishes_the_laps_with_a_score()
+	{
+		IxraLiaGameplay race = NewRace();
+		GameObject accel = new GameObject("AccelerateButton");
+		accel.AddComponent<AccelerateButtonController>();
+		GameObject brake = new GameObject("BrakeButton");
+		brake.AddComponent<BrakeButtonController>();
+		FinishLineController finishLine = new GameObject("FinishLine").AddComponent<FinishLineController>();
+		accel.SendMessage("OnPress", true);
+		brake.SendMessage("OnPress", true);
+		Engine.Frame();
+		// The brake goes at the green light, then each marker gets its button.
+		while (race.gCheckpointTimer < 0f)
+			Engine.Frame();
+		brake.SendMessage("OnPress", false);
+
+		for (int frames = 0; frames < 30 * 400 && race.gPlayerGameState.mCurrentLap <= race.gMaxLaps; frames++)
+		{
+			if (MarkerBillboard.BrakeMarkerDistance <= Step() && race.gAccelButtonPressed)
+			{
+				accel.SendMessage("OnPress", false);
+				brake.SendMessage("OnPress", true);
+			}
+			else if (MarkerBillboard.AccelMarkerDistance <= Step() && race.gBrakeButtonPressed)
+			{
+				brake.SendMessage("OnPress", false);
+				accel.SendMessage("OnPress", true);
+			}
+			Engine.Frame();
+		}
+
+		Assert.Equal(race.gMaxLaps + 1, race.gPlayerGameState.mCurrentLap);
+		Assert.True(race.gCheckpointTimer > 0f);
+		Assert.Equal(race.gMaxLaps * 8, race.gMaxPerfects);
+		// Letting the brake go at the green light was a perfect start.
+		Assert.Equal(race.gMaxPerfects + 1, race.gMaxCombo);
+		Assert.True(race.gGameScore > race.gMaxPerfects * race.gPlayerSettings.pointsForPerfect);
+		Assert.Equal(race.gPlayerGameState.mOfficialPosition.ToString(), finishLine.finalPosLAbel.text);
+	}
+
+	[Fact]
+	public void A_brake_inside_the_perfect_threshold_is_a_perfect_and_extends_the_combo()
+	{
+		IxraLiaGameplay race = NewRace();
+		RunToGreenLight(race);
+		RunToMarker(true);
+		int score = race.gGameScore;
+
+		race.OnAccelerateButtonRelease();
+		race.OnBrakeButtonDown();
+
+		Assert.Equal(1, race.gMaxPerfects);
+		Assert.Equal(1, race.gGameCombo);
+		Assert.Equal(score + (int)(race.gPlayerSettings.pointsForPerfect * race.gGameScoreMultiplier), race.gGameScore);
+	}
+
+	[Fact]
+	public void A_miss_ends_the_combo()
+	{
+		IxraLiaGameplay race = NewRace();
+		RunToGreenLight(race);
+		RunToMarker(true);
+		race.OnAccelerateButtonRelease();
+		race.OnBrakeButtonDown();
+		Assert.Equal(1, race.gGameCombo);
+
+		// The throttle half a second before its marker is outside the timing window.
+		while (MarkerBillboard.AccelMarkerDistance > IxraLiaGamePlugin.Instance.vehicleSpeed[0] * 0.5f)
+			Engine.Frame();
+		race.OnBrakeButtonRelease();
+		race.OnAccelerateButtonDown();
+
+		Assert.Equal(0, race.gGameCombo);
+		Assert.Equal(1f, race.gGameScoreMultiplier);
+	}
+
+	[Fact]
+	public void A_marker_passed_without_its_press_ends_the_combo()
+	{
+		IxraLiaGameplay race = NewRace();
+		RunToGreenLight(race);
+		RunToMarker(true);
+		race.OnAccelerateButtonRelease();
+		race.OnBrakeButtonDown();
+
+		Engine.Run(IxraLiaGameplay.kTimingWindow + 3f);
+
+		Assert.Equal(0, race.gGameCombo);
+	}
+
+	[Fact]
+	public void The_checkpoint_timer_running_out_stops_the_race()
+	{
+		IxraLiaGameplay race = NewRace();
+		RunToGreenLight(race);
+		race.OnAccelerateButtonRelease();
+
+		Engine.Run(IxraLiaGameplay.kStartTime + 1f);
+		float distance = IxraLiaGamePlugin.Instance.vehicleDistance[0];
+		race.OnAccelerateButtonDown();
+		Engine.Run(2f);
+
+		Assert.True(IxraLiaGamePlugin.gPauseSimulation);
+		Assert.Equal(0f, race.gCheckpointTimer);
+		Assert.Equal(distance, IxraLiaGamePlugin.Instance.vehicleDistance[0]);
+	}
+
+	[Fact]
+	public void A_continue_after_time_up_gives_ten_seconds_more()
+	{
+		IxraLiaGameplay race = NewRace();
+		RunToGreenLight(race);
+		race.OnAccelerateButtonRelease();
+		Engine.Run(IxraLiaGameplay.kStartTime + 1f);
+		float distance = IxraLiaGamePlugin.Instance.vehicleDistance[0];
+
+		race.OnContinueButtonClicked();
+		race.OnAccelerateButtonDown();
+		Engine.Run(1f);
+
+		Assert.False(IxraLiaGamePlugin.gPauseSimulation);
+		Assert.True(race.gPurchasedContinue);
+		Assert.InRange(race.gCheckpointTimer, IxraLiaGameplay.kContinueTime - 1.1f, IxraLiaGameplay.kContinueTime - 0.9f);
+		Assert.True(IxraLiaGamePlugin.Instance.vehicleDistance[0] > distance);
+	}
+
+	[Fact]
+	public void Passing_a_rider_counts_once_the_passing_meter_has_run_down()
+	{
+		IxraLiaGameplay race = NewRace();
+		RunToGreenLight(race);
+		int start = race.gPlayerGameState.mOfficialPosition;
+		while (race.gPlayerGameState.mStanding == start)
+			Engine.Frame();
+
+		Assert.True(race.gPlayerGameState.mShowPassingMeter);
+		Assert.Equal(start, race.gPlayerGameState.mOfficialPosition);
+		Assert.Equal(0, race.gMaxPassing);
+
+		Engine.Run(IxraLiaGameplay.kPassMeterTime + 0.1f);
+
+		Assert.True(race.gPlayerGameState.mOfficialPosition < start);
+		Assert.Equal(start - race.gPlayerGameState.mOfficialPosition, race.gMaxPassing);
+		Assert.Equal(10 * race.gMaxPassing, race.gCoinCount);
+	}
+}
