@@ -87,6 +87,7 @@ public class IxraLiaGameplay : MonoBehaviour
 		gPlayerSettings.pointsForPerfect = 100;
 		gPlayerSettings.otherEnableSettings = new int[2];
 		gPerfectScore = gPlayerSettings.pointsForPerfect;
+		gPlayerGameState.mPassingMeterValue = 1f;
 		// The tutorial runs until a race has recorded "PlayerFTUE".
 		gEnableFTUE = PlayerPrefs.GetInt("PlayerFTUE", 0) == 0;
 	}
@@ -199,7 +200,9 @@ public class IxraLiaGameplay : MonoBehaviour
 		if (kmh > gMaxSpeed)
 			gMaxSpeed = kmh;
 
-		if (gEnableFTUE && !brakeLessonStarted && MarkerBillboard.BrakeMarkerDistance < 20f)
+		// The tutorial's brake lesson stops the race one frame before the first brake marker, so that
+		// the press it asks for is on time.
+		if (gEnableFTUE && !brakeLessonStarted && MarkerBillboard.BrakeMarkerDistance <= plugin.vehicleSpeed[0] * dt)
 		{
 			brakeLessonStarted = true;
 			FTUEBrakeThrottle lesson = FindObjectOfType<FTUEBrakeThrottle>();
