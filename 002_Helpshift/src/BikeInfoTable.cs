@@ -109,3 +109,48 @@ public class Images : Singleton<Images>
         return tex;
     }
 }
+
+/// <summary>
+/// One row of the bike catalogue in BikeTables.items. A class, so a price read from the server can
+/// be written into the row in place.
+/// </summary>
+public class BikeInfoTable
+{
+    public int id;
+    public string name;
+    public string brand;
+    public string category;
+    public string team_name;
+    public string team_logo;
+    public string image_url;
+    public string first_name;
+    public string last_name;
+    public string rider_image_url;
+    public int number;
+    public string country;
+    public string flag_image_url;
+    public string abbreviation;
+    public string bike_prefab;
+    public int rider_gloss;
+    public int bike_gloss;
+    public int rider_pant_leg_in;
+    public string rider_texture;
+
+    public int Coins;
+    public int Diamonds;
+    public int USD_cents;
+
+    public int speed, speed_max;
+    public int acceleration, acceleration_max;
+    public int handling, handling_max;
+    public int personal_trainer, personal_trainer_max;
+    public int general_manager, general_manager_max;
+    public int head_mechanic, head_mechanic_max;
+    public int publicist, publicist_max;
+
+    public int coinsEconomy;
+    public int diaEconomy;
+    public int sortOrder;
+    public int discountDiamonds;
+    public int discountDiaEconomy;
+}

@@ -1,0 +1,10 @@
+/// <summary>
+/// Type of an analytics event parameter's value.
+/// </summary>
+public enum DDNAParamType
+{
+	STRING,
+	BOOL,
+	INT,
+	FLOAT
+}

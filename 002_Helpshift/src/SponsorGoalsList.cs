@@ -1,0 +1,24 @@
+using System;
+using System.Collections.Generic;
+
+/// <summary>
+/// One payment goal of a sponsor: "id" (1 is the daily payment), "name", "amount",
+/// "currency_type" (1 coins, 2 diamonds) and "frequency". Missing keys leave the defaults.
+/// </summary>
+public class SponsorGoalsList
+{
+	public int id;
+	public string name;
+	public int amount;
+	public int currencyType;
+	public int frequency;
+
+	public SponsorGoalsList(Dictionary<string, object> dict)
+	{
+		if (dict.ContainsKey("id")) id = Convert.ToInt32(dict["id"]);
+		if (dict.ContainsKey("name")) name = dict["name"].ToString();
+		if (dict.ContainsKey("amount")) amount = Convert.ToInt32(dict["amount"]);
+		if (dict.ContainsKey("currency_type")) currencyType = Convert.ToInt32(dict["currency_type"]);
+		if (dict.ContainsKey("frequency")) frequency = Convert.ToInt32(dict["frequency"]);
+	}
+}
