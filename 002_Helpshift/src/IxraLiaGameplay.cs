@@ -56,7 +56,7 @@ public class IxraLiaGameplay : MonoBehaviour
 	public float gSteerMultiplier = 3.5f;
 
 	public const float kStartTime = 20f;
-	public const float kTimeExtension = 12f;
+	public const float kTimeExtension = 15f;
 	public const float kContinueTime = 10f;
 	public const float kPassMeterTime = 2f;
 	/// <summary>A press further than this (seconds) from its marker is not timed at all.</summary>
@@ -87,6 +87,7 @@ public class IxraLiaGameplay : MonoBehaviour
 		gPlayerSettings.pointsForPerfect = 100;
 		gPlayerSettings.otherEnableSettings = new int[2];
 		gPerfectScore = gPlayerSettings.pointsForPerfect;
+		gPlayerGameState.mPassingMeterValue = 1f;
 		// The tutorial runs until a race has recorded "PlayerFTUE".
 		gEnableFTUE = PlayerPrefs.GetInt("PlayerFTUE", 0) == 0;
 	}
@@ -195,11 +196,13 @@ public class IxraLiaGameplay : MonoBehaviour
 
 		UpdatePassing(dt);
 
-		int speed = (int)(plugin.vehicleSpeed[0] * 3.6f);
-		if (speed > gMaxSpeed)
-			gMaxSpeed = speed;
+		int kmh = (int)(plugin.vehicleSpeed[0] * 3.6f);
+		if (kmh > gMaxSpeed)
+			gMaxSpeed = kmh;
 
-		if (gEnableFTUE && !brakeLessonStarted && MarkerBillboard.BrakeMarkerDistance < 20f)
+		// The tutorial's brake lesson stops the race one frame before the first brake marker, so that
+		// the press it asks for is on time.
+		if (gEnableFTUE && !brakeLessonStarted && MarkerBillboard.BrakeMarkerDistance <= plugin.vehicleSpeed[0] * dt)
 		{
 			brakeLessonStarted = true;
 			FTUEBrakeThrottle lesson = FindObjectOfType<FTUEBrakeThrottle>();
@@ -225,7 +228,7 @@ public class IxraLiaGameplay : MonoBehaviour
 		float behind = plugin.trackLength - plugin.DistanceToNext(markers, plugin.vehicleDistance[0]);
 		for (int c = 0; c < markers.Length; c++)
 		{
-			float d = Mathf.Repeat(plugin.vehicleDistance[0], plugin.trackLength) - markers[c];
+			float d = plugin.Wrap(plugin.vehicleDistance[0]) - markers[c];
 			if (d >= 0f && d < behind)
 				behind = d;
 		}
@@ -333,6 +336,7 @@ public class IxraLiaGameplay : MonoBehaviour
 	/// </summary>
 	void UpdatePassing(float dt)
 	{
+		UpdatePlayerGameState();
 		if (gPlayerGameState.mStanding == gPlayerGameState.mOfficialPosition)
 		{
 			gPlayerGameState.mShowPassingMeter = false;
