@@ -7,6 +7,7 @@
 using System;
 using System.Globalization;
 using System.Reflection;
+using System.Threading;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 
@@ -18,7 +19,7 @@ namespace Host
 		{
 			Scenes.Install();
 			SceneManager.LoadScene("Start");
-			Engine.Run(0.5f);
+			Wait(0.5f);
 			string line;
 			while ((line = Console.ReadLine()) != null)
 			{
@@ -37,7 +38,7 @@ namespace Host
 				case "quit":
 					return false;
 				case "wait":
-					Engine.Run(parts.Length > 1 ? float.Parse(parts[1], CultureInfo.InvariantCulture) : 1f);
+					Wait(parts.Length > 1 ? float.Parse(parts[1], CultureInfo.InvariantCulture) : 1f);
 					break;
 				case "screen":
 					Console.Write(Scenes.Describe());
@@ -52,6 +53,16 @@ namespace Host
 					break;
 			}
 			return true;
+		}
+
+		/// <summary>Runs the frames of that much game time, giving the requests in flight a moment of real time each frame.</summary>
+		public static void Wait(float seconds)
+		{
+			for (float t = 0f; t < seconds; t += Engine.FixedStep)
+			{
+				Engine.Frame();
+				Thread.Sleep(2);
+			}
 		}
 
 		static void Send(string objectName, string method, string argument)

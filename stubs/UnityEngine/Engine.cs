@@ -255,7 +255,8 @@ namespace UnityEngine
 		}
 
 		// What a scene would wire: null serialized fields of engine/NGUI component or GameObject type get a blank child
-		// (named after the field) carrying it; arrays and lists start empty. Bounded to two levels of children.
+		// (named after the field) carrying it; arrays and lists start empty, strings and [Serializable] classes as the
+		// serializer makes them. Bounded to two levels of children.
 		internal static void AutoFill(Component c, int depth)
 		{
 			foreach (FieldInfo f in ScriptFields(c.GetType()))
@@ -264,6 +265,9 @@ namespace UnityEngine
 				Type ft = f.FieldType;
 				if (ft.IsArray) f.SetValue(c, Array.CreateInstance(ft.GetElementType(), 0));
 				else if (ft.IsGenericType && ft.GetGenericTypeDefinition() == typeof(List<>)) f.SetValue(c, Activator.CreateInstance(ft));
+				else if (ft == typeof(string)) f.SetValue(c, "");
+				else if (ft.IsClass && ft != typeof(object) && ft.IsSerializable && !typeof(Object).IsAssignableFrom(ft) && !typeof(Delegate).IsAssignableFrom(ft)
+					&& ft.GetConstructor(Type.EmptyTypes) != null) f.SetValue(c, Activator.CreateInstance(ft));
 				else if (depth >= 2) continue;
 				else if (ft == typeof(GameObject)) f.SetValue(c, NewChild(c.go, f.Name, depth + 1));
 				else if (typeof(Component).IsAssignableFrom(ft) && ft.Assembly == typeof(Component).Assembly && !ft.IsAbstract
