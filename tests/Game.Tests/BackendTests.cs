@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.IO;
 using System.Net;
 using System.Reflection;
 using System.Text;
@@ -142,5 +143,133 @@ public class BackendTests
 			Environment.SetEnvironmentVariable("GAME_BASE_URL", null);
 			listener.Stop();
 		}
+	}
+}
+
+/// <summary>
+/// Starts the game server stand-in on a free loopback port for a test class and points
+/// EnvironmentVariables at it (the environment variables are read on each request).
+/// </summary>
+public sealed class GameServerFixture : IDisposable
+{
+	readonly System.Diagnostics.Process process;
+	readonly string oldBase, oldTourn;
+
+	public GameServerFixture()
+	{
+		// The test assembly sits in tests/Game.Tests/bin/<configuration>/<framework>/.
+		DirectoryInfo dir = new DirectoryInfo(AppContext.BaseDirectory.TrimEnd(Path.DirectorySeparatorChar));
+		string dll = Path.Combine(dir.Parent.Parent.Parent.Parent.Parent.FullName, "stubs", "GameServer", "bin", dir.Parent.Name, dir.Name, "GameServer.dll");
+		System.Net.Sockets.TcpListener probe = new System.Net.Sockets.TcpListener(IPAddress.Loopback, 0);
+		probe.Start();
+		int port = ((IPEndPoint)probe.LocalEndpoint).Port;
+		probe.Stop();
+
+		System.Diagnostics.ProcessStartInfo start = new System.Diagnostics.ProcessStartInfo("dotnet");
+		start.ArgumentList.Add(dll);
+		start.ArgumentList.Add(port.ToString());
+		start.ArgumentList.Add("--exit-on-stdin-close");
+		start.RedirectStandardInput = true;
+		start.RedirectStandardOutput = true;
+		process = System.Diagnostics.Process.Start(start);
+		string line;
+		while ((line = process.StandardOutput.ReadLine()) != null && !line.StartsWith("listening on ")) { }
+		if (line == null) throw new InvalidOperationException("game server did not start: " + dll);
+
+		oldBase = Environment.GetEnvironmentVariable("GAME_BASE_URL");
+		oldTourn = Environment.GetEnvironmentVariable("GAME_TOURN_BASE_URL");
+		string url = line.Substring("listening on ".Length).Trim();
+		Environment.SetEnvironmentVariable("GAME_BASE_URL", url);
+		Environment.SetEnvironmentVariable("GAME_TOURN_BASE_URL", url);
+	}
+
+	public void Dispose()
+	{
+		Environment.SetEnvironmentVariable("GAME_BASE_URL", oldBase);
+		Environment.SetEnvironmentVariable("GAME_TOURN_BASE_URL", oldTourn);
+		process.StandardInput.Close();
+		if (!process.WaitForExit(5000)) process.Kill();
+		process.Dispose();
+	}
+}
+
+/// <summary>
+/// The backend jobs through Endpoints and its controllers, against the game server stand-in.
+/// </summary>
+public class BackendServerTests : IClassFixture<GameServerFixture>
+{
+	static readonly Type[] managers = { typeof(Game), typeof(Player), typeof(Menu), typeof(Audio), typeof(Bikes), typeof(Store),
+		typeof(SocialFeats), typeof(Tournament), typeof(IAP) };
+	static readonly string[] endpointFields = { "userEndpoint", "challengeEndpoint", "socialEndpoint", "tournamentEndpoint", "bikeEndpoint", "economyEndpoint", "fwcEndpoint", "ranksEndpoint" };
+	static readonly Type[] controllerTypes = { typeof(UserEndpointController), typeof(ChallengeEndpointController), typeof(SocialEndpointController),
+		typeof(TournamentEndpointController), typeof(BikeEndpointController), typeof(EconomyEndpointController), typeof(FwcEndpointController), typeof(RanksEndpointController) };
+
+	/// <summary>
+	/// The Start scene's managers and Endpoints with its eight controllers, as the host builds them.
+	/// </summary>
+	static Endpoints Build()
+	{
+		Engine.Reset();
+		Engine.SceneBuilder = delegate(string scene) { throw new InvalidOperationException("scene " + scene + " reloaded: a request failed"); };
+		GameObject root = new GameObject("Game");
+		root.SetActive(false);
+		foreach (Type t in managers)
+		{
+			GameObject go = new GameObject(t.Name);
+			go.transform.SetParent(root.transform, false);
+			go.AddComponent(t);
+		}
+		GameObject endpointsObject = new GameObject("Endpoints");
+		endpointsObject.transform.SetParent(root.transform, false);
+		Component[] controllers = new Component[8];
+		for (int i = 0; i < 8; i++)
+		{
+			GameObject go = new GameObject(controllerTypes[i].Name);
+			go.transform.SetParent(endpointsObject.transform, false);
+			controllers[i] = go.AddComponent(controllerTypes[i]);
+			typeof(EndpointController).GetField("settingName", BindingFlags.NonPublic | BindingFlags.Instance)
+				.SetValue(controllers[i], controllerTypes[i].Name.Replace("Controller", "Settings"));
+		}
+		Endpoints endpoints = endpointsObject.AddComponent<Endpoints>();
+		for (int i = 0; i < 8; i++)
+			typeof(Endpoints).GetField(endpointFields[i], BindingFlags.NonPublic | BindingFlags.Instance).SetValue(endpoints, controllers[i]);
+		root.SetActive(true);
+		return endpoints;
+	}
+
+	/// <summary>Runs frames, with real waits for the HTTP answers, until done or 10 s of game time.</summary>
+	static void RunUntil(Func<bool> done)
+	{
+		for (float t = 0; t < 10 && !done(); t += Engine.FixedStep)
+		{
+			Engine.Frame();
+			Thread.Sleep(2);
+		}
+		Assert.True(done(), "no answer within 10 s of game time");
+	}
+
+	/// <summary>The start-up chain as the game runs it; the tests below begin from a signed-in player.</summary>
+	static Endpoints StartUp()
+	{
+		Endpoints endpoints = Build();
+		endpoints.InitializeGUID();
+		RunUntil(() => Game.Instance.hasInitialized);
+		return endpoints;
+	}
+
+	[Fact]
+	public void StartUpChain_SignsInAnonymously_AndLoadsPlayerAndBikes()
+	{
+		StartUp();
+
+		Player player = Player.Instance;
+		Assert.False(string.IsNullOrEmpty(player.AccessToken));
+		Assert.False(string.IsNullOrEmpty(player.UserInfo.username));
+		Assert.True(player.PlayerCoins > 0);
+		Assert.True(player.PlayerDiamond >= 0);
+		Bikes bikes = Singleton<Bikes>.Instance;
+		Assert.NotEmpty(bikes.ownedBikes);
+		Assert.NotNull(bikes.equippedBike);
+		Assert.Contains(bikes.ownedBikes, b => b.ID == bikes.equippedBike.ID);
 	}
 }
