@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 using System.Net;
 using System.Reflection;
 using System.Text;
@@ -271,5 +272,49 @@ public class BackendServerTests : IClassFixture<GameServerFixture>
 		Assert.NotEmpty(bikes.ownedBikes);
 		Assert.NotNull(bikes.equippedBike);
 		Assert.Contains(bikes.ownedBikes, b => b.ID == bikes.equippedBike.ID);
+	}
+
+	[Fact]
+	public void UpgradeWithCoins_PaysAndRaisesTheStat_AndABikeBeyondTheBalanceIsRefused()
+	{
+		Endpoints endpoints = StartUp();
+		Player player = Player.Instance;
+		bool listed = false;
+		endpoints.UpgradeList(() => listed = true);
+		RunUntil(() => listed);
+		int level = Singleton<Bikes>.Instance.equippedBike.Acceleration;
+		StatCode price = Singleton<Store>.Instance.upgradeStat.Find(o => o.statName == "acceleration").RetrieveStatCode(level);
+		int coins = player.PlayerCoins;
+
+		string boughtKey = null;
+		int boughtLevel = 0;
+		endpoints.PurchaseUpgrade("acceleration", price.currency, price.amount, (key, value) => { boughtKey = key; boughtLevel = value; });
+		RunUntil(() => boughtKey != null);
+
+		Assert.Equal("acceleration", boughtKey);
+		Assert.Equal(level + 1, boughtLevel);
+		Assert.Equal(coins - price.amount, player.PlayerCoins);
+
+		// An open bike costs more coins than are left: the server refuses, the error popup shows its
+		// text, and nothing changes.
+		BikeInfoTable open = BikeTables.items.First(o => o.category == "Open" && o.Coins > player.PlayerCoins);
+		string shown = null;
+		Menu.UpdateError onError = (header, msg, xCallback, btn, isShowButton, id) => shown = msg;
+		Menu.updateError += onError;
+		try
+		{
+			bool bought = false;
+			coins = player.PlayerCoins;
+			endpoints.PurchaseBike(open.id, open.coinsEconomy, "Coins", () => bought = true);
+			RunUntil(() => shown != null);
+			Assert.Contains("coins", shown);
+			Assert.False(bought);
+		}
+		finally
+		{
+			Menu.updateError -= onError;
+		}
+		Assert.Equal(coins, player.PlayerCoins);
+		Assert.DoesNotContain(Singleton<Bikes>.Instance.ownedBikes, b => b.ID == open.id);
 	}
 }
