@@ -253,6 +253,8 @@ public class BackendServerTests : IClassFixture<GameServerFixture>
 	static Endpoints StartUp()
 	{
 		Endpoints endpoints = Build();
+		// A new account each time: the guid kept from an earlier run would sign in again.
+		SecurePrefs.DeleteKey("guid");
 		endpoints.InitializeGUID();
 		RunUntil(() => Game.Instance.hasInitialized);
 		return endpoints;
@@ -316,5 +318,26 @@ public class BackendServerTests : IClassFixture<GameServerFixture>
 		}
 		Assert.Equal(coins, player.PlayerCoins);
 		Assert.DoesNotContain(Singleton<Bikes>.Instance.ownedBikes, b => b.ID == open.id);
+	}
+
+	[Fact]
+	public void HourlyReward_PaysOnce()
+	{
+		Endpoints endpoints = StartUp();
+		Player player = Player.Instance;
+		int coins = player.PlayerCoins;
+		string next = null;
+
+		endpoints.GetHourlyReward((current, nextTime) => next = nextTime);
+		RunUntil(() => next != null);
+		int paid = player.PlayerCoins;
+		Assert.True(paid > coins);
+
+		// Asked again at once: the same callback hears the refusal with the time it opens again.
+		next = null;
+		endpoints.GetHourlyReward((current, nextTime) => next = nextTime);
+		RunUntil(() => next != null);
+		Assert.NotEqual(string.Empty, next);
+		Assert.Equal(paid, player.PlayerCoins);
 	}
 }
