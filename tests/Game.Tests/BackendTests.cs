@@ -340,4 +340,34 @@ public class BackendServerTests : IClassFixture<GameServerFixture>
 		Assert.NotEqual(string.Empty, next);
 		Assert.Equal(paid, player.PlayerCoins);
 	}
+
+	[Fact]
+	public void InboxMessage_SentToAPlayer_AppearsInTheirList()
+	{
+		StartUp();
+		int receiverId = Player.Instance.UserInfo.id;
+		string receiverToken = Player.Instance.AccessToken;
+
+		// A second player writes to the first.
+		Endpoints endpoints = StartUp();
+		SocialFeats social = Singleton<SocialFeats>.Instance;
+		social.inboxMessage.userId = receiverId;
+		social.inboxMessage.messageTypeId = InboxMessageType.Normal;
+		social.inboxWriteMessage = "See you at the track";
+		bool sent = false;
+		endpoints.SendInboxMessage(() => sent = true);
+		RunUntil(() => sent);
+		string senderName = Player.Instance.UserInfo.username;
+
+		// The first player signs in again and lists the inbox.
+		Player.Instance.AccessToken = receiverToken;
+		bool listed = false;
+		endpoints.GetInboxList(() => listed = true);
+		RunUntil(() => listed);
+
+		MessageList message = social.inboxList.Find(m => m.message == "See you at the track");
+		Assert.NotNull(message);
+		Assert.Equal(senderName, message.username);
+		Assert.False(message.isRead);
+	}
 }
