@@ -204,6 +204,7 @@ public class BackendServerTests : IClassFixture<GameServerFixture>
 	static readonly string[] endpointFields = { "userEndpoint", "challengeEndpoint", "socialEndpoint", "tournamentEndpoint", "bikeEndpoint", "economyEndpoint", "fwcEndpoint", "ranksEndpoint" };
 	static readonly Type[] controllerTypes = { typeof(UserEndpointController), typeof(ChallengeEndpointController), typeof(SocialEndpointController),
 		typeof(TournamentEndpointController), typeof(BikeEndpointController), typeof(EconomyEndpointController), typeof(FwcEndpointController), typeof(RanksEndpointController) };
+	static string reloaded;
 
 	/// <summary>
 	/// The Start scene's managers and Endpoints with its eight controllers, as the host builds them.
@@ -211,7 +212,9 @@ public class BackendServerTests : IClassFixture<GameServerFixture>
 	static Endpoints Build()
 	{
 		Engine.Reset();
-		Engine.SceneBuilder = delegate(string scene) { throw new InvalidOperationException("scene " + scene + " reloaded: a request failed"); };
+		// Endpoints.FailedLoad reloads the Start scene.
+		reloaded = null;
+		Engine.SceneBuilder = delegate(string scene) { reloaded = scene; };
 		GameObject root = new GameObject("Game");
 		root.SetActive(false);
 		foreach (Type t in managers)
@@ -238,14 +241,15 @@ public class BackendServerTests : IClassFixture<GameServerFixture>
 		return endpoints;
 	}
 
-	/// <summary>Runs frames, with real waits for the HTTP answers, until done or 10 s of game time.</summary>
+	/// <summary>Runs frames, with real waits for the HTTP answers (up to 6 s), until done or 10 s of game time.</summary>
 	static void RunUntil(Func<bool> done)
 	{
-		for (float t = 0; t < 10 && !done(); t += Engine.FixedStep)
+		for (float t = 0; t < 10 && !done() && reloaded == null; t += Engine.FixedStep)
 		{
 			Engine.Frame();
-			Thread.Sleep(2);
+			Thread.Sleep(20);
 		}
+		Assert.True(reloaded == null, "a request failed: scene " + reloaded + " reloaded");
 		Assert.True(done(), "no answer within 10 s of game time");
 	}
 
