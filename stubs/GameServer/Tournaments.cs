@@ -162,7 +162,8 @@ namespace GameServer
 				"timestamp", Instance(t) + "|" + Time(t.Start) + "|" + Time(t.End) + "|" + Time(t.End) + "|" + Time(now),
 				"desc", "1|" + t.Name, "excl", "", "countryWhiteList", "ALL",
 				"prize1", "1|1|Coins|" + t.PrizeCoins + "|", "prize2", "1|2|Coins|" + t.PrizeCoins / 2 + "|", "prize3", "1|3|Coins|" + t.PrizeCoins / 4 + "|",
-				"configs", string.Join("|", Enumerable.Repeat("0", 22)),
+				// No limits: the client limits the division only when field 20 >= field 21.
+				"configs", string.Join("|", Enumerable.Repeat("0", 21)) + "|1",
 				"entry_cost", t.Fee, "entry_currency", t.FeeCurrency, "laps", t.Laps, "sort_order", t.Id, "num_entrants", t.Entries.Count,
 				"start_date", Time(t.Start), "end_date", Time(t.End), "current_date", Time(now));
 		}

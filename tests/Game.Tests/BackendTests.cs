@@ -278,6 +278,7 @@ public class BackendServerTests : IClassFixture<GameServerFixture>
 		Assert.NotEmpty(bikes.ownedBikes);
 		Assert.NotNull(bikes.equippedBike);
 		Assert.Contains(bikes.ownedBikes, b => b.ID == bikes.equippedBike.ID);
+		Assert.NotEmpty(Singleton<Tournament>.Instance.tournaments);
 	}
 
 	[Fact]
