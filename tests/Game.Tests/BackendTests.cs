@@ -1,5 +1,7 @@
 using System;
 using System.Collections.Generic;
+using System.IO;
+using System.Linq;
 using System.Net;
 using System.Reflection;
 using System.Text;
@@ -142,5 +144,122 @@ public class BackendTests
 			Environment.SetEnvironmentVariable("GAME_BASE_URL", null);
 			listener.Stop();
 		}
+	}
+}
+
+/// <summary>
+/// The backend jobs through Endpoints and its controllers as the host joins them, against the game server stand-in.
+/// </summary>
+public class BackendServerTests
+{
+	/// <summary>Runs frames, with real waits for the HTTP answers, until done or 10 s of game time.</summary>
+	static void RunUntil(Func<bool> done)
+	{
+		for (float t = 0; t < 10 && !done(); t += Engine.FixedStep)
+			Host.Program.Wait(Engine.FixedStep);
+		Assert.True(done(), "no answer within 10 s of game time");
+	}
+
+	/// <summary>A new player signed in through the start-up chain.</summary>
+	static Endpoints StartUp()
+	{
+		new Play();
+		RunUntil(() => Game.Instance.hasInitialized);
+		return Singleton<Endpoints>.Instance;
+	}
+
+	[Fact]
+	public void UpgradeWithCoins_PaysAndRaisesTheStat_AndABikeBeyondTheBalanceIsRefused()
+	{
+		Endpoints endpoints = StartUp();
+		Player player = Player.Instance;
+		bool listed = false;
+		endpoints.UpgradeList(() => listed = true);
+		RunUntil(() => listed);
+		int level = Singleton<Bikes>.Instance.equippedBike.Acceleration;
+		StatCode price = Singleton<Store>.Instance.upgradeStat.Find(o => o.statName == "acceleration").RetrieveStatCode(level);
+		int coins = player.PlayerCoins;
+
+		string boughtKey = null;
+		int boughtLevel = 0;
+		endpoints.PurchaseUpgrade("acceleration", price.currency, price.amount, (key, value) => { boughtKey = key; boughtLevel = value; });
+		RunUntil(() => boughtKey != null);
+
+		Assert.Equal("acceleration", boughtKey);
+		Assert.Equal(level + 1, boughtLevel);
+		Assert.Equal(coins - price.amount, player.PlayerCoins);
+
+		// An open bike costs more coins than are left: the server refuses, the error popup shows its
+		// text, and nothing changes.
+		BikeInfoTable open = BikeTables.items.First(o => o.category == "Open" && o.Coins > player.PlayerCoins);
+		string shown = null;
+		Menu.UpdateError onError = (header, msg, xCallback, btn, isShowButton, id) => shown = msg;
+		Menu.updateError += onError;
+		try
+		{
+			bool bought = false;
+			coins = player.PlayerCoins;
+			endpoints.PurchaseBike(open.id, open.coinsEconomy, "Coins", () => bought = true);
+			RunUntil(() => shown != null);
+			Assert.Contains("coins", shown);
+			Assert.False(bought);
+		}
+		finally
+		{
+			Menu.updateError -= onError;
+		}
+		Assert.Equal(coins, player.PlayerCoins);
+		Assert.DoesNotContain(Singleton<Bikes>.Instance.ownedBikes, b => b.ID == open.id);
+	}
+
+	[Fact]
+	public void HourlyReward_PaysOnce()
+	{
+		Endpoints endpoints = StartUp();
+		Player player = Player.Instance;
+		int coins = player.PlayerCoins;
+		string next = null;
+
+		endpoints.GetHourlyReward((current, nextTime) => next = nextTime);
+		RunUntil(() => next != null);
+		int paid = player.PlayerCoins;
+		Assert.True(paid > coins);
+
+		// Asked again at once: the same callback hears the refusal with the time it opens again.
+		next = null;
+		endpoints.GetHourlyReward((current, nextTime) => next = nextTime);
+		RunUntil(() => next != null);
+		Assert.NotEqual(string.Empty, next);
+		Assert.Equal(paid, player.PlayerCoins);
+	}
+
+	[Fact]
+	public void InboxMessage_SentToAPlayer_AppearsInTheirList()
+	{
+		StartUp();
+		int receiverId = Player.Instance.UserInfo.id;
+		string receiverToken = Player.Instance.AccessToken;
+
+		// A second player writes to the first.
+		Endpoints endpoints = StartUp();
+		SocialFeats social = Singleton<SocialFeats>.Instance;
+		social.inboxMessage.userId = receiverId;
+		social.inboxMessage.messageTypeId = InboxMessageType.Normal;
+		social.inboxWriteMessage = "See you at the track";
+		bool sent = false;
+		endpoints.SendInboxMessage(() => sent = true);
+		RunUntil(() => sent);
+		string senderName = Player.Instance.UserInfo.username;
+
+		// The first player signs in again and lists the inbox.
+		Player.Instance.AccessToken = receiverToken;
+		bool listed = false;
+		endpoints.GetInboxList(() => listed = true);
+		RunUntil(() => listed);
+
+		MessageList message = social.inboxList.Find(m => m.message == "See you at the track");
+		Assert.NotNull(message);
+		Assert.Equal(senderName, message.username);
+		Assert.False(message.isRead);
 	}
 }

@@ -13,6 +13,10 @@ public class HostTests
 			Assert.Contains("HUD/diamondLabel: 50", screen);
 			Assert.Contains("HUD/levelLabel: 1", screen);
 			Assert.Contains("Player" + Singleton<Player>.Instance.Id, screen);
+			Bikes bikes = Singleton<Bikes>.Instance;
+			Assert.Contains(bikes.ownedBikes, b => b.ID == bikes.equippedBike.ID);
+			Assert.Contains("bikeDetails/bikeName: " + bikes.equippedBike.Name, screen);
+			Assert.NotEmpty(Singleton<Tournament>.Instance.tournaments);
 		}
 	}
 
