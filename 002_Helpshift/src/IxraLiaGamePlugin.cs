@@ -75,6 +75,8 @@ public class IxraLiaGamePlugin : MonoBehaviour
 	void Awake()
 	{
 		Instance = this;
+		// A race left paused (time up, pause, tutorial) does not carry over into the next one.
+		gPauseSimulation = false;
 		numberOfVehicles = Mathf.Clamp(gNumberOfPlayers, 1, maxTrackVehicles);
 
 		// The player starts at the back of the grid; rider i of the field has a pace of 86% to 97%

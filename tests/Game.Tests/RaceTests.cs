@@ -1,4 +1,5 @@
 using UnityEngine;
+using UnityEngine.SceneManagement;
 using Xunit;
 
 // The race is built as the host builds it: the simulation and the rules on one object, the two
@@ -179,5 +180,25 @@ public class RaceTests
 		Assert.True(race.gPlayerGameState.mOfficialPosition < start);
 		Assert.Equal(start - race.gPlayerGameState.mOfficialPosition, race.gMaxPassing);
 		Assert.Equal(10 * race.gMaxPassing, race.gCoinCount);
+	}
+
+	[Fact]
+	public void The_hosts_circuit_scene_plays_by_typed_presses_from_the_start_lights_to_the_result_screen()
+	{
+		using (Play play = new Play().ToHome())
+		{
+			// The circuit the reload screen loads; a new player's first race carries the tutorial.
+			SceneManager.LoadScene("qatar");
+			play.Do("send BrakeButton OnPress true", "send AccelerateButton OnPress true", "wait 8",
+				"send BrakeButton OnPress false", "wait 12", "send BrakeButton OnPress true", "wait 3",
+				"send BrakeButton OnPress false", "wait 160");
+
+			IxraLiaGameplay race = IxraLiaGameplay.Instance;
+			Assert.Equal(race.gMaxLaps + 1, race.gPlayerGameState.mCurrentLap);
+			Assert.Contains("lowerObj/finalPosLAbel: " + race.gPlayerGameState.mOfficialPosition, play.Screen);
+			Assert.Contains("PostScreen/scoreLabel: " + race.gGameScore.ToString("n0"), play.Screen);
+			// The result's buttons come up once the coins have counted up.
+			Assert.NotNull(GameObject.Find("HomeButton"));
+		}
 	}
 }
