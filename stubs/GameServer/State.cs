@@ -171,7 +171,8 @@ namespace GameServer
 			return new UserBike { Id = nextUserBikeId++, BikeId = bikeId, Equipped = equipped, Levels = (int[])row.Stats.Clone() };
 		}
 
-		// A new account starts with the first three bots as friends and one challenge from the first bot.
+		// A new account starts with the first three bots as friends, one challenge from the first bot and a
+		// welcome popup.
 		public void Welcome(User u, DateTime now)
 		{
 			foreach (var b in Users.Where(x => x.Bot).Take(3))
@@ -184,6 +185,8 @@ namespace GameServer
 			AddMessage(0, u.Id, 1, "Welcome", "Welcome to the paddock, " + u.Username + "!", now);
 			var m = AddMessage(bot.Id, u.Id, 2, "Challenge", bot.Username + " challenges you on " + Circuits[0] + ".", now);
 			m.ChallengeId = c.Id;
+			// A message shown once as a popup on the home screen (type 101: from Dylan, text as sent).
+			AddMessage(0, u.Id, 101, "", "Your garage is open. Pick a bike and start racing!", now).Popup = true;
 		}
 
 		public Challenge AddChallenge(User from, User to, int circuit, int score)

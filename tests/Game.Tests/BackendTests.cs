@@ -33,7 +33,7 @@ public class BackendTests
 		Engine.Reset();
 		EndpointSettings settings = Resources.Load("UserEndpointSettings") as EndpointSettings;
 
-		Assert.Equal("http://10.0.0.1:9/RaceTicketUpdate", settings.GetUrl("RaceTicketUpdate", "http://10.0.0.1:9/"));
+		Assert.Equal("http://127.0.0.1:9/RaceTicketUpdate", settings.GetUrl("RaceTicketUpdate", "http://127.0.0.1:9/"));
 		Assert.False(settings.EndpointEntryChecker("NoSuchKey"));
 		Assert.True(settings.EndpointEntryChecker("RaceTicketUpdate"));
 
