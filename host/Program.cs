@@ -6,6 +6,7 @@
 //   quit
 using System;
 using System.Globalization;
+using System.Linq;
 using System.Reflection;
 using System.Threading;
 using UnityEngine;
@@ -74,8 +75,9 @@ namespace Host
 			{
 				for (Type t = mb.GetType(); t != null; t = t.BaseType)
 				{
-					MethodInfo m = t.GetMethod(method, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly);
-					if (m == null || m.GetParameters().Length != 1) continue;
+					MethodInfo m = t.GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly)
+						.FirstOrDefault(x => x.Name == method && x.GetParameters().Length == 1);
+					if (m == null) continue;
 					target.SendMessage(method, Convert(argument, m.GetParameters()[0].ParameterType));
 					return;
 				}
