@@ -54,8 +54,9 @@ public class RanksEndpointController : IxraLiaEndpointController
 
 	/// <summary>
 	/// tableName is "default" (division), "fwc_season", or a tournament instance id. Reads
-	/// "division" into a new SocialFeats.ScoreCardInfo, whose tableType is tableName; the caller
-	/// fills in the rest.
+	/// "division" into a new SocialFeats.ScoreCardInfo, whose tableType is tableName; the bike of
+	/// the card ("user_bike": userBikeId's, or the equipped one for 0) becomes the equipped bike of
+	/// SocialFeats.RankedFriendInfo, the player the card shows; the caller fills in the rest.
 	/// </summary>
 	public void RanksScoreCard(int userId, int userBikeId, string tableName, Action callback = null, Action failedCallback = null)
 	{
@@ -68,6 +69,8 @@ public class RanksEndpointController : IxraLiaEndpointController
 			card.tableType = tableName;
 			card.division = Convert.ToInt32(dict["division"]);
 			Singleton<SocialFeats>.Instance.ScoreCardInfo = card;
+			if (dict.ContainsKey("user_bike"))
+				Singleton<SocialFeats>.Instance.RankedFriendInfo.equippedBike = BikeEndpointController.ParseUserBike(dict["user_bike"] as Dictionary<string, object>);
 		}, callback, failedCallback);
 	}
 

@@ -24,7 +24,7 @@ namespace GameServer
 				d["division"] = u.Division;
 				d["table_name"] = r.Str("table_name", "default");
 				int ub = r.Int("user_bike_id");
-				var bike = u.Bikes.FirstOrDefault(b => b.Id == ub);
+				var bike = u.Bikes.FirstOrDefault(b => ub == 0 ? b.Equipped : b.Id == ub);
 				if (bike != null) d["user_bike"] = UserBikeJson(u, bike);
 				return d;
 			});
