@@ -1,0 +1,88 @@
+using UnityEngine;
+using Xunit;
+
+/// <summary>Jobs 16-18: leaderboards and the score card, the lucky pick, settings.</summary>
+public class RanksSettingsTests
+{
+	[Fact]
+	public void DivisionRow_OpensThatRidersScoreCard()
+	{
+		using (Play play = new Play().ToHome())
+		{
+			Assert.Contains("HomeScreenRankThin(Clone)/username: Rider Eli", play.Screen);
+			play.Do("send HomeScreenRankThin(Clone) OnClick", "wait 3");
+			Assert.Contains("[OpenScoreCard]", play.Screen);
+			Assert.Contains("OpenScoreCard/playerName: Rider Eli", play.Screen);
+			Assert.Contains("OpenScoreCard/playerScore: 6,500", play.Screen);
+		}
+	}
+
+	[Fact]
+	public void LeaderboardToggle_SwitchesToFriendsAndBack()
+	{
+		using (Play play = new Play().ToHome())
+		{
+			play.Do("send HomePage OnLBToggleClicked", "wait 2");
+			Assert.Contains("rankPrefab(Clone)/socialLabel: Add a friend", play.Screen);
+			Assert.DoesNotContain("Rider Eli", play.Screen);
+			play.Do("send HomePage OnLBToggleClicked", "wait 2");
+			Assert.Contains("HomeScreenRankThin(Clone)/username: Rider Eli", play.Screen);
+		}
+	}
+
+	[Fact]
+	public void LuckyPick_WithCoins_ChargesTheFeeAndRevealsThePickedPrize()
+	{
+		using (Play play = new Play().ToHome())
+		{
+			play.Do("send Open OpenGatchaScreen", "wait 1", "send gachaPitboardController OnGatchaButtonCoinClicked", "wait 15",
+				"send gachaPitboardItemPrefab(Clone) OnClick", "wait 5");
+			Assert.Contains("HUD/coinsLabel: 5,400", play.Screen);
+			Assert.Matches(@"gachaPitboardItemPrefab\(Clone\)/label: \d+x", play.Screen);
+			Assert.Single(GachaScreenController.Instance.gachaPitboardController.grid.GetComponentsInChildren<GatchaPitboardItem>());
+		}
+	}
+
+	[Fact]
+	public void LuckyPick_WithTooFewDiamonds_ShowsTheErrorAndChargesNothing()
+	{
+		using (Play play = new Play().ToHome())
+		{
+			play.Do("send Open OpenGatchaScreen", "wait 1", "send gachaPitboardController OnGatchaButtonDiamondClicked", "wait 2");
+			Assert.Contains("Not enough diamonds.", play.Screen);
+			Assert.Contains("HUD/diamondLabel: 50", play.Screen);
+		}
+	}
+
+	[Fact]
+	public void Settings_PickLanguage_AndMutedMusicShowsOnReopen()
+	{
+		using (Play play = new Play().ToHome())
+		{
+			play.Do("send Open OpenSettings", "wait 1", "send OpenSettings OpenLanguageFile true", "wait 1");
+			Assert.Contains("languagePrefab(Clone)/languageLabel: English", play.Screen);
+			play.Do("send languagePrefab(Clone) OnClick", "wait 2");
+			Assert.DoesNotContain("languagePrefab(Clone)", play.Screen);
+			Assert.Contains("OpenSettings/selectedLang: English", play.Screen);
+
+			play.Do("send Audio MuteAllBgm true", "send Close OpenSettings", "wait 1", "send Open OpenSettings", "wait 1");
+			Assert.Equal(1, PlayerPrefs.GetInt("MuteBgm"));
+			Assert.True(Host.Scenes.FindAny("bgmMute").transform.Find("toggleOff").GetComponent<UIToggle>().value);
+			Assert.True(Host.Scenes.FindAny("sfxMute").transform.Find("toggleOn").GetComponent<UIToggle>().value);
+		}
+	}
+
+	[Fact]
+	public void RateApp_NotEnjoying_LeadsToHelpAndMarksRated()
+	{
+		using (Play play = new Play().ToHome())
+		{
+			play.Do("send RateMyDylan TransitionIn", "wait 1");
+			Assert.Contains("RateMyDylan/MessageA: Do you enjoy the game?", play.Screen);
+			play.Do("send RateMyDylan OpenSecondMessageA", "send RateMyDylan OpenRateMyApp", "wait 1");
+			Assert.Contains("RateMyDylan/MessageB: Tell us how we can do better.", play.Screen);
+			Assert.Equal(2, SecurePrefs.GetInt("Rated"));
+			Assert.True(Singleton<Game>.Instance.isHelpshifted);
+		}
+	}
+}
