@@ -1,0 +1,72 @@
+using Xunit;
+
+public class GarageShopTests
+{
+	static Play ToGarage()
+	{
+		return new Play().ToHome().Do("send Close OpenHomePage", "send Open OpenGarageScreen", "send Open OpenGarageToHomeBackBtn", "wait 3");
+	}
+
+	[Fact]
+	public void BackButton_TakesTheGarageBackToTheHomeScreen()
+	{
+		using (Play play = ToGarage().Do("send Open RegisterBackBtn GarageToHomeBack", "wait 1"))
+		{
+			Assert.Contains("[OpenGarage]", play.Screen);
+			play.Do("send Menu TriggerBackButton", "wait 2");
+			Assert.Contains("[HomePage]", play.Screen);
+			Assert.DoesNotContain("[OpenGarage]", play.Screen);
+			Assert.DoesNotContain("[GarageToHomeBack]", play.Screen);
+		}
+	}
+
+	[Fact]
+	public void Garage_ShowsTheOwnedBike_AndAStatUpgradeIsPaidInCoins()
+	{
+		using (Play play = ToGarage())
+		{
+			Assert.Contains("bikeDetails/bikeName: Yamaha YZR-M1", play.Screen);
+			Assert.Contains("OpenGarage/currency0: 1,000", play.Screen);
+			play.Do("send OpenGarage OpenBuyStat 1", "wait 1");
+			Assert.Contains("GarageBuyStat/TitleLabel: Top Speed", play.Screen);
+			Assert.Contains("GarageBuyStat/RightLowerLabel: Lv.2", play.Screen);
+			play.Do("send OpenGarage UpdateStat", "wait 3");
+			Assert.DoesNotContain("[GarageBuyStat]", play.Screen);
+			Assert.Contains("HUD/coinsLabel: 4,500", play.Screen);
+			Assert.Equal(2, Singleton<Bikes>.Instance.equippedBike.Braking);
+		}
+	}
+
+	[Fact]
+	public void BikeShop_ShowsProBikesAndTheirInfo_AndRefusesABikeThePlayerCannotAfford()
+	{
+		using (Play play = new Play().ToHome().Do("send HomePage OpenBuyBikes", "wait 3"))
+		{
+			Assert.Contains("OpenBuyBikes/ProTeamRiderNameLabel: [/b]Valentino[b] Rossi", play.Screen);
+			play.Do("send OpenBuyBikes BuyInfo", "wait 1");
+			Assert.Contains("[ProBikeShopInfo]", play.Screen);
+			play.Do("send Close ProBikeShopInfo", "send OpenBuyBikes GenerateBikesList 1", "wait 1", "send OpenBuyBikes FindBrand Honda", "wait 1");
+			Assert.Contains("OpenBuyBikes/bikeName: Honda RC213V", play.Screen);
+			Assert.Contains("OpenBuyBikes/rookieCoinPrice: 7,000", play.Screen);
+			play.Do("send OpenBuyBikes BuyUsingCoins", "wait 3");
+			Assert.Contains("ErrorPopup/msgContent: You do not have enough coins.", play.Screen);
+			Assert.Contains("HUD/coinsLabel: 5,500", play.Screen);
+			Assert.Single(Singleton<Bikes>.Instance.ownedBikes);
+		}
+	}
+
+	[Fact]
+	public void BoostsBeforeARace_ABoxIsBoughtForCoins_ThenTheRaceLoads()
+	{
+		using (Play play = ToGarage().Do("send OpenGarage EquipCenteredBike", "wait 2"))
+		{
+			Assert.Contains("02/name: Mystery Box", play.Screen);
+			Assert.Contains("02/count: 0", play.Screen);
+			play.Do("send 02 PurchaseBoost", "wait 3");
+			Assert.Contains("02/count: 1", play.Screen);
+			Assert.Contains("HUD/coinsLabel: 5,100", play.Screen);
+			play.Do("send CompulsivePurchase EquipCenteredBike", "wait 2");
+			Assert.Contains("[ReloadScreen]", play.Screen);
+		}
+	}
+}
