@@ -36,13 +36,14 @@ namespace GameServer
 		};
 
 		// Store packs: name, cost (money for diamonds, diamonds for coins), value, percent more free.
+		// Priced as the billing products the store charges for the pack at the same place (coins 0.., diamonds 7..).
 		static readonly object[][] DiamondPacks = {
-			new object[] { "Pouch of diamonds", "0.99", 50, "0" }, new object[] { "Bag of diamonds", "4.99", 275, "10" },
-			new object[] { "Chest of diamonds", "9.99", 600, "20" },
+			new object[] { "Pouch of diamonds", "0.99", 20, "0" }, new object[] { "Bag of diamonds", "1.99", 50, "10" },
+			new object[] { "Chest of diamonds", "4.99", 140, "20" },
 		};
 		static readonly object[][] CoinPacks = {
-			new object[] { "Pile of coins", "20", 2000, "0" }, new object[] { "Sack of coins", "90", 10000, "10" },
-			new object[] { "Vault of coins", "400", 50000, "25" },
+			new object[] { "Pile of coins", "0.99", 5000, "0" }, new object[] { "Sack of coins", "1.99", 12000, "10" },
+			new object[] { "Vault of coins", "4.99", 35000, "25" },
 		};
 
 		readonly Dictionary<int, DateTime> sponsorPaid = new Dictionary<int, DateTime>();
