@@ -30,7 +30,10 @@ public class Bikes : Singleton<Bikes>
 	public int ProvidedUserBikeId;
 
 	public List<SponsorInfo> sponsors = new List<SponsorInfo>();
-	public SponsorInfo selectedSponsor;
+	/// <summary>
+	/// Never null, as the engine's serializer leaves it: a blank sponsor until one is chosen or read from the bike.
+	/// </summary>
+	public SponsorInfo selectedSponsor = new SponsorInfo(new Dictionary<string, object>());
 
 	public delegate void UpdateEquippedBikeId(int value);
 	static public event UpdateEquippedBikeId updateEquippedBikeId = null;

@@ -267,7 +267,7 @@ namespace UnityEngine
 				else if (ft.IsGenericType && ft.GetGenericTypeDefinition() == typeof(List<>)) f.SetValue(c, Activator.CreateInstance(ft));
 				else if (ft == typeof(string)) f.SetValue(c, "");
 				else if (ft.IsClass && ft != typeof(object) && ft.IsSerializable && !typeof(Object).IsAssignableFrom(ft) && !typeof(Delegate).IsAssignableFrom(ft)
-					&& ft.GetConstructor(Type.EmptyTypes) != null) f.SetValue(c, Activator.CreateInstance(ft));
+					&& ft.GetConstructor(Type.EmptyTypes) != null) f.SetValue(c, NewSerialized(ft));
 				else if (depth >= 2) continue;
 				else if (ft == typeof(GameObject)) f.SetValue(c, NewChild(c.go, f.Name, depth + 1));
 				else if (typeof(Component).IsAssignableFrom(ft) && ft.Assembly == typeof(Component).Assembly && !ft.IsAbstract
@@ -277,6 +277,15 @@ namespace UnityEngine
 					f.SetValue(c, AddComponent(ch, ft, depth + 1, true));
 				}
 			}
+		}
+
+		// A [Serializable] class as the serializer makes it: its null string fields are "".
+		static object NewSerialized(Type t)
+		{
+			object o = Activator.CreateInstance(t);
+			foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public))
+				if (f.FieldType == typeof(string) && !f.IsInitOnly && f.GetValue(o) == null) f.SetValue(o, "");
+			return o;
 		}
 
 		static GameObject NewChild(GameObject parent, string name, int depth)
