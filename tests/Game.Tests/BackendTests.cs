@@ -240,8 +240,12 @@ public class BackendServerTests
 		int receiverId = Player.Instance.UserInfo.id;
 		string receiverToken = Player.Instance.AccessToken;
 
-		// A second player writes to the first.
-		Endpoints endpoints = StartUp();
+		// A second player, on the same server, writes to the first.
+		Endpoints endpoints = Singleton<Endpoints>.Instance;
+		SecurePrefs.DeleteKey("guid");
+		Game.Instance.hasInitialized = false;
+		endpoints.InitializeGUID();
+		RunUntil(() => Game.Instance.hasInitialized);
 		SocialFeats social = Singleton<SocialFeats>.Instance;
 		social.inboxMessage.userId = receiverId;
 		social.inboxMessage.messageTypeId = InboxMessageType.Normal;

@@ -13,7 +13,7 @@ using UnityEngine.SceneManagement;
 public sealed class Play : IDisposable
 {
 	static Process server;
-	static string serverUrl;
+	static bool exitHooked;
 
 	public Play(bool reachableServer = true)
 	{
@@ -22,6 +22,8 @@ public sealed class Play : IDisposable
 		Environment.SetEnvironmentVariable("GAME_TOURN_BASE_URL", url);
 		Engine.Reset();
 		PlayerPrefs.DeleteAll();
+		// A new player: the sign-in service's session ends with the last game.
+		Facebook.Unity.FB.LogOut();
 		Host.Scenes.Install();
 		SceneManager.LoadScene("Start");
 		Host.Program.Wait(1f);
@@ -48,17 +50,21 @@ public sealed class Play : IDisposable
 		Engine.Reset();
 	}
 
+	/// <summary>A new server for each game, so one test's players never reach another's boards.</summary>
 	static string StartServer()
 	{
-		if (server != null && !server.HasExited) return serverUrl;
+		if (server != null && !server.HasExited) server.Kill();
 		int port = FreePort();
 		string dll = Path.Combine(AppContext.BaseDirectory, "..", "..", "..", "..", "..", "stubs", "GameServer", "bin", "Debug", "net10.0", "GameServer.dll");
 		server = Process.Start(new ProcessStartInfo("dotnet", "\"" + dll + "\" " + port + " --exit-on-stdin-close")
 			{ RedirectStandardInput = true, RedirectStandardOutput = true, UseShellExecute = false });
 		server.StandardOutput.ReadLine();
-		AppDomain.CurrentDomain.ProcessExit += (s, e) => { try { server.Kill(); } catch (Exception) { } };
-		serverUrl = "http://127.0.0.1:" + port;
-		return serverUrl;
+		if (server.Id > 0 && !exitHooked)
+		{
+			exitHooked = true;
+			AppDomain.CurrentDomain.ProcessExit += (s, e) => { try { server.Kill(); } catch (Exception) { } };
+		}
+		return "http://127.0.0.1:" + port;
 	}
 
 	static int FreePort()

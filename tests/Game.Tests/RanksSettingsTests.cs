@@ -23,7 +23,7 @@ public class RanksSettingsTests
 		using (Play play = new Play().ToHome())
 		{
 			play.Do("send HomePage OnLBToggleClicked", "wait 2");
-			Assert.Contains("rankPrefab(Clone)/socialLabel: Add a friend", play.Screen);
+			Assert.Contains("HomeScreenRankThin(Clone)/socialLabel: Add a friend", play.Screen);
 			Assert.DoesNotContain("Rider Eli", play.Screen);
 			play.Do("send HomePage OnLBToggleClicked", "wait 2");
 			Assert.Contains("HomeScreenRankThin(Clone)/username: Rider Eli", play.Screen);
