@@ -155,16 +155,20 @@ namespace GameServer
 
 		// One tournament of the list read by the client's Tournament.GenerateTournamentList:
 		// timestamp "instance|start|end|expire|now", desc "type|name", prize "class|rank|desc|number|url",
-		// configs (level, bike level, races, iap and division limits; 0 = none).
+		// configs (level, bike level, races and iap limits; 0 = none; no division limits, which would be indexes 20, 21);
+		// sponsor texts are translation keys, '*' = shown as written; top = the leader's leaderboard row.
 		Dictionary<string, object> TournamentJson(Tournament t, DateTime now)
 		{
-			return J("id", t.Id, "name", t.Name, "circuit_id", t.CircuitId, "circuit_name", S.Circuits[t.CircuitId - 1],
+			var d = J("id", t.Id, "name", t.Name, "circuit_id", t.CircuitId, "circuit_name", S.Circuits[t.CircuitId - 1],
 				"timestamp", Instance(t) + "|" + Time(t.Start) + "|" + Time(t.End) + "|" + Time(t.End) + "|" + Time(now),
 				"desc", "1|" + t.Name, "excl", "", "countryWhiteList", "ALL",
 				"prize1", "1|1|Coins|" + t.PrizeCoins + "|", "prize2", "1|2|Coins|" + t.PrizeCoins / 2 + "|", "prize3", "1|3|Coins|" + t.PrizeCoins / 4 + "|",
-				"configs", string.Join("|", Enumerable.Repeat("0", 22)),
+				"configs", string.Join("|", Enumerable.Repeat("0", 20)),
 				"entry_cost", t.Fee, "entry_currency", t.FeeCurrency, "laps", t.Laps, "sort_order", t.Id, "num_entrants", t.Entries.Count,
-				"start_date", Time(t.Start), "end_date", Time(t.End), "current_date", Time(now));
+				"start_date", Time(t.Start), "end_date", Time(t.End), "current_date", Time(now),
+				"sponsor_name", "*Track Partners", "sponsor_slogan", "*Ride to win");
+			if (t.Entries.Count > 0) d["top"] = LeaderRow(t, Ranked(t)[0].Key, 1);
+			return d;
 		}
 
 		Dictionary<string, object> LeaderRow(Tournament t, int userId, int rank)
