@@ -156,7 +156,7 @@ namespace GameServer
 		// One tournament of the list read by the client's Tournament.GenerateTournamentList:
 		// timestamp "instance|start|end|expire|now", desc "type|name", prize "class|rank|desc|number|url",
 		// configs (level, bike level, races and iap limits; 0 = none; no division limits, which would be indexes 20, 21);
-		// sponsor texts are translation keys, '*' = shown as written; top = the leader's leaderboard row.
+		// circuit_restriction = the circuits it is raced on; sponsor texts are translation keys, '*' = shown as written; top = the leader's leaderboard row.
 		Dictionary<string, object> TournamentJson(Tournament t, DateTime now)
 		{
 			var d = J("id", t.Id, "name", t.Name, "circuit_id", t.CircuitId, "circuit_name", S.Circuits[t.CircuitId - 1],
@@ -166,7 +166,7 @@ namespace GameServer
 				"configs", string.Join("|", Enumerable.Repeat("0", 20)),
 				"entry_cost", t.Fee, "entry_currency", t.FeeCurrency, "laps", t.Laps, "sort_order", t.Id, "num_entrants", t.Entries.Count,
 				"start_date", Time(t.Start), "end_date", Time(t.End), "current_date", Time(now),
-				"sponsor_name", "*Track Partners", "sponsor_slogan", "*Ride to win");
+				"circuit_restriction", t.CircuitId.ToString(), "sponsor_name", "*Track Partners", "sponsor_slogan", "*Ride to win");
 			if (t.Entries.Count > 0) d["top"] = LeaderRow(t, Ranked(t)[0].Key, 1);
 			return d;
 		}

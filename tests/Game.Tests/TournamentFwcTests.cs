@@ -1,22 +1,55 @@
 using Xunit;
-using Xunit.Abstractions;
 
 public class TournamentFwcTests
 {
-	readonly ITestOutputHelper output;
-	public TournamentFwcTests(ITestOutputHelper output) { this.output = output; }
+	static Play ToTournamentLeaderboard(string item)
+	{
+		return new Play().ToHome().Do("send Open OpenTournamentSelect", "send Close OpenHomePage", "wait 3",
+			"send " + item + " OnClick", "wait 1", "send TournamentSelect EnterTournLeaderboard", "wait 3");
+	}
 
 	[Fact]
-	public void Debug()
+	public void Tournament_ListEnterPayAndRace_RequestsTheTournamentsCircuit()
 	{
-		using (Play play = new Play().ToHome())
+		using (Play play = ToTournamentLeaderboard("001"))
 		{
-			output.WriteLine("count " + Singleton<Tournament>.Instance.tournaments.Count + " tourn " + Singleton<Game>.Instance.isTournament);
-			Singleton<Endpoints>.Instance.PostTournamentList(() => output.WriteLine("ok " + Singleton<Tournament>.Instance.tournaments.Count), () => output.WriteLine("failed"));
-			play.Do("wait 2");
-			output.WriteLine("init " + Singleton<Game>.Instance.hasInitialized);
-			play.Do("send Open OpenTournamentSelect", "send Close OpenHomePage", "wait 3");
-			output.WriteLine(play.Screen);
+			Assert.Contains("[TournamentLeaderboard]", play.Screen);
+			Assert.Contains("TournamentLeaderboard/tournamentTitle: Weekend Trophy", play.Screen);
+			Assert.Contains("000/name: Rider Ana", play.Screen);
+			Assert.Contains("prizesType20/prizeAmount: 2000", play.Screen);
+
+			play.Do("send TournamentLeaderboard ProceedToRace", "wait 3");
+			Assert.True(Singleton<Tournament>.Instance.selectedTournament.isJoined);
+			Assert.Equal("riohondo", Singleton<Game>.Instance.SceneName);
+			Assert.Contains("[ReloadScreen]", play.Screen);
+			Assert.Contains("HUD/coinsLabel: 5,300", play.Screen);
+			Assert.Contains("HUD/raceTickets: 4/5", play.Screen);
+		}
+	}
+
+	[Fact]
+	public void Tournament_EntryFeeNotAffordable_NoRace()
+	{
+		// The third tournament costs 300 diamonds; a new player has 50.
+		using (Play play = ToTournamentLeaderboard("002"))
+		{
+			play.Do("send TournamentLeaderboard ProceedToRace", "wait 3");
+			Assert.False(Singleton<Tournament>.Instance.selectedTournament.isJoined);
+			Assert.DoesNotContain("[ReloadScreen]", play.Screen);
+			Assert.Contains("[ErrorPopup]", play.Screen);
+			Assert.Contains("HUD/diamondLabel: 50", play.Screen);
+		}
+	}
+
+	[Fact]
+	public void Fwc_Screen_ShowsRidersAndContributorStandings()
+	{
+		using (Play play = new Play().ToHome().Do("send Open OpenFWCScreen", "wait 3"))
+		{
+			Assert.Contains("[FWCScreen]", play.Screen);
+			Assert.Contains("FWCScreen/playerUsername: Player" + Singleton<Player>.Instance.Id, play.Screen);
+			Assert.Contains("FWCRightContainer(Clone)/pointsLabel: 2,450 points", play.Screen);
+			Assert.Contains("FWCRightContainer(Clone)/riderName: Dovizioso", play.Screen);
 		}
 	}
 }
