@@ -1,0 +1,55 @@
+using Xunit;
+
+public class TournamentFwcTests
+{
+	static Play ToTournamentLeaderboard(string item)
+	{
+		return new Play().ToHome().Do("send Open OpenTournamentSelect", "send Close OpenHomePage", "wait 3",
+			"send " + item + " OnClick", "wait 1", "send TournamentSelect EnterTournLeaderboard", "wait 3");
+	}
+
+	[Fact]
+	public void Tournament_ListEnterPayAndRace_RequestsTheTournamentsCircuit()
+	{
+		using (Play play = ToTournamentLeaderboard("001"))
+		{
+			Assert.Contains("[TournamentLeaderboard]", play.Screen);
+			Assert.Contains("TournamentLeaderboard/tournamentTitle: Weekend Trophy", play.Screen);
+			Assert.Contains("000/name: Rider Ana", play.Screen);
+			Assert.Contains("prizesType20/prizeAmount: 2000", play.Screen);
+
+			play.Do("send TournamentLeaderboard ProceedToRace", "wait 3");
+			Assert.True(Singleton<Tournament>.Instance.selectedTournament.isJoined);
+			Assert.Equal("riohondo", Singleton<Game>.Instance.SceneName);
+			Assert.Contains("[ReloadScreen]", play.Screen);
+			Assert.Contains("HUD/coinsLabel: 5,300", play.Screen);
+			Assert.Contains("HUD/raceTickets: 4/5", play.Screen);
+		}
+	}
+
+	[Fact]
+	public void Tournament_EntryFeeNotAffordable_NoRace()
+	{
+		// The third tournament costs 300 diamonds; a new player has 50.
+		using (Play play = ToTournamentLeaderboard("002"))
+		{
+			play.Do("send TournamentLeaderboard ProceedToRace", "wait 3");
+			Assert.False(Singleton<Tournament>.Instance.selectedTournament.isJoined);
+			Assert.DoesNotContain("[ReloadScreen]", play.Screen);
+			Assert.Contains("[ErrorPopup]", play.Screen);
+			Assert.Contains("HUD/diamondLabel: 50", play.Screen);
+		}
+	}
+
+	[Fact]
+	public void Fwc_Screen_ShowsRidersAndContributorStandings()
+	{
+		using (Play play = new Play().ToHome().Do("send Open OpenFWCScreen", "wait 3"))
+		{
+			Assert.Contains("[FWCScreen]", play.Screen);
+			Assert.Contains("FWCScreen/playerUsername: Player" + Singleton<Player>.Instance.Id, play.Screen);
+			Assert.Contains("FWCRightContainer(Clone)/pointsLabel: 2,450 points", play.Screen);
+			Assert.Contains("FWCRightContainer(Clone)/riderName: Dovizioso", play.Screen);
+		}
+	}
+}
