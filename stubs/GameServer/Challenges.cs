@@ -23,7 +23,7 @@ namespace GameServer
 				int circuit = r.Need("circuit_id");
 				if (circuit < 1 || circuit > S.Circuits.Length) throw new Refused("unknown circuit " + circuit);
 				var c = S.AddChallenge(r.Me, o, circuit, r.Need("score"));
-				S.AddMessage(r.Me.Id, o.Id, 2, "Challenge", r.Me.Username + " challenges you on " + S.Circuits[circuit - 1] + ".", r.Now).ChallengeId = c.Id;
+				S.ChallengeMessage(c, r.Me.Id, o.Id, 2, "Challenge", r.Me.Username + " challenges you on " + S.Circuits[circuit - 1] + ".", r.Now);
 				if (o.Bot)
 				{
 					c.State = "accepted";
@@ -41,14 +41,14 @@ namespace GameServer
 			{
 				var c = MyChallenge(r, "initialized");
 				c.State = "accepted";
-				S.AddMessage(r.Me.Id, c.ChallengerId, 4, "Challenge accepted", r.Me.Username + " accepted your challenge.", r.Now).ChallengeId = c.Id;
+				S.ChallengeMessage(c, r.Me.Id, c.ChallengerId, 4, "Challenge accepted", r.Me.Username + " accepted your challenge.", r.Now);
 				return ChallengeJson(c);
 			});
 			On("RejectRaceChallenge", r =>
 			{
 				var c = MyChallenge(r, "initialized");
 				c.State = "rejected";
-				S.AddMessage(r.Me.Id, c.ChallengerId, 3, "Challenge rejected", r.Me.Username + " rejected your challenge.", r.Now).ChallengeId = c.Id;
+				S.ChallengeMessage(c, r.Me.Id, c.ChallengerId, 3, "Challenge rejected", r.Me.Username + " rejected your challenge.", r.Now);
 				return ChallengeJson(c);
 			});
 			On("FinishRaceChallenge", r =>
@@ -76,7 +76,7 @@ namespace GameServer
 			var winner = S.ById(opponentScore > c.ChallengerScore ? c.OpponentId : c.ChallengerId);
 			winner.TrophyChallenge++;
 			foreach (int to in new[] { c.ChallengerId, c.OpponentId })
-				S.AddMessage(0, to, 9, "Challenge finished", winner.Username + " won the challenge " + c.ChallengerScore + " to " + opponentScore + ".", now).ChallengeId = c.Id;
+				S.ChallengeMessage(c, 0, to, 9, "Challenge finished", winner.Username + " won the challenge " + c.ChallengerScore + " to " + opponentScore + ".", now);
 		}
 
 		Dictionary<string, object> ChallengeJson(Challenge c)

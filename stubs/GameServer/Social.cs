@@ -182,10 +182,17 @@ namespace GameServer
 			var from = S.ById(m.FromUserId);
 			var d = J("id", m.Id, "sender_user_id", m.FromUserId, "subject", m.Subject, "message", m.Text,
 				"sender_username", from == null ? "Race Control" : from.Username, "sender_profile_picture", from == null ? "" : from.ProfilePicture,
-				"elapse_time", Ago(m.Sent, now), "is_read", m.Read ? 1 : 0, "state", m.State, "message_type_id", m.TypeId,
+				"elapse_time", Ago(m.Sent, now), "is_read", m.Read ? 1 : 0, "state", MessageState(m), "message_type_id", m.TypeId,
 				"challenge_id", m.ChallengeId);
 			if (from != null) d["social"] = Social(from);
 			return d;
+		}
+
+		// A challenge message shows the state of its challenge (only an "initialized" one can be accepted or rejected).
+		string MessageState(Message m)
+		{
+			var c = m.ChallengeId > 0 ? S.Challenges.FirstOrDefault(x => x.Id == m.ChallengeId) : null;
+			return c != null ? c.State : m.State;
 		}
 
 		static readonly string[] RankStatKeys = { "speed", "acceleration", "handling", "personalTrainer", "generalManager", "headMechanic", "publicist" };

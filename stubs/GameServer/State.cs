@@ -182,8 +182,16 @@ namespace GameServer
 			var bot = Users[0];
 			var c = AddChallenge(bot, u, 1, (int)bot.QuickRaceBest);
 			AddMessage(0, u.Id, 1, "Welcome", "Welcome to the paddock, " + u.Username + "!", now);
-			var m = AddMessage(bot.Id, u.Id, 2, "Challenge", bot.Username + " challenges you on " + Circuits[0] + ".", now);
+			ChallengeMessage(c, bot.Id, u.Id, 2, "Challenge", bot.Username + " challenges you on " + Circuits[0] + ".", now);
+		}
+
+		// A challenge message carries its data after a '|', read by position by the game's inbox:
+		// "text|circuit:<id>,challenge_id:<id>,score:<challenger's score>".
+		public Message ChallengeMessage(Challenge c, int from, int to, int type, string subject, string text, DateTime now)
+		{
+			var m = AddMessage(from, to, type, subject, text + "|circuit:" + c.CircuitId + ",challenge_id:" + c.Id + ",score:" + c.ChallengerScore, now);
 			m.ChallengeId = c.Id;
+			return m;
 		}
 
 		public Challenge AddChallenge(User from, User to, int circuit, int score)
