@@ -140,7 +140,7 @@ namespace UnityEngine
 						Type t = FindType((string)c["type"]);
 						if (t == null) { Debug.LogError("Resources: unknown component type " + c["type"]); continue; }
 						Component comp = Engine.AddComponent(g, t, 0, false);
-						if (c["fields"] is JObject f) fills.Add(new KeyValuePair<Component, JObject>(comp, f));
+						fills.Add(new KeyValuePair<Component, JObject>(comp, c["fields"] as JObject ?? new JObject()));
 					}
 				if (node["children"] is JArray kids)
 					foreach (JObject k in kids) Build(k, (string)k["name"] ?? "GameObject").transform.SetParent(g.transform, false);
