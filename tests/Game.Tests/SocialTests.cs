@@ -23,6 +23,9 @@ public class SocialTests
 			string screen = play.Screen;
 			Assert.Contains("a_2_FriendPrefab/nameLabel: Rider Ben", screen);
 			Assert.DoesNotContain("Rider Cai", screen);
+
+			play.Do("send OpenFriends CloseFriendsScreen", "wait 2");
+			Assert.DoesNotContain("[OpenFriends]", play.Screen);
 		}
 	}
 
@@ -36,6 +39,17 @@ public class SocialTests
 			Assert.Contains("ErrorPopup/msgContent: unknown secret code", screen);
 			Assert.Contains("[FriendSecretCode]", screen);
 			Assert.Equal(3, Singleton<SocialFeats>.Instance.friendsList.Count);
+		}
+	}
+
+	[Fact]
+	public void Friends_AddressBookInvite_NeedsANumber()
+	{
+		using (Play play = new Play().ToHome().Do("send LoginPanel FindContact", "wait 1", "send FindContact CheckContact", "wait 1"))
+		{
+			Assert.Contains("ErrorPopup/msgContent: Please enter a phone number.", play.Screen);
+			play.Do("send ErrorPopup OnClickButton", "send inputnumberLabel set_value 5550100", "send FindContact CheckContact", "wait 1");
+			Assert.DoesNotContain("[FindContact]", play.Screen);
 		}
 	}
 
