@@ -99,6 +99,13 @@ namespace Host
 			Under(resume, Field<UILabel>(pause.GetComponent<PostPauseController>(), "timerLabel"));
 			resume.SetActive(false);
 
+			// The level-up popup the result screen opens when the race's XP reaches a new level.
+			LevelUpController levelUp = Child(ui, "LevelUpPopUp", typeof(LevelUpController)).GetComponent<LevelUpController>();
+			GameObject levelUpView = Field<GameObject>(levelUp, "animatorObject");
+			foreach (string f in new[] { "LevelUpTitleLabel", "LevelUpContentLabel", "BonusLabel" })
+				Under(levelUpView, Field<UILabel>(levelUp, f));
+			levelUpView.SetActive(false);
+
 			WireWithin(root);
 			Scenes.Wire(root);
 			root.SetActive(true);
@@ -157,6 +164,8 @@ namespace Host
 			PostGameController postGame = Add<PostGameController>(post);
 			Add<postgamescreenEnable>(post);
 			RaceResultAdWatchController ad = Add<RaceResultAdWatchController>(post);
+			Under(Field<GameObject>(ad, "adwatchObj"), Field<UILabel>(ad, "contentLabel"));
+			Under(Field<GameObject>(ad, "adwatchObj"), Field<GameObject>(ad, "tribulObj"));
 			Field<GameObject>(ad, "adwatchObj").SetActive(false);
 			Field<GameObject>(ad, "blackObj").SetActive(false);
 			GameObject buttons = Field<GameObject>(postGame, "belowButtons");

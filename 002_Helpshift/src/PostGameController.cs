@@ -67,6 +67,30 @@ public class PostGameController : MonoBehaviour {
 			if (dict.ContainsKey("diamonds")) {
 				Singleton<Player>.Instance.PlayerDiamond = Convert.ToInt32(dict["diamonds"]);
 			}
+			if (dict.ContainsKey("xpPoints")) {
+				UpdateLevel(Convert.ToUInt64(dict["xpPoints"]));
+			}
+		});
+	}
+
+	/// <summary>
+	/// The server credits the race's XP; the level is worked out here from the new total, sent, and
+	/// a new level is announced by the level-up popup.
+	/// </summary>
+	private void UpdateLevel(ulong xp) {
+		Player player = Singleton<Player>.Instance;
+		int oldLevel = player.UserLevel;
+		player.UserXp = xp;
+		int level = Singleton<Game>.Instance.CalculateXpLevel(xp);
+		if (level <= oldLevel) {
+			return;
+		}
+		Singleton<Endpoints>.Instance.SendUserLevel(xp, level, () => {
+			Singleton<Menu>.Instance.TransitionKeys("LevelUpPopUp", TransitionState.In);
+			LevelUpController levelUp = FindObjectOfType<LevelUpController>();
+			if (levelUp != null) {
+				levelUp.SetUpLevelUp(oldLevel, level);
+			}
 		});
 	}
 

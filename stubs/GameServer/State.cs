@@ -56,6 +56,8 @@ namespace GameServer
 		public bool Bot, ScoreCardUnlocked;
 		public int TrophyChallenge, TrophyGold, TrophySilver, TrophyBronze;
 		public long GlobalScore, QuickRaceBest;
+		// Coins of the last race that watching an ad may still double (the social bonus is not doubled).
+		public int LastRaceCoins;
 		public List<UserBike> Bikes = new List<UserBike>();
 		// Performance boosts held, by boost id.
 		public Dictionary<int, int> Boosts = new Dictionary<int, int>();

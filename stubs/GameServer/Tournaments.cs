@@ -79,21 +79,37 @@ namespace GameServer
 				if (m != null) m.State = "claimed";
 				return J("tournament_id", t.Id);
 			});
-			// The race result comes encrypted with a block size this server can't read, so the answer
-			// is the player's balances; a readable '+'-joined payload is checked against the player.
+			// The race result: '+'-joined fields (user, circuit, user bike, score, coins with the social bonus, time,
+			// nonce, ad watched, racer type, pass multiplier, social bonus paid, ...), encrypted as the game's
+			// AesEncryptionWrapper does. A race credits its coins and its score as XP; a watched ad after it credits
+			// the race's coins again, less the social bonus. Each result spends the nonce.
 			On("QuickRaceScore", r =>
 			{
 				string data = r.Str("data");
 				if (data.Length == 0) throw new Refused("missing data");
-				var parts = data.Split('+');
-				if (parts.Length > 6 && int.TryParse(parts[0], out int uid))
+				string[] parts;
+				try { parts = RaceCipher.Decrypt(data).Split('+'); }
+				catch (Exception) { throw new Refused("unreadable race result"); }
+				if (parts.Length < 11 || !int.TryParse(parts[0], out int uid) || !long.TryParse(parts[3], out long score)
+					|| !int.TryParse(parts[4], out int coins) || score < 0 || coins < 0)
+					throw new Refused("malformed race result");
+				if (uid != r.Me.Id) throw new Refused("race result of another player");
+				if (parts[6] != Nonce(r.Me)) throw new Refused("race result already posted");
+				r.Me.NonceCount++;
+				if (parts[7] == "1")
 				{
-					if (uid != r.Me.Id) throw new Refused("race result of another player");
-					if (parts[6] != Nonce(r.Me)) throw new Refused("race result already posted");
-					r.Me.RaceCount++;
-					r.Me.NonceCount++;
+					r.Me.Coins += r.Me.LastRaceCoins;
+					r.Me.LastRaceCoins = 0;
 				}
-				return J("coins", r.Me.Coins, "diamonds", r.Me.Diamonds, "nonce", Nonce(r.Me));
+				else
+				{
+					int.TryParse(parts[2], out int userBikeId);
+					Raced(r.Me, r.Me.Bikes.FirstOrDefault(b => b.Id == userBikeId) ?? r.Me.Equipped ?? r.Me.Bikes[0], score, r.Now);
+					r.Me.Coins += coins;
+					r.Me.Xp += (ulong)score;
+					r.Me.LastRaceCoins = Math.Max(0, coins - (parts[10] == "1" ? 100 : 0));
+				}
+				return J("coins", r.Me.Coins, "diamonds", r.Me.Diamonds, "nonce", Nonce(r.Me), "xpPoints", r.Me.Xp, "level", r.Me.Level);
 			});
 			On("RaceAnalytics", r =>
 			{

@@ -187,6 +187,10 @@ public class RaceTests
 	{
 		using (Play play = new Play().ToHome())
 		{
+			// Job 8: the player is a race short of level 2 (base XP 1,000,000); the race's score is its XP.
+			Singleton<Endpoints>.Instance.SendUserLevel(999000, 1);
+			play.Do("wait 1");
+			int coins = Player.Instance.PlayerCoins;
 			// The circuit the reload screen loads; a new player's first race carries the tutorial.
 			SceneManager.LoadScene("qatar");
 			play.Do("send BrakeButton OnPress true", "send AccelerateButton OnPress true", "wait 8",
@@ -199,6 +203,19 @@ public class RaceTests
 			Assert.Contains("PostScreen/scoreLabel: " + race.gGameScore.ToString("n0"), play.Screen);
 			// The result's buttons come up once the coins have counted up.
 			Assert.NotNull(GameObject.Find("HomeButton"));
+
+			// Job 8: the server read the encrypted result and credited its coins and XP: a new level.
+			PostGameController result = Object.FindObjectOfType<PostGameController>();
+			int earned = result.TotalCoinsEarn, bonus = result.paidSocialBonus ? 100 : 0;
+			Assert.Contains("PostScreen/coinsLabel: " + earned.ToString("n0"), play.Screen);
+			Assert.Equal(coins + earned, Player.Instance.PlayerCoins);
+			Assert.Contains("You reached level 2!", play.Screen);
+			// A watched ad doubles the race's coins, the social bonus once.
+			play.Do("send PostScreen OpenAdwatchObj", "send PostScreen ShowAds", "wait 2");
+			Assert.Contains("PostScreen/coinsLabel: " + ((earned - bonus) * 2 + bonus).ToString("n0"), play.Screen);
+			play.Do("send HomeButton SetUpNextScene", "wait 12");
+			Assert.Contains("HUD/coinsLabel: " + (coins + 2 * earned - bonus).ToString("n0"), play.Screen);
+			Assert.Contains("HUD/levelLabel: 2", play.Screen);
 		}
 	}
 }
