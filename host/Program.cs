@@ -56,13 +56,13 @@ namespace Host
 			return true;
 		}
 
-		/// <summary>Runs the frames of that much game time, giving the requests in flight a moment of real time each frame.</summary>
+		/// <summary>Runs the frames of that much game time; a request in flight lands before the next frame (up to 10 s).</summary>
 		public static void Wait(float seconds)
 		{
 			for (float t = 0f; t < seconds; t += Engine.FixedStep)
 			{
 				Engine.Frame();
-				Thread.Sleep(2);
+				for (int waited = 0; Engine.RequestsInFlight > 0 && waited < 10000; waited++) Thread.Sleep(1);
 			}
 		}
 

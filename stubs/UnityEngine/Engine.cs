@@ -18,6 +18,9 @@ namespace UnityEngine
 		public static Action<string> LogHandler;
 		/// <summary>Scene names in build order (Scene.buildIndex, LoadScene(int)); a scene loaded by an unknown name is appended.</summary>
 		public static readonly List<string> SceneNames = new List<string>();
+		/// <summary>HTTP requests of WWW not answered yet; the host lets them land before the next frame.</summary>
+		public static int RequestsInFlight { get { return requestsInFlight; } }
+		internal static int requestsInFlight;
 
 		internal static readonly List<GameObject> objects = new List<GameObject>();
 		internal static readonly List<MonoBehaviour> behaviours = new List<MonoBehaviour>();

@@ -2,6 +2,7 @@
 using System;
 using System.Collections.Generic;
 using System.Net.Http;
+using System.Threading;
 using System.Threading.Tasks;
 
 namespace UnityEngine
@@ -37,6 +38,7 @@ namespace UnityEngine
 				done = true;
 				return;
 			}
+			Interlocked.Increment(ref Engine.requestsInFlight);
 			Task.Run(async () =>
 			{
 				try
@@ -58,7 +60,11 @@ namespace UnityEngine
 					}
 				}
 				catch (Exception e) { err = e.InnerException?.Message ?? e.Message; }
-				finally { done = true; }
+				finally
+				{
+					done = true;
+					Interlocked.Decrement(ref Engine.requestsInFlight);
+				}
 			});
 		}
 

@@ -67,6 +67,8 @@ public class GarageShopTests
 			Assert.Contains("HUD/coinsLabel: 5,100", play.Screen);
 			play.Do("send CompulsivePurchase EquipCenteredBike", "wait 2");
 			Assert.Contains("[ReloadScreen]", play.Screen);
+			play.Do("wait 12");
+			Assert.Equal(Singleton<Game>.Instance.SceneName, UnityEngine.SceneManagement.SceneManager.GetActiveScene().name);
 		}
 	}
 }

@@ -24,6 +24,8 @@ public class TournamentFwcTests
 			Assert.Contains("[ReloadScreen]", play.Screen);
 			Assert.Contains("HUD/coinsLabel: 5,300", play.Screen);
 			Assert.Contains("HUD/raceTickets: 4/5", play.Screen);
+			play.Do("wait 12");
+			Assert.Equal("riohondo", UnityEngine.SceneManagement.SceneManager.GetActiveScene().name);
 		}
 	}
 
