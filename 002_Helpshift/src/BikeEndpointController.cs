@@ -32,31 +32,6 @@ public class BikeEndpointController : IxraLiaEndpointController
 	}
 
 	/// <summary>
-	/// Posts the lookup's fields. onSuccess gets the reply (object or array) of a request that
-	/// neither failed nor answered with "error", before callback runs. With popup, an "error" reply
-	/// shows its text in the error popup, which runs failedCallback when closed.
-	/// </summary>
-	private void Post(string lookup, bool popup, Action<object> onSuccess, Action callback, Action failedCallback)
-	{
-		WwwHandler.PostRequest<string>(endpointSettings.GetUrl(lookup), endpointSettings.GetPostFields(lookup), delegate(object obj, bool isError)
-		{
-			Dictionary<string, object> dict = WwwHandler.ConvertJsonToDict(obj);
-			if (!isError && dict.ContainsKey("error") && popup)
-			{
-				ErrorPopup(dict["error"].ToString(), failedCallback);
-				return;
-			}
-			if (isError || dict.ContainsKey("error"))
-			{
-				if (failedCallback != null) failedCallback();
-				return;
-			}
-			if (onSuccess != null) onSuccess(WwwHandler.ConvertStringToJson(obj.ToString()));
-			if (callback != null) callback();
-		}, TimedCallback);
-	}
-
-	/// <summary>
 	/// Builds the player's bike from a user bike object: "id" (user bike id), "bike_id" (catalogue
 	/// id, which must be in BikeTables), "is_equipped", the stat levels "speed", "acceleration",
 	/// "handling", "general_manager", "head_mechanic", "personal_trainer", "publicist", and

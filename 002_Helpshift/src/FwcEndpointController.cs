@@ -30,26 +30,6 @@ public class FwcEndpointController : IxraLiaEndpointController
 		};
 	}
 
-	private void Post(string lookup, bool popup, Action<object> onSuccess, Action callback, Action failedCallback)
-	{
-		WwwHandler.PostRequest<string>(endpointSettings.GetUrl(lookup), endpointSettings.GetPostFields(lookup), delegate(object obj, bool isError)
-		{
-			Dictionary<string, object> dict = WwwHandler.ConvertJsonToDict(obj);
-			if (!isError && dict.ContainsKey("error") && popup)
-			{
-				ErrorPopup(dict["error"].ToString(), failedCallback);
-				return;
-			}
-			if (isError || dict.ContainsKey("error"))
-			{
-				if (failedCallback != null) failedCallback();
-				return;
-			}
-			if (onSuccess != null) onSuccess(WwwHandler.ConvertStringToJson(obj.ToString()));
-			if (callback != null) callback();
-		}, TimedCallback);
-	}
-
 	/// <summary>
 	/// modes is a comma-separated list of the sections wanted; the reply holds those sections.
 	/// </summary>

@@ -1,5 +1,6 @@
 using UnityEngine;
 using System;
+using System.Collections.Generic;
 
 public class IxraLiaEndpointController : EndpointController {
     public Progress onProgress;
@@ -25,5 +26,30 @@ public class IxraLiaEndpointController : EndpointController {
             Singleton<Game>.Instance.TranslateString("ok_button"),
             true, -1
         );
+    }
+
+    /// <summary>
+    /// Posts the lookup's fields. onSuccess gets the reply (object or array) of a request that
+    /// neither failed nor answered with "error", before callback runs. With popup, an "error" reply
+    /// shows its text in the error popup, which runs failedCallback when closed.
+    /// </summary>
+    protected void Post(string lookup, bool popup, Action<object> onSuccess, Action callback, Action failedCallback)
+    {
+        WwwHandler.PostRequest<string>(endpointSettings.GetUrl(lookup), endpointSettings.GetPostFields(lookup), delegate(object obj, bool isError)
+        {
+            Dictionary<string, object> dict = WwwHandler.ConvertJsonToDict(obj);
+            if (!isError && dict.ContainsKey("error") && popup)
+            {
+                ErrorPopup(dict["error"].ToString(), failedCallback);
+                return;
+            }
+            if (isError || dict.ContainsKey("error"))
+            {
+                if (failedCallback != null) failedCallback();
+                return;
+            }
+            if (onSuccess != null) onSuccess(WwwHandler.ConvertStringToJson(obj.ToString()));
+            if (callback != null) callback();
+        }, TimedCallback);
     }
 }
