@@ -9,9 +9,7 @@ using UnityEngine;
 /// The callback given when the popup opens runs when it is dismissed: always by the main button,
 /// and by the close button only when the message allowed it (xCallback).
 /// </summary>
-public class PopupTransition : MonoBehaviour, IMenuTransition {
-	[SerializeField]
-	protected GameObject animatorObject;
+public class PopupTransition : IxraLiaPopup {
 	[SerializeField]
 	protected UILabel msgHeader;
 	[SerializeField]
@@ -27,20 +25,6 @@ public class PopupTransition : MonoBehaviour, IMenuTransition {
 
 	private bool xCallback = true;
 	private Action storedCallback;
-
-	protected virtual void OnEnable() {
-		Singleton<Menu>.Instance.RegisterTransitionNode(this);
-	}
-
-	protected virtual void OnDisable() {
-		if (Singleton<Menu>.Instance) {
-			Singleton<Menu>.Instance.UnRegisterTransitionNode(this);
-		}
-	}
-
-	public string GetKey() {
-		return gameObject.name;
-	}
 
 	public void updateMessage(string header, string msg, bool xCallback = true, string btn = "OK", bool isShowButton = true, int id = -1) {
 		originalMsgHeader = header;
@@ -60,12 +44,12 @@ public class PopupTransition : MonoBehaviour, IMenuTransition {
 		typeID = id;
 	}
 
-	public virtual void TransitionIn(Action callback = null) {
+	public override void TransitionIn(Action callback = null) {
 		storedCallback = callback;
 		animatorObject.SetActive(true);
 	}
 
-	public virtual void TransitionOut(Action callback = null) {
+	public override void TransitionOut(Action callback = null) {
 		animatorObject.SetActive(false);
 		if (callback != null) {
 			callback();

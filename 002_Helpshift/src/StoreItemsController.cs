@@ -7,11 +7,9 @@ using UnityEngine;
 /// that report the end of its tween. The items are built before the screen opens and destroyed
 /// after it has closed.
 /// </summary>
-public class StoreItemsController : MonoBehaviour, IMenuTransition {
+public class StoreItemsController : IxraLiaPopup {
 	[SerializeField]
 	protected UIGrid grid;
-	[SerializeField]
-	protected GameObject animatorObject;
 	[SerializeField]
 	protected GameObject backBtn;
 
@@ -20,37 +18,23 @@ public class StoreItemsController : MonoBehaviour, IMenuTransition {
 
 	private Action storedCallback;
 
-	protected virtual void OnEnable() {
-		Singleton<Menu>.Instance.RegisterTransitionNode(this);
-	}
-
-	protected virtual void OnDisable() {
-		if (Singleton<Menu>.Instance) {
-			Singleton<Menu>.Instance.UnRegisterTransitionNode(this);
-		}
-	}
-
-	public string GetKey() {
-		return gameObject.name;
-	}
-
-	public virtual void TransitionIn(Action callback = null) {
+	public override void TransitionIn(Action callback = null) {
 		storedCallback = callback;
 		GenerateStoreItems();
 		animatorObject.SetActive(true);
 		Animate(true, TransitionInCallback);
 	}
 
-	public virtual void TransitionOut(Action callback = null) {
+	public override void TransitionOut(Action callback = null) {
 		storedCallback = callback;
 		Animate(false, TransitionOutCallback);
 	}
 
-	protected virtual void TransitionInCallback() {
+	protected override void TransitionInCallback() {
 		RunStoredCallback();
 	}
 
-	protected virtual void TransitionOutCallback() {
+	protected override void TransitionOutCallback() {
 		animatorObject.SetActive(false);
 		ClearStoreItems();
 		RunStoredCallback();

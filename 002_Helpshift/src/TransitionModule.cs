@@ -7,32 +7,15 @@ using UnityEngine;
 /// given to TransitionIn or TransitionOut is kept until the subclass reports the end of the
 /// transition (TriggerCallback, or the TransitionInCallback/TransitionOutCallback of the base).
 /// </summary>
-public class TransitionModule<T> : MonoBehaviour, IMenuTransition {
-	[SerializeField]
-	protected GameObject animatorObject;
-
+public class TransitionModule<T> : IxraLiaPopup {
 	private Action storedCallback;
 
-	protected virtual void OnEnable() {
-		Singleton<Menu>.Instance.RegisterTransitionNode(this);
-	}
-
-	protected virtual void OnDisable() {
-		if (Singleton<Menu>.Instance) {
-			Singleton<Menu>.Instance.UnRegisterTransitionNode(this);
-		}
-	}
-
-	public string GetKey() {
-		return gameObject.name;
-	}
-
-	public virtual void TransitionIn(Action callback = null) {
+	public override void TransitionIn(Action callback = null) {
 		storedCallback = callback;
 		animatorObject.SetActive(true);
 	}
 
-	public virtual void TransitionOut(Action callback = null) {
+	public override void TransitionOut(Action callback = null) {
 		storedCallback = callback;
 	}
 
@@ -50,11 +33,11 @@ public class TransitionModule<T> : MonoBehaviour, IMenuTransition {
 		animatorObject.GetComponent<U>().PlayReverse();
 	}
 
-	protected virtual void TransitionInCallback() {
+	protected override void TransitionInCallback() {
 		TriggerCallback(true);
 	}
 
-	protected virtual void TransitionOutCallback() {
+	protected override void TransitionOutCallback() {
 		TriggerCallback(false);
 	}
 
