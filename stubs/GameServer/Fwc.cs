@@ -15,7 +15,9 @@ namespace GameServer
 			{
 				var modes = r.Str("modes", "current_rounds,riders,contributors,season_entries").Split(',').Select(m => m.Trim()).ToList();
 				var d = J();
-				if (modes.Contains("current_rounds")) d["roundInfo"] = RoundInfo(r.Now);
+				// The current round comes with every championship answer: the screens and the ticker show it whatever
+				// sections they asked for.
+				d["roundInfo"] = RoundInfo(r.Now);
 				if (modes.Contains("riders")) d["fwcRiders"] = FwcRiders(r.Now);
 				if (modes.Contains("contributors")) d["fwcContributors"] = FwcContributors(r);
 				if (modes.Contains("season_entries")) d["fwcSeason"] = FwcSeason();

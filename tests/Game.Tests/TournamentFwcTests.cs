@@ -52,6 +52,9 @@ public class TournamentFwcTests
 			Assert.Contains("FWCScreen/playerUsername: Player" + Singleton<Player>.Instance.Id, play.Screen);
 			Assert.Contains("FWCRightContainer(Clone)/pointsLabel: 2,450 points", play.Screen);
 			Assert.Contains("FWCRightContainer(Clone)/riderName: Dovizioso", play.Screen);
+			Assert.Matches(@"FWCScreen/roundLabel: Round \d+/18", play.Screen);
+			play.Do("send Open OpenFWC", "wait 1");
+			Assert.Matches(@"FWCpopup/tickerLabel: Round \d+/18 leaders: +1\. Dovizioso", play.Screen);
 		}
 	}
 }
