@@ -37,7 +37,8 @@ public class IxraLiaEndpointController : EndpointController {
     {
         WwwHandler.PostRequest<string>(endpointSettings.GetUrl(lookup), endpointSettings.GetPostFields(lookup), delegate(object obj, bool isError)
         {
-            Dictionary<string, object> dict = WwwHandler.ConvertJsonToDict(obj);
+            object json = WwwHandler.ConvertStringToJson(obj == null ? null : obj.ToString());
+            Dictionary<string, object> dict = WwwHandler.ConvertJsonToDict(json);
             if (!isError && dict.ContainsKey("error") && popup)
             {
                 ErrorPopup(dict["error"].ToString(), failedCallback);
@@ -48,8 +49,19 @@ public class IxraLiaEndpointController : EndpointController {
                 if (failedCallback != null) failedCallback();
                 return;
             }
-            if (onSuccess != null) onSuccess(WwwHandler.ConvertStringToJson(obj.ToString()));
+            if (onSuccess != null) onSuccess(json);
             if (callback != null) callback();
         }, TimedCallback);
+    }
+
+    /// <summary>
+    /// The same, for a reply that is an object: onSuccess gets it as a dictionary.
+    /// </summary>
+    protected void Post(string lookup, bool popup, Action<Dictionary<string, object>> onSuccess, Action callback, Action failedCallback)
+    {
+        Post(lookup, popup, delegate(object json)
+        {
+            if (onSuccess != null) onSuccess(WwwHandler.ConvertJsonToDict(json));
+        }, callback, failedCallback);
     }
 }

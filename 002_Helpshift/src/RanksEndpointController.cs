@@ -20,26 +20,6 @@ public class RanksEndpointController : IxraLiaEndpointController
 		};
 	}
 
-	private void Post(string lookup, bool popup, Action<Dictionary<string, object>> onSuccess, Action callback, Action failedCallback)
-	{
-		WwwHandler.PostRequest<string>(endpointSettings.GetUrl(lookup), endpointSettings.GetPostFields(lookup), delegate(object obj, bool isError)
-		{
-			Dictionary<string, object> dict = WwwHandler.ConvertJsonToDict(obj);
-			if (!isError && dict.ContainsKey("error") && popup)
-			{
-				ErrorPopup(dict["error"].ToString(), failedCallback);
-				return;
-			}
-			if (isError || dict.ContainsKey("error"))
-			{
-				if (failedCallback != null) failedCallback();
-				return;
-			}
-			if (onSuccess != null) onSuccess(dict);
-			if (callback != null) callback();
-		}, TimedCallback);
-	}
-
 	/// <summary>
 	/// Buys the score card; reads the new balance ("currency_id", "amount") and marks it unlocked.
 	/// </summary>

@@ -34,31 +34,12 @@ public class UserEndpointController : IxraLiaEndpointController
 	}
 
 	/// <summary>
-	/// Posts the lookup's fields; onSuccess gets the reply of a request that neither failed nor
-	/// answered with "error", before callback runs.
-	/// </summary>
-	private void Post(string lookup, Action<Dictionary<string, object>> onSuccess, Action callback, Action failedCallback)
-	{
-		WwwHandler.PostRequest<string>(endpointSettings.GetUrl(lookup), endpointSettings.GetPostFields(lookup), delegate(object obj, bool isError)
-		{
-			Dictionary<string, object> dict = WwwHandler.ConvertJsonToDict(obj);
-			if (isError || dict.ContainsKey("error"))
-			{
-				if (failedCallback != null) failedCallback();
-				return;
-			}
-			if (onSuccess != null) onSuccess(dict);
-			if (callback != null) callback();
-		}, TimedCallback);
-	}
-
-	/// <summary>
 	/// Signs in with the stored guid; the reply's access_token is handed to Player, which passes
 	/// it to every endpoint.
 	/// </summary>
 	public void CreateAnonymous(Action callback = null, Action failedCallback = null)
 	{
-		Post("CreateAnonymous", delegate(Dictionary<string, object> dict)
+		Post("CreateAnonymous", false, delegate(Dictionary<string, object> dict)
 		{
 			Singleton<Player>.Instance.AccessToken = dict["access_token"].ToString();
 		}, callback, failedCallback);
@@ -70,7 +51,7 @@ public class UserEndpointController : IxraLiaEndpointController
 	/// </summary>
 	public void LoadStartup(Action callback = null, Action failedCallback = null)
 	{
-		Post("Startup", delegate(Dictionary<string, object> dict)
+		Post("Startup", false, delegate(Dictionary<string, object> dict)
 		{
 			Player player = Singleton<Player>.Instance;
 			if (player.UserInfo == null) player.UserInfo = new PlayerInfo();
@@ -92,7 +73,7 @@ public class UserEndpointController : IxraLiaEndpointController
 	/// </summary>
 	public void UserSecret(Action callback = null, Action failedCallback = null)
 	{
-		Post("UserSecret", delegate(Dictionary<string, object> dict)
+		Post("UserSecret", false, delegate(Dictionary<string, object> dict)
 		{
 			Singleton<Player>.Instance.Secret = dict["secret"].ToString();
 		}, callback, failedCallback);
@@ -116,7 +97,7 @@ public class UserEndpointController : IxraLiaEndpointController
 	{
 		EditEndpointFieldValue("LuckyPickFee", "currency_id", currencyType);
 		EditEndpointFieldValue("LuckyPickFee", "amount", amount);
-		Post("LuckyPickFee", SetBalance, callback, failedCallback);
+		Post("LuckyPickFee", false, SetBalance, callback, failedCallback);
 	}
 
 	/// <summary>
@@ -147,12 +128,12 @@ public class UserEndpointController : IxraLiaEndpointController
 	public void ConsumeUserRaceTickets(int amount, Action callback = null, Action failedCallback = null)
 	{
 		EditEndpointFieldValue("ConsumeRaceTickets", "amount", amount);
-		Post("ConsumeRaceTickets", PopulateRaceTickets, callback, failedCallback);
+		Post("ConsumeRaceTickets", false, PopulateRaceTickets, callback, failedCallback);
 	}
 
 	public void RaceTicketGetInfo(Action callback = null, Action failedCallback = null)
 	{
-		Post("RaceTicketInfo", PopulateRaceTickets, callback, failedCallback);
+		Post("RaceTicketInfo", false, PopulateRaceTickets, callback, failedCallback);
 	}
 
 	/// <summary>
@@ -162,7 +143,7 @@ public class UserEndpointController : IxraLiaEndpointController
 	{
 		EditEndpointFieldValue("RaceTicketUpdate", "race_tickets", raceTickets);
 		EditEndpointFieldValue("RaceTicketUpdate", "operation", operation);
-		Post("RaceTicketUpdate", PopulateRaceTickets, callback, failedCallback);
+		Post("RaceTicketUpdate", false, PopulateRaceTickets, callback, failedCallback);
 	}
 
 	private void PopulateRaceTickets(Dictionary<string, object> dict)
@@ -178,7 +159,7 @@ public class UserEndpointController : IxraLiaEndpointController
 	/// </summary>
 	public void GetPlayerTrophies(Action callback = null, Action failedCallback = null)
 	{
-		Post("UserTrophies", delegate(Dictionary<string, object> dict)
+		Post("UserTrophies", false, delegate(Dictionary<string, object> dict)
 		{
 			Trophies trophies = new Trophies();
 			trophies.challenge = Convert.ToInt32(dict["trophy_count_challenge"]);
@@ -194,7 +175,7 @@ public class UserEndpointController : IxraLiaEndpointController
 	/// </summary>
 	public void UserProfile(Action callback = null, Action failedCallback = null)
 	{
-		Post("UserProfile", delegate(Dictionary<string, object> dict)
+		Post("UserProfile", false, delegate(Dictionary<string, object> dict)
 		{
 			Singleton<Player>.Instance.PopulateUserInfo(dict);
 		}, callback, failedCallback);
@@ -205,14 +186,14 @@ public class UserEndpointController : IxraLiaEndpointController
 	/// </summary>
 	public void GetUserLevel(Action callback = null, Action failedCallback = null)
 	{
-		Post("UserLevel", PopulateLevel, callback, failedCallback);
+		Post("UserLevel", false, PopulateLevel, callback, failedCallback);
 	}
 
 	public void SendUserLevel(ulong xppoints, int level, Action callback = null, Action failedCallback = null)
 	{
 		EditEndpointFieldValue("UserLevelUpdate", "xp_points", xppoints);
 		EditEndpointFieldValue("UserLevelUpdate", "level", level);
-		Post("UserLevelUpdate", PopulateLevel, callback, failedCallback);
+		Post("UserLevelUpdate", false, PopulateLevel, callback, failedCallback);
 	}
 
 	private void PopulateLevel(Dictionary<string, object> dict)
@@ -226,6 +207,6 @@ public class UserEndpointController : IxraLiaEndpointController
 	public void SetLanguage(Action callback = null, Action failedCallback = null)
 	{
 		EditEndpointFieldValue("SetLanguage", "language_id", Singleton<Game>.Instance.LanguageID);
-		Post("SetLanguage", null, callback, failedCallback);
+		Post("SetLanguage", false, null, callback, failedCallback);
 	}
 }
