@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using System.IO;
 using System.Linq;
 using System.Net;
 using System.Reflection;
@@ -17,9 +16,9 @@ public class BackendTests
 		typeof(TournamentEndpointController), typeof(BikeEndpointController), typeof(EconomyEndpointController), typeof(FwcEndpointController), typeof(RanksEndpointController) };
 	static readonly string[] endpointFields = { "userEndpoint", "challengeEndpoint", "socialEndpoint", "tournamentEndpoint", "bikeEndpoint", "economyEndpoint", "fwcEndpoint", "ranksEndpoint" };
 
-	static T AddController<T>(GameObject go, string settingName) where T : Component
+	static EndpointController AddController(GameObject go, Type type, string settingName)
 	{
-		T c = go.AddComponent<T>();
+		EndpointController c = (EndpointController)go.AddComponent(type);
 		typeof(EndpointController).GetField("settingName", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(c, settingName);
 		return c;
 	}
@@ -54,10 +53,7 @@ public class BackendTests
 		GameObject go = new GameObject("Endpoints");
 		EndpointController[] controllers = new EndpointController[8];
 		for (int i = 0; i < 8; i++)
-		{
-			controllers[i] = (EndpointController)go.AddComponent(controllerTypes[i]);
-			typeof(EndpointController).GetField("settingName", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(controllers[i], settingNames[i]);
-		}
+			controllers[i] = AddController(go, controllerTypes[i], settingNames[i]);
 		Endpoints endpoints = go.AddComponent<Endpoints>();
 		for (int i = 0; i < 8; i++)
 			typeof(Endpoints).GetField(endpointFields[i], BindingFlags.NonPublic | BindingFlags.Instance).SetValue(endpoints, controllers[i]);
@@ -127,7 +123,7 @@ public class BackendTests
 		Environment.SetEnvironmentVariable("GAME_BASE_URL", "http://127.0.0.1:" + port);
 		try
 		{
-			UserEndpointController user = AddController<UserEndpointController>(new GameObject("User"), "UserEndpointSettings");
+			UserEndpointController user = (UserEndpointController)AddController(new GameObject("User"), typeof(UserEndpointController), "UserEndpointSettings");
 			bool succeeded = false, failed = false;
 			user.UserSecret(() => succeeded = true, () => failed = true);
 
