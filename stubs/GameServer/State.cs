@@ -155,7 +155,8 @@ namespace GameServer
 		{
 			var u = new User
 			{
-				Id = Users.Count + 1, Guid = guid, Coins = 5000, Diamonds = 50, Tickets = MaxTickets,
+				Id = Users.Count + 1, Guid = guid, Coins = Setting("GAME_START_COINS", 5000),
+				Diamonds = Setting("GAME_START_DIAMONDS", 50), Xp = (ulong)Setting("GAME_START_XP", 0), Tickets = MaxTickets,
 				TicketsUpdated = now, Created = now, LastActive = now,
 			};
 			u.Token = "tok-" + u.Id + "-" + guid;
@@ -165,6 +166,12 @@ namespace GameServer
 			u.Bikes.Add(NewBike(first, true));
 			Users.Add(u);
 			return u;
+		}
+
+		// A new account's coins, diamonds and XP: settings of this stand-in, read from the environment.
+		static int Setting(string name, int fallback)
+		{
+			return int.TryParse(Environment.GetEnvironmentVariable(name), out int v) ? v : fallback;
 		}
 
 		public UserBike NewBike(int bikeId, bool equipped)
