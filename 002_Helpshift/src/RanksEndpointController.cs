@@ -34,9 +34,10 @@ public class RanksEndpointController : IxraLiaEndpointController
 
 	/// <summary>
 	/// tableName is "default" (division), "fwc_season", or a tournament instance id. Reads
-	/// "division" into a new SocialFeats.ScoreCardInfo, whose tableType is tableName; the bike of
-	/// the card ("user_bike": userBikeId's, or the equipped one for 0) becomes the equipped bike of
-	/// SocialFeats.RankedFriendInfo, the player the card shows; the caller fills in the rest.
+	/// "division" into a new SocialFeats.ScoreCardInfo, whose tableType is tableName; the player the
+	/// card shows is SocialFeats.RankedFriendInfo, which gets the reply's level, XP and trophies (a
+	/// division row carries none) and the bike of the card ("user_bike": userBikeId's, or the
+	/// equipped one for 0) as its equipped bike; the caller fills in the rest.
 	/// </summary>
 	public void RanksScoreCard(int userId, int userBikeId, string tableName, Action callback = null, Action failedCallback = null)
 	{
@@ -49,6 +50,14 @@ public class RanksEndpointController : IxraLiaEndpointController
 			card.tableType = tableName;
 			card.division = Convert.ToInt32(dict["division"]);
 			Singleton<SocialFeats>.Instance.ScoreCardInfo = card;
+			PlayerInfo player = Singleton<SocialFeats>.Instance.RankedFriendInfo;
+			player.level = Convert.ToInt32(dict["current_level"]);
+			player.xp = Convert.ToUInt64(dict["xp"]);
+			player.trophies.challenge = Convert.ToInt32(dict["trophy_count_challenge"]);
+			player.trophies.gold = Convert.ToInt32(dict["trophy_count_gold"]);
+			player.trophies.silver = Convert.ToInt32(dict["trophy_count_silver"]);
+			player.trophies.bronze = Convert.ToInt32(dict["trophy_count_bronze"]);
+			card.UpdateGeneralInfo(player);
 			if (dict.ContainsKey("user_bike"))
 				Singleton<SocialFeats>.Instance.RankedFriendInfo.equippedBike = BikeEndpointController.ParseUserBike(dict["user_bike"] as Dictionary<string, object>);
 		}, callback, failedCallback);

@@ -5,15 +5,29 @@ using Xunit;
 public class RanksSettingsTests
 {
 	[Fact]
-	public void DivisionRow_OpensThatRidersScoreCard()
+	public void DivisionFriendAndTournamentRows_OpenThatRidersScoreCard()
 	{
 		using (Play play = new Play().ToHome())
 		{
 			Assert.Contains("HomeScreenRankThin(Clone)/username: Rider Eli", play.Screen);
 			play.Do("send HomeScreenRankThin(Clone) OnClick", "wait 3");
-			Assert.Contains("[OpenScoreCard]", play.Screen);
-			Assert.Contains("OpenScoreCard/playerName: Rider Eli", play.Screen);
-			Assert.Contains("OpenScoreCard/playerScore: 6,500", play.Screen);
+			string card = play.Screen;
+			Assert.Contains("OpenScoreCard/titleDesc: Division 3", card);
+			Assert.Contains("OpenScoreCard/playerName: Rider Eli", card);
+			Assert.Contains("OpenScoreCard/playerLevel: 6", card);
+			Assert.Contains("OpenScoreCard/goldTrophy: 1", card);
+			Assert.Contains("OpenScoreCard/playerScore: 6,500", card);
+
+			// A friend's row on the friends board, then a tournament row.
+			play.Do("send Open OpenScoreCard", "send Open OpenFriends", "wait 3", "send OpenFriends CloseFriendsScreen", "wait 2",
+				"send HomePage OnLBToggleClicked", "wait 2", "send HomeScreenRankThin(Clone) OnClick", "wait 3");
+			Assert.Contains("OpenScoreCard/playerName: Rider Ana", play.Screen);
+			Assert.Contains("OpenScoreCard/playerLevel: 10", play.Screen);
+			play.Do("send Open OpenScoreCard", "send Open OpenTournamentSelect", "wait 3", "send 001 OnClick", "wait 2",
+				"send TournamentSelect EnterTournLeaderboard", "wait 3", "send 001 OnClickLB", "wait 3");
+			Assert.Contains("OpenScoreCard/title: Weekend Trophy", play.Screen);
+			Assert.Contains("OpenScoreCard/playerName: Rider Ben", play.Screen);
+			Assert.Contains("OpenScoreCard/playerScore: 5,133", play.Screen);
 		}
 	}
 
