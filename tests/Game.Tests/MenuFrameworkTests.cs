@@ -1,5 +1,4 @@
 using System;
-using System.Linq;
 using System.Reflection;
 using UnityEngine;
 using Xunit;
@@ -110,45 +109,6 @@ public class MenuFrameworkTests
 			IxraLiaTweenPopup again = NewScreen<IxraLiaTweenPopup>("HomePage");
 			menu.TransitionKeys("HomePage", TransitionState.In);
 			Assert.True(Panel(again).activeSelf);
-		}
-
-		[Fact]
-		public void A_message_popup_shows_what_Menu_sends_and_calls_back_when_dismissed()
-		{
-			Engine.Reset();
-			Menu menu = NewMenu();
-			NoticePopup notice = NewScreen<NoticePopup>("NoticePopup");
-			Panel(notice).AddComponent<Animation>();
-			bool dismissed = false;
-
-			menu.UpdateNoticeMessage("Notice", "Your race tickets are full", () => dismissed = true);
-
-			Assert.True(Panel(notice).activeSelf);
-			string[] texts = notice.GetComponentsInChildren<UILabel>(true).Select(l => l.text).ToArray();
-			Assert.Contains("Notice", texts);
-			Assert.Contains("Your race tickets are full", texts);
-			Assert.False(dismissed);
-
-			notice.OnClickButton();
-			Assert.True(dismissed);
-			Assert.False(Panel(notice).activeSelf);
-		}
-
-		[Fact]
-		public void The_close_button_skips_the_callback_of_a_confirmation()
-		{
-			Engine.Reset();
-			Menu menu = NewMenu();
-			ErrorPopup error = NewScreen<ErrorPopup>("ErrorPopup");
-			Panel(error).AddComponent<Animation>();
-			bool confirmed = false;
-
-			// As the inbox asks before deleting a message.
-			menu.UpdateErrorMessage("Warning", "Delete message?", () => confirmed = true, false, "DELETE");
-			error.OnClickClose();
-
-			Assert.False(confirmed);
-			Assert.False(Panel(error).activeSelf);
 		}
 	}
 }

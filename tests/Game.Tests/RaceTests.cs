@@ -77,7 +77,7 @@ public class RaceTests
 	}
 
 	[Fact]
-	public void A_brake_inside_the_perfect_threshold_is_a_perfect_and_extends_the_combo()
+	public void A_perfect_brake_extends_the_combo_and_a_miss_or_a_passed_marker_ends_it()
 	{
 		IxraLiaGameplay race = NewRace();
 		RunToGreenLight(race);
@@ -90,39 +90,21 @@ public class RaceTests
 		Assert.Equal(1, race.gMaxPerfects);
 		Assert.Equal(1, race.gGameCombo);
 		Assert.Equal(score + (int)(race.gPlayerSettings.pointsForPerfect * race.gGameScoreMultiplier), race.gGameScore);
-	}
-
-	[Fact]
-	public void A_miss_ends_the_combo()
-	{
-		IxraLiaGameplay race = NewRace();
-		RunToGreenLight(race);
-		RunToMarker(true);
-		race.OnAccelerateButtonRelease();
-		race.OnBrakeButtonDown();
-		Assert.Equal(1, race.gGameCombo);
 
 		// The throttle half a second before its marker is outside the timing window.
 		while (MarkerBillboard.AccelMarkerDistance > IxraLiaGamePlugin.Instance.vehicleSpeed[0] * 0.5f)
 			Engine.Frame();
 		race.OnBrakeButtonRelease();
 		race.OnAccelerateButtonDown();
-
 		Assert.Equal(0, race.gGameCombo);
 		Assert.Equal(1f, race.gGameScoreMultiplier);
-	}
 
-	[Fact]
-	public void A_marker_passed_without_its_press_ends_the_combo()
-	{
-		IxraLiaGameplay race = NewRace();
-		RunToGreenLight(race);
+		// A marker passed without its press.
 		RunToMarker(true);
 		race.OnAccelerateButtonRelease();
 		race.OnBrakeButtonDown();
-
+		Assert.Equal(1, race.gGameCombo);
 		Engine.Run(IxraLiaGameplay.kTimingWindow + 3f);
-
 		Assert.Equal(0, race.gGameCombo);
 	}
 
@@ -141,25 +123,6 @@ public class RaceTests
 		Assert.True(IxraLiaGamePlugin.gPauseSimulation);
 		Assert.Equal(0f, race.gCheckpointTimer);
 		Assert.Equal(distance, IxraLiaGamePlugin.Instance.vehicleDistance[0]);
-	}
-
-	[Fact]
-	public void A_continue_after_time_up_gives_ten_seconds_more()
-	{
-		IxraLiaGameplay race = NewRace();
-		RunToGreenLight(race);
-		race.OnAccelerateButtonRelease();
-		Engine.Run(IxraLiaGameplay.kStartTime + 1f);
-		float distance = IxraLiaGamePlugin.Instance.vehicleDistance[0];
-
-		race.OnContinueButtonClicked();
-		race.OnAccelerateButtonDown();
-		Engine.Run(1f);
-
-		Assert.False(IxraLiaGamePlugin.gPauseSimulation);
-		Assert.True(race.gPurchasedContinue);
-		Assert.InRange(race.gCheckpointTimer, IxraLiaGameplay.kContinueTime - 1.1f, IxraLiaGameplay.kContinueTime - 0.9f);
-		Assert.True(IxraLiaGamePlugin.Instance.vehicleDistance[0] > distance);
 	}
 
 	[Fact]

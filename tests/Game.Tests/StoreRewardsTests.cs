@@ -17,8 +17,14 @@ public class StoreRewardsTests
 		{
 			Assert.Contains("DiamondShop/HeaderLabel: Get diamonds", play.Screen);
 			Assert.Contains("prefab(Clone)/costAmount: $ 0.99", play.Screen);
+			Assert.Contains("HUD/diamondLabel: 50", play.Screen);
 
-			play.Do("send prefab(Clone) PurchaseItem", "wait 3");
+			System.IO.TextWriter stdout = System.Console.Out;
+			System.IO.StringWriter log = new System.IO.StringWriter();
+			System.Console.SetOut(log);
+			try { play.Do("send prefab(Clone) PurchaseItem", "wait 3"); }
+			finally { System.Console.SetOut(stdout); }
+			Assert.Contains("[Billing stand-in] PurchaseItem 7 diamonds_1 -> unpaid", log.ToString());
 			Assert.Contains("HUD/diamondLabel: 50", play.Screen);
 			Assert.DoesNotContain("[ProcessingPopup]", play.Screen);
 		}
