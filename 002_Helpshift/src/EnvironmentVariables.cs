@@ -4,8 +4,8 @@ using System.Collections.Generic;
 
 /// <summary>
 /// Server addresses and the authorisation token, read once from the "EnvironmentVariables" text
-/// asset (lines of name=value). An environment variable GAME_BASE_URL, GAME_TOURN_BASE_URL or
-/// GAME_AUTH_TOKEN that is set and not empty wins over the value in the asset.
+/// asset (lines of name=value). An environment variable GAME_BASE_URL or GAME_TOURN_BASE_URL
+/// that is set and not empty wins over the value in the asset.
 /// </summary>
 public static class EnvironmentVariables
 {
@@ -23,12 +23,12 @@ public static class EnvironmentVariables
 
 	public static string authBaseToken
 	{
-		get { return Read("authBaseToken", "GAME_AUTH_TOKEN"); }
+		get { return Read("authBaseToken", null); }
 	}
 
 	private static string Read(string name, string environmentName)
 	{
-		string fromEnvironment = Environment.GetEnvironmentVariable(environmentName);
+		string fromEnvironment = environmentName == null ? null : Environment.GetEnvironmentVariable(environmentName);
 		if (!string.IsNullOrEmpty(fromEnvironment))
 			return fromEnvironment;
 

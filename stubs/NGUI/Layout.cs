@@ -58,7 +58,6 @@ public class UIScrollView : MonoBehaviour
 
 	public OnDragNotification onDragStarted;
 	public OnDragNotification onMomentumMove;
-	public OnDragNotification onDragFinished;
 
 	[SerializeField] protected Vector3 mStartPosition;
 	[SerializeField] protected bool mStartKnown;
@@ -79,18 +78,6 @@ public class UIScrollView : MonoBehaviour
 		transform.localPosition = mStartPosition;
 		UIPanel panel = GetComponent<UIPanel>();
 		if (panel != null) panel.clipOffset = new Vector2(0f, 0f);
-	}
-
-	// What a finger drag does: moves the content by delta and sends the drag notifications.
-	public void Drag(Vector2 delta)
-	{
-		Remember();
-		if (onDragStarted != null) onDragStarted();
-		transform.localPosition = transform.localPosition + new Vector3(delta.x, delta.y, 0f);
-		UIPanel panel = GetComponent<UIPanel>();
-		if (panel != null) panel.clipOffset = panel.clipOffset - delta;
-		if (onMomentumMove != null) onMomentumMove();
-		if (onDragFinished != null) onDragFinished();
 	}
 }
 

@@ -22,9 +22,6 @@ public abstract class UITweener : MonoBehaviour
 	[SerializeField] protected bool mStarted;
 	[SerializeField] protected float mDelayLeft;
 
-	// How far along the tween is, 0 (from) to 1 (to).
-	public float tweenFactor { get { return mFactor; } set { mFactor = value < 0f ? 0f : (value > 1f ? 1f : value); } }
-
 	public void SetOnFinished(EventDelegate.Callback del) { EventDelegate.Set(onFinished, del); }
 
 	public void AddOnFinished(EventDelegate del) { EventDelegate.Add(onFinished, del); }

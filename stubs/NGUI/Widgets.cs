@@ -100,7 +100,6 @@ public class UILabel : UIWidget
 	public Overflow overflowMethod = Overflow.ShrinkContent;
 	public bool applyGradient;
 	public Color gradientTop = Color.white;
-	public Color gradientBottom = new Color(0.7f, 0.7f, 0.7f, 1f);
 }
 
 public class UIPanel : UIRect

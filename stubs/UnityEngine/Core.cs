@@ -11,9 +11,6 @@ namespace UnityEngine
 	{
 		public static float time { get; private set; }
 		public static float deltaTime { get; private set; }
-		public static float unscaledTime { get; private set; }
-		public static float unscaledDeltaTime { get; private set; }
-		public static float realtimeSinceStartup { get; private set; }
 		public static int frameCount { get; private set; }
 		public static float timeScale { get; set; } = 1f;
 
@@ -22,14 +19,11 @@ namespace UnityEngine
 			frameCount++;
 			deltaTime = step * timeScale;
 			time += deltaTime;
-			unscaledDeltaTime = step;
-			unscaledTime += step;
-			realtimeSinceStartup += step;
 		}
 
 		internal static void ResetClock()
 		{
-			time = deltaTime = unscaledTime = unscaledDeltaTime = realtimeSinceStartup = 0f;
+			time = deltaTime = 0f;
 			frameCount = 0;
 			timeScale = 1f;
 		}
@@ -44,13 +38,8 @@ namespace UnityEngine
 		public static void LogError(object message) { Engine.Log("ERROR: " + Str(message)); }
 		public static void LogError(object message, Object context) { LogError(message); }
 		public static void LogException(Exception exception) { Engine.Log("ERROR: " + exception); }
-		public static void LogFormat(string format, params object[] args) { Log(string.Format(format, args)); }
-		public static void LogErrorFormat(string format, params object[] args) { LogError(string.Format(format, args)); }
-		public static void LogWarningFormat(string format, params object[] args) { LogWarning(string.Format(format, args)); }
 		static string Str(object m) { return m == null ? "Null" : m.ToString(); }
 	}
-
-	public enum RuntimePlatform { OSXEditor, OSXPlayer, WindowsPlayer, WindowsEditor, IPhonePlayer, Android, LinuxPlayer, LinuxEditor }
 
 	public enum SystemLanguage
 	{
@@ -73,8 +62,6 @@ namespace UnityEngine
 			}
 		}
 		public static string streamingAssetsPath { get { return Path.Combine(AppContext.BaseDirectory, "StreamingAssets"); } }
-		public static RuntimePlatform platform { get { return RuntimePlatform.Android; } }
-		public static bool isEditor { get { return false; } }
 		public static SystemLanguage systemLanguage { get { return SystemLanguage.English; } }
 		public static void OpenURL(string url) { Debug.Log("Application.OpenURL: " + url); }
 	}
@@ -100,12 +87,9 @@ namespace UnityEngine
 
 		internal static void Reload() { data = null; }
 		public static void SetInt(string key, int value) { Data[key] = (long)value; Save(); }
-		public static void SetFloat(string key, float value) { Data[key] = (double)value; Save(); }
 		public static void SetString(string key, string value) { Data[key] = value; Save(); }
 		public static int GetInt(string key) { return GetInt(key, 0); }
 		public static int GetInt(string key, int defaultValue) { return Data.TryGetValue(key, out object v) && (v is long || v is double) ? Convert.ToInt32(v) : defaultValue; }
-		public static float GetFloat(string key) { return GetFloat(key, 0f); }
-		public static float GetFloat(string key, float defaultValue) { return Data.TryGetValue(key, out object v) && (v is long || v is double) ? Convert.ToSingle(v) : defaultValue; }
 		public static string GetString(string key) { return GetString(key, ""); }
 		public static string GetString(string key, string defaultValue) { return Data.TryGetValue(key, out object v) && v is string s ? s : defaultValue; }
 		public static bool HasKey(string key) { return Data.ContainsKey(key); }
@@ -210,10 +194,8 @@ namespace UnityEngine.SceneManagement
 	public struct Scene
 	{
 		readonly string sceneName;
-		readonly int index;
-		internal Scene(string name, int index) { sceneName = name; this.index = index; }
+		internal Scene(string name) { sceneName = name; }
 		public string name { get { return sceneName ?? ""; } }
-		public int buildIndex { get { return sceneName == null ? -1 : index; } }
 	}
 
 	public static class SceneManager

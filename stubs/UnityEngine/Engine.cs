@@ -16,7 +16,7 @@ namespace UnityEngine
 		public static Action<string> SceneBuilder;
 		/// <summary>Receives every log line (already prefixed "ERROR: "/"WARNING: "); null prints to stdout.</summary>
 		public static Action<string> LogHandler;
-		/// <summary>Scene names in build order (Scene.buildIndex, LoadScene(int)); a scene loaded by an unknown name is appended.</summary>
+		/// <summary>Scene names in build order (OnLevelWasLoaded's index, LoadScene(int)); a scene loaded by an unknown name is appended.</summary>
 		public static readonly List<string> SceneNames = new List<string>();
 		/// <summary>HTTP requests of WWW not answered yet; the host lets them land before the next frame.</summary>
 		public static int RequestsInFlight { get { return requestsInFlight; } }
@@ -33,7 +33,7 @@ namespace UnityEngine
 		internal static AsyncOperation pendingSceneOp;
 		internal static Scene activeScene;
 
-		internal class InvokeEntry { public MonoBehaviour owner; public string method; public float time; public float repeat; }
+		internal class InvokeEntry { public MonoBehaviour owner; public string method; public float time; }
 
 		/// <summary>Runs one frame: Start, Update, coroutines, Invoke, LateUpdate, end-of-frame coroutines, destruction, scene load.</summary>
 		public static void Frame()
@@ -61,7 +61,7 @@ namespace UnityEngine
 				{
 					if (!invokes.Contains(i) || i.time > Time.time) continue;
 					if (!Object.IsAlive(i.owner)) { invokes.Remove(i); continue; }
-					if (i.repeat > 0f) i.time += i.repeat; else invokes.Remove(i);
+					invokes.Remove(i);
 					MethodInfo m = FindMethod(i.owner.GetType(), i.method, 0);
 					if (m == null) Debug.LogError("Trying to Invoke method: " + i.owner.GetType().Name + "." + i.method + " couldn't be called.");
 					else Call(i.owner, m, null);
@@ -117,17 +117,6 @@ namespace UnityEngine
 			Resources.cache.Clear();
 			PlayerPrefs.Reload();
 			Random.InitState(Random.DefaultSeed);
-		}
-
-		/// <summary>Sends a message (e.g. "OnApplicationPause", true) to every live script that has the method.</summary>
-		public static void Broadcast(string methodName, object value = null)
-		{
-			foreach (MonoBehaviour mb in behaviours.ToArray())
-			{
-				if (!Object.IsAlive(mb)) continue;
-				MethodInfo m = FindMethod(mb.GetType(), methodName, value == null ? 0 : 1);
-				if (m != null) Call(mb, m, value == null ? null : new[] { value });
-			}
 		}
 
 		static bool Live(Behaviour b) { return !b.destroyed && b.isEnabled && b.go.activeInHierarchy; }
@@ -532,9 +521,9 @@ namespace UnityEngine
 			coroutines.RemoveAll(co => { if (co.owner == (object)owner && which(co)) { co.done = true; return true; } return false; });
 		}
 
-		internal static void AddInvoke(MonoBehaviour owner, string method, float time, float repeat)
+		internal static void AddInvoke(MonoBehaviour owner, string method, float time)
 		{
-			invokes.Add(new InvokeEntry { owner = owner, method = method, time = Time.time + time, repeat = repeat });
+			invokes.Add(new InvokeEntry { owner = owner, method = method, time = Time.time + time });
 		}
 
 		// ---- scenes ----
@@ -551,7 +540,7 @@ namespace UnityEngine
 			foreach (GameObject g in objects.ToArray())
 				if (!g.destroyed && (object)g.transform.parentTr == null && !g.keepOnLoad) DestroyNow(g);
 			int index = SceneIndex(name);
-			activeScene = new Scene(name, index);
+			activeScene = new Scene(name);
 			try { SceneBuilder?.Invoke(name); }
 			catch (Exception e) { Debug.LogException(e); }
 			foreach (MonoBehaviour mb in behaviours.ToArray())

@@ -112,7 +112,6 @@ namespace UnityEngine
 	{
 		public bool enabled { get; set; } = true;
 		public Bounds bounds { get; set; }
-		public Material material { get; set; }
 	}
 
 	public class MeshRenderer : Renderer { }
