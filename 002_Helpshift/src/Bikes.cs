@@ -16,7 +16,20 @@ public class Bikes : Singleton<Bikes>
 	public List<ProBikeTemplate> proBikes = new List<ProBikeTemplate>();
 	public int proBikesTotal;
 
-	public BikeTemplate equippedBike;
+	BikeTemplate equipped;
+	/// <summary>
+	/// The player's profile (Player.UserInfo.equippedBike) is kept on the same bike.
+	/// </summary>
+	public BikeTemplate equippedBike
+	{
+		get { return equipped; }
+		set
+		{
+			equipped = value;
+			if (Singleton<Player>.Instance && Singleton<Player>.Instance.UserInfo != null)
+				Singleton<Player>.Instance.UserInfo.equippedBike = value;
+		}
+	}
 	/// <summary>
 	/// The bike that was equipped when a tournament lent one; RemoveProvidedBike equips it again.
 	/// </summary>

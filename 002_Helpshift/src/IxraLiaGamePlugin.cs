@@ -60,8 +60,10 @@ public class IxraLiaGamePlugin : MonoBehaviour
 	public bool raceStarted = false;
 	public bool playerAccelerate = false;
 	public bool playerBrake = false;
+	/// <summary>Stat levels the player's acceleration and braking boosts add for this race (0.1 a level).</summary>
+	public float accelBoost = 0f, brakingBoost = 0f;
 
-	/// <summary>Distance covered since the start line, in metres (negative on the grid).</summary>
+	/// <summary>Distance covered since the start line, in metres.</summary>
 	public float[] vehicleDistance = new float[maxTrackVehicles];
 	public float[] vehicleSpeed = new float[maxTrackVehicles];
 	float[] vehiclePace = new float[maxTrackVehicles];
@@ -81,10 +83,9 @@ public class IxraLiaGamePlugin : MonoBehaviour
 
 		// The player starts at the back of the grid; rider i of the field has a pace of 86% to 97%
 		// of a clean lap.
+		PlaceOnGrid(numberOfVehicles - 1);
 		for (int i = 0; i < maxTrackVehicles; i++)
 		{
-			int gridSlot = (i == 0) ? numberOfVehicles - 1 : i - 1;
-			vehicleDistance[i] = -gridSlot * kGridSpacing;
 			vehicleSpeed[i] = 0f;
 			vehiclePace[i] = 0.97f - 0.01f * ((i - 1) % 12);
 			gVehicleState[i].rollAngle = 0f;
@@ -98,6 +99,21 @@ public class IxraLiaGamePlugin : MonoBehaviour
 				vehicleObject[i] = new GameObject(name);
 		}
 		UpdateBikeTransform();
+	}
+
+	/// <summary>
+	/// Lines the riders up on the grid, the player in slot playerSlot (0 is pole) and the others in
+	/// order in the rest. The grid stands on the straight after the start line, clear of the last
+	/// corner before it.
+	/// </summary>
+	public void PlaceOnGrid(int playerSlot)
+	{
+		playerSlot = Mathf.Clamp(playerSlot, 0, numberOfVehicles - 1);
+		for (int i = 0; i < maxTrackVehicles; i++)
+		{
+			int gridSlot = (i == 0) ? playerSlot : (i - 1 < playerSlot ? i - 1 : i);
+			vehicleDistance[i] = (numberOfVehicles - 1 - gridSlot) * kGridSpacing;
+		}
 	}
 
 	void Start()
@@ -141,9 +157,9 @@ public class IxraLiaGamePlugin : MonoBehaviour
 			{
 				// The brakes bring the bike down to corner pace (72 km/h), not to a stop.
 				if (playerBrake)
-					speed = Mathf.Min(speed, Mathf.Max(kBrakeSpeed, speed - kBrakeRate * (1f + 0.5f * IxraLiaGameplay.gBrakingUpgrade) * dt));
+					speed = Mathf.Min(speed, Mathf.Max(kBrakeSpeed, speed - kBrakeRate * (1f + 0.5f * (IxraLiaGameplay.gBrakingUpgrade + brakingBoost)) * dt));
 				else if (playerAccelerate)
-					speed += kAccelRate * (1f + 0.5f * IxraLiaGameplay.gAccelUpgrade) * dt;
+					speed += kAccelRate * (1f + 0.5f * (IxraLiaGameplay.gAccelUpgrade + accelBoost)) * dt;
 				else
 					speed -= kCoastRate * dt;
 				speed = Mathf.Clamp(speed, 0f, kTopSpeed);

@@ -79,6 +79,14 @@ public class IxraLiaGameplay : MonoBehaviour
 	int numInteractions, numGood, numPerfect;
 	bool brakeLessonStarted = false;
 
+	/// <summary>The boosts brought to the race, as Store.GetBoostsPipeDelimited lists them.</summary>
+	public string gBoosts = string.Empty;
+	IxraLiaLogOverview boostLog;
+	float startTime = kStartTime, launchWindow = 1f;
+	int perfectPercent = 0, launchCombo = 1, shieldCombo = 0, insurancesUsed = 0;
+	bool comboInsured = false;
+	List<CompulsivePurchase> bets = new List<CompulsivePurchase>();
+
 	IxraLiaGamePlugin plugin;
 
 	void Awake()
@@ -97,6 +105,12 @@ public class IxraLiaGameplay : MonoBehaviour
 		plugin = IxraLiaGamePlugin.Instance;
 		if (Singleton<Game>.Instance != null)
 			mRacerType = Singleton<Game>.Instance.isTournament ? 1 : (Singleton<Game>.Instance.isExistingChallenge ? 2 : 0);
+		// The boosts the player holds, and the coins each finishing position pays for the bike.
+		if (Singleton<Store>.Instance != null && Singleton<Bikes>.Instance != null && Singleton<Bikes>.Instance.equippedBike != null)
+		{
+			UseBoosts();
+			Singleton<Game>.Instance.PopulateCoinAwards(Singleton<Bikes>.Instance.equippedBike.Category);
+		}
 		lastDistance = plugin.vehicleDistance[0];
 		UpdatePlayerGameState();
 	}
@@ -140,7 +154,7 @@ public class IxraLiaGameplay : MonoBehaviour
 		// Green light.
 		raceState = RaceState.Racing;
 		plugin.raceStarted = true;
-		gCheckpointTimer = kStartTime;
+		gCheckpointTimer = startTime;
 		timeSinceGo = 0f;
 		StartRaceController startRace = FindStartRace();
 		if (startRace)
@@ -153,7 +167,7 @@ public class IxraLiaGameplay : MonoBehaviour
 		timeSinceGo += dt;
 		gPlayerGameState.mTimeElapsedSinceRaceStart = timeSinceGo;
 
-		if (!launchJudged && timeSinceGo > gTimingPerfectThreshold)
+		if (!launchJudged && timeSinceGo > gTimingPerfectThreshold * launchWindow)
 			launchJudged = true;
 
 		float distance = plugin.vehicleDistance[0];
@@ -279,7 +293,7 @@ public class IxraLiaGameplay : MonoBehaviour
 		{
 			numPerfect++;
 			gMaxPerfects++;
-			gPerfectScore = (int)(gPlayerSettings.pointsForPerfect * gGameScoreMultiplier);
+			gPerfectScore = (int)(gPlayerSettings.pointsForPerfect * gGameScoreMultiplier * (100 + perfectPercent) / 100f);
 			gGameScore += gPerfectScore;
 			ShowTiming("PERFECT", error, 0);
 			if (GameplayHUDController.Instance)
@@ -292,9 +306,17 @@ public class IxraLiaGameplay : MonoBehaviour
 		}
 	}
 
+	/// <summary>
+	/// Ends the combo; a combo insurance keeps it once, a shield keeps it up to shieldCombo.
+	/// </summary>
 	void Miss()
 	{
-		gGameCombo = 0;
+		if (comboInsured && gGameCombo > 0)
+		{
+			comboInsured = false;
+			return;
+		}
+		gGameCombo = Mathf.Min(gGameCombo, shieldCombo);
 		UpdateMultiplier();
 	}
 
@@ -396,6 +418,15 @@ public class IxraLiaGameplay : MonoBehaviour
 		plugin.playerAccelerate = false;
 		plugin.playerBrake = false;
 
+		// The finishing position's coins (Game.coinAward), and each bet won: twice its price.
+		if (Singleton<Game>.Instance != null)
+			gCoinCount += Singleton<Game>.Instance.coinAward[gPlayerGameState.mOfficialPosition - 1];
+		foreach (CompulsivePurchase bet in bets)
+		{
+			if (gPlayerGameState.mOfficialPosition <= NumberIn(bet.code))
+				gCoinCount += 2 * bet.amount;
+		}
+
 		FinishLineController finishLine = FindObjectOfType<FinishLineController>();
 		if (finishLine)
 			finishLine.ShowFinalPosition(gPlayerGameState.mOfficialPosition.ToString());
@@ -411,10 +442,93 @@ public class IxraLiaGameplay : MonoBehaviour
 		if (raceState != RaceState.TimeUp)
 			return;
 		continuesUsed++;
+		// While a checkpoint insurance is held the continue is free (ContinueController offers up
+		// to three a race), and uses one up.
+		if (insurancesUsed < 3 && Singleton<Store>.Instance != null && Singleton<Store>.Instance.CheckpointCount > 0
+			&& Singleton<Store>.Instance.ConsumeCheckpoint())
+			insurancesUsed++;
 		gCheckpointTimer = kContinueTime;
 		gPurchasedContinue = true;
 		raceState = RaceState.Racing;
 		IxraLiaGamePlugin.gPauseSimulation = false;
+	}
+
+	/// <summary>
+	/// Uses up the boosts the player holds (Store.GetBoostsPipeDelimited, and the bike's acceleration
+	/// and braking boosts) and applies each as its name says: seconds more at the start (5 when the
+	/// name gives none), perfects scoring a percentage more (5), a perfect start worth a combo of N,
+	/// a start window N times as wide, a start from grid row N (three riders a row), a shield keeping
+	/// the combo after a miss up to a tenth of its number (Maxi 20, Mini 10), an insurance keeping
+	/// the combo at one miss, a bet paying at a finish in the top N, and one stat level more of
+	/// acceleration or braking. A held track was already raced to (GameSceneSelection).
+	/// </summary>
+	void UseBoosts()
+	{
+		Store store = Singleton<Store>.Instance;
+		BikeTemplate bike = Singleton<Bikes>.Instance.equippedBike;
+		gBoosts = store.GetBoostsPipeDelimited();
+		foreach (string id in GameUtils.SplitStringList(gBoosts, '|'))
+		{
+			CompulsivePurchase boost = store.compulsivePurch.Find(o => o.id.ToString() == id);
+			string code = boost.code;
+			int n = NumberIn(code);
+			boostLog.mCompulsivesUsed++;
+			boostLog.mSmallMystery += (boost.isMysteryBoxItem == CompulsivePurchase.BoxId.SmallBox) ? 1 : 0;
+			boostLog.mBigMystery += (boost.isMysteryBoxItem == CompulsivePurchase.BoxId.BigBox) ? 1 : 0;
+			if (code.EndsWith("AtRaceStart"))
+			{
+				startTime += (n > 0) ? n : 5;
+				boostLog.mMoreTimeRaceStart++;
+			}
+			else if (code.StartsWith("PerfectsScore") || code == "PerfectScoreIncrease")
+			{
+				perfectPercent = (n > 0) ? n : 5;
+				boostLog.mPerfectScoreMore++;
+			}
+			else if (code.StartsWith("PerfectStartEarns"))
+			{
+				launchCombo = n;
+				boostLog.mPerfectStartCombo++;
+			}
+			else if (code.EndsWith("RaceStartAccuracy"))
+			{
+				launchWindow = n;
+				boostLog.m2XRaceStart++;
+			}
+			else if (code.Contains("Shield"))
+			{
+				shieldCombo = (n > 0) ? n / 10 : (code.StartsWith("Maxi") ? 20 : 10);
+				boostLog.mComboShield++;
+			}
+			else if (code.Contains("_Row"))
+				plugin.PlaceOnGrid((n - 1) * 3);
+			else if (code.Contains("ComboInsurance"))
+				comboInsured = true;
+			else if (code.StartsWith("Bet"))
+				bets.Add(boost);
+		}
+		store.ConsumeAllBoostsClientSide(gBoosts);
+		Singleton<Endpoints>.Instance.ConsumeAllBoosts(gBoosts, bike.UserBikeId);
+
+		if (bike.BetterAccelCount > 0)
+		{
+			plugin.accelBoost = 0.1f;
+			boostLog.mBetterAcceleration = 1;
+			store.ConsumeAcceleration();
+		}
+		if (bike.BetterBrakingCount > 0)
+		{
+			plugin.brakingBoost = 0.1f;
+			boostLog.mBetterBraking = 1;
+			store.ConsumeBraking();
+		}
+	}
+
+	/// <summary>The number a boost's name carries ("Plus3secAtRaceStart" 3, "Bet12th" 12), else 0.</summary>
+	static int NumberIn(string code)
+	{
+		string digits = new string(System.Array.FindAll(code.ToCharArray(), char.IsDigit));
+		return (digits.Length > 0) ? int.Parse(digits) : 0;
 	}
 
 	public void OnBrakeButtonDown()
@@ -432,12 +546,12 @@ public class IxraLiaGameplay : MonoBehaviour
 		if (launchJudged || !gAccelButtonPressed)
 			return;
 		float error = (raceState == RaceState.Countdown) ? countdown : timeSinceGo;
-		if (raceState == RaceState.Racing || error <= gTimingPerfectThreshold)
+		if (raceState == RaceState.Racing || error <= gTimingPerfectThreshold * launchWindow)
 		{
 			launchJudged = true;
-			if (error <= gTimingPerfectThreshold)
+			if (error <= gTimingPerfectThreshold * launchWindow)
 			{
-				gGameCombo++;
+				gGameCombo += launchCombo;
 				gMaxCombo = Mathf.Max(gMaxCombo, gGameCombo);
 				UpdateMultiplier();
 				gGameScore += gPlayerSettings.pointsForPerfect;
@@ -635,7 +749,7 @@ public class IxraLiaGameplay : MonoBehaviour
 	/// </summary>
 	public void LogAnalytics(bool didWatchAd, bool paidSocialBonus, int totalBetEarn)
 	{
-		IxraLiaLogOverview log = new IxraLiaLogOverview();
+		IxraLiaLogOverview log = boostLog;
 		log.mAccelerationQuality = (int)(gAccelUpgrade * 10f);
 		log.mBrakingQuality = (int)(gBrakingUpgrade * 10f);
 		log.mHandlingQuality = (int)(gHandlingUpgrade * 10f);

@@ -137,13 +137,14 @@ public class UserEndpointController : IxraLiaEndpointController
 	}
 
 	/// <summary>
-	/// Sends the new ticket count; operation 0 when tickets were spent, 1 when they refilled.
+	/// Sends the new ticket count; operation 0 when tickets were spent, 1 when they refilled. The
+	/// reply to spent tickets is not applied: the game takes the ticket off itself (Game.ProceedRace).
 	/// </summary>
 	public void RaceTicketUpdateInfo(int raceTickets, int operation, Action callback = null, Action failedCallback = null)
 	{
 		EditEndpointFieldValue("RaceTicketUpdate", "race_tickets", raceTickets);
 		EditEndpointFieldValue("RaceTicketUpdate", "operation", operation);
-		Post("RaceTicketUpdate", false, PopulateRaceTickets, callback, failedCallback);
+		Post("RaceTicketUpdate", false, (operation == 0) ? null : (Action<Dictionary<string, object>>)PopulateRaceTickets, callback, failedCallback);
 	}
 
 	private void PopulateRaceTickets(Dictionary<string, object> dict)

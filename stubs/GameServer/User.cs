@@ -111,7 +111,7 @@ namespace GameServer
 			S.RegenTickets(u, now);
 			bool full = u.Tickets >= State.MaxTickets;
 			return J("current_tickets", u.Tickets, "last_updated", Time(u.TicketsUpdated), "server_datetime", Time(now),
-				"next_regen_at", Time(full ? now : u.TicketsUpdated + State.TicketRegen), "is_enabled", full ? 0 : 1,
+				"next_regen_at", Time(full ? now : u.TicketsUpdated + State.TicketRegen), "is_enabled", 1,
 				"currency_id", 4, "amount", u.Tickets);
 		}
 	}

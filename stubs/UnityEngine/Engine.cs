@@ -35,7 +35,7 @@ namespace UnityEngine
 
 		internal class InvokeEntry { public MonoBehaviour owner; public string method; public float time; public float repeat; }
 
-		/// <summary>Runs one frame: Start, Update, coroutines, Invoke, LateUpdate, end-of-frame coroutines, destruction, scene load.</summary>
+		/// <summary>Runs one frame: Start, Update, coroutines, Invoke, LateUpdate, OnGUI, end-of-frame coroutines, destruction, scene load.</summary>
 		public static void Frame()
 		{
 			inFrame = true;
@@ -68,6 +68,8 @@ namespace UnityEngine
 				}
 				foreach (MonoBehaviour mb in behaviours.ToArray())
 					if (mb.started && Live(mb)) SendMagic(mb, "LateUpdate");
+				foreach (MonoBehaviour mb in behaviours.ToArray())
+					if (mb.started && Live(mb)) SendMagic(mb, "OnGUI");
 				StepCoroutines(true);
 				for (int guard = 0; guard < 100; guard++)
 				{
