@@ -218,4 +218,31 @@ public class RaceTests
 			Assert.Contains("HUD/levelLabel: 2", play.Screen);
 		}
 	}
+
+	[Fact]
+	public void Three_races_from_one_launch_carry_the_bikes_stat_and_boost_and_spend_a_ticket_each()
+	{
+		string toBoosts = "send Close OpenHomePage|send Open OpenGarageScreen|send Open OpenGarageToHomeBackBtn|wait 3";
+		using (Play play = new Play().ToHome().Do(toBoosts.Split('|')))
+		{
+			// A level of acceleration (to 2) and a qualifying position are bought before the first race.
+			play.Do("send OpenGarage OpenBuyStat 2", "wait 1", "send OpenGarage UpdateStat", "wait 3",
+				"send OpenGarage EquipCenteredBike", "wait 2", "send 04 PurchaseBoost", "wait 3");
+			Assert.Contains("04/count: 1", play.Screen);
+			for (int race = 1; race <= 3; race++)
+			{
+				play.Do("send CompulsivePurchase EquipCenteredBike", "wait 14");
+				Assert.Equal(0.2f, IxraLiaGameplay.gAccelUpgrade, 3);
+				Assert.Equal(race == 1, IxraLiaGameplay.Instance.gPlayerGameState.mStanding < IxraLiaGamePlugin.numberOfVehicles);
+				play.Do("send PauseScreen ShowPostGame", "wait 3", "send HomeButton SetUpNextScene", "wait 12");
+				Assert.Contains("HUD/raceTickets: " + (5 - race) + "/5", play.Screen);
+				// The server's tickets and boosts, asked again, are the same.
+				Singleton<Endpoints>.Instance.RaceTicketGetInfo();
+				Singleton<Endpoints>.Instance.GetPerfBoostList();
+				play.Do(toBoosts.Split('|')).Do("send OpenGarage EquipCenteredBike", "wait 2");
+				Assert.Contains("HUD/raceTickets: " + (5 - race) + "/5", play.Screen);
+				Assert.Contains("04/count: 0", play.Screen);
+			}
+		}
+	}
 }
