@@ -72,7 +72,7 @@ public class ChallengeFriendController : MonoBehaviour {
 		Singleton<Menu>.Instance.ShowProcessingPopup(true);
 		Singleton<Endpoints>.Instance.ChallengeFriend(OpponentPorperties.circuitId, OpponentPorperties.oppenentUserId, OpponentPorperties.score, () => {
 			Singleton<Menu>.Instance.ShowProcessingPopup(false);
-			gameObject.SetActive(false);
+			Singleton<Menu>.Instance.TransitionKeys("ChallengeFriend", TransitionState.Out);
 		}, () => {
 			Singleton<Menu>.Instance.ShowProcessingPopup(false);
 		});
