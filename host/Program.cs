@@ -1,6 +1,7 @@
 // The start: does Unity's part for this game and no more. It builds each scene in code when the game
 // loads it (Scenes.cs), runs the frames, and reads typed commands from standard input, one a line:
 //   send <object name> <method> [argument]   the engine's SendMessage, as a tapped button's event would call
+//   type <object name> <text>                puts the text into the object's input, as the keyboard does
 //   wait <seconds>                           runs frames, so requests, tweens and timers finish
 //   screen                                   prints the open screens and the text of their active labels
 //   quit
@@ -44,13 +45,20 @@ namespace Host
 				case "screen":
 					Console.Write(Scenes.Describe());
 					break;
+				case "type":
+					string[] typed = line.Split(new[] { ' ' }, 3, StringSplitOptions.RemoveEmptyEntries);
+					UIInput input = typed.Length < 3 || Scenes.FindAny(typed[1]) == null ? null : Scenes.FindAny(typed[1]).GetComponent<UIInput>();
+					if (input == null) { Console.WriteLine("usage: type <object with an input> <text>"); break; }
+					input.value = typed[2];
+					Engine.Frame();
+					break;
 				case "send":
 					if (parts.Length < 3) { Console.WriteLine("usage: send <object name> <method> [argument]"); break; }
 					Send(parts[1], parts[2], parts.Length > 3 ? parts[3] : null);
 					Engine.Frame();
 					break;
 				default:
-					Console.WriteLine("commands: send <object> <method> [argument] | wait <seconds> | screen | quit");
+					Console.WriteLine("commands: send <object> <method> [argument] | type <object> <text> | wait <seconds> | screen | quit");
 					break;
 			}
 			return true;

@@ -106,6 +106,18 @@ namespace Host
 				Under(levelUpView, Field<UILabel>(levelUp, f));
 			levelUpView.SetActive(false);
 
+			// The debug panel: its labels, toggles and sliders on the panel, its own toggle on the toggle button; a slider's
+			// change goes to its handler.
+			DebugUIControl debug = Child(ui, "DebugUI", typeof(DebugUIControl)).GetComponent<DebugUIControl>();
+			foreach (Component part in new Component[] { debug.FPSLabel, debug.FloatStringLabel, debug.Slider1ScrollBar, debug.Slider2ScrollBar,
+				debug.CameraScrollBar, debug.AIAssistScrollBar, debug.OtherSettingsAToggle, debug.OtherSettingsBToggle, debug.AutoAccelerateToggle })
+				Under(debug.DebugUIObj, part);
+			Under(debug.DebugUIObjToggle, debug.DebugUIToggle);
+			debug.Slider1ScrollBar.onChange.Add(new EventDelegate(debug, "OnSlider1BarChanged"));
+			debug.Slider2ScrollBar.onChange.Add(new EventDelegate(debug, "OnSlider2BarChanged"));
+			debug.CameraScrollBar.onChange.Add(new EventDelegate(debug, "OnCameraScrollBarChanged"));
+			debug.AIAssistScrollBar.onChange.Add(new EventDelegate(debug, "OnAIAssistScrollBarChanged"));
+
 			WireWithin(root);
 			Scenes.Wire(root);
 			root.SetActive(true);

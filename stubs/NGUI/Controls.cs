@@ -138,7 +138,10 @@ public class UIToggle : MonoBehaviour
 
 public class UIInput : MonoBehaviour
 {
+	// The label that shows the typed text; with no text it shows the text it had first (the default text).
+	public UILabel label;
 	[SerializeField] protected string mValue = "";
+	string defaultText;
 
 	public string value
 	{
@@ -146,6 +149,9 @@ public class UIInput : MonoBehaviour
 		set
 		{
 			mValue = value ?? "";
+			if (label == null) return;
+			if (defaultText == null) defaultText = label.text;
+			label.text = mValue == "" ? defaultText : mValue;
 		}
 	}
 }

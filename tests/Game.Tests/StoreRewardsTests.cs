@@ -83,7 +83,7 @@ public class StoreRewardsTests
 			Assert.Contains("CollectSponsor/payRatePrize: 400", play.Screen);
 
 			play.Do("send CollectSponsor InitialCollect", "send CollectSponsor ShowAds", "wait 3");
-			Assert.Contains("CollectSponsor/coinLabel: 400", play.Screen);
+			Assert.Contains("coinUIObj/coinLabel: 400", play.Screen);
 			Assert.Contains("HUD/coinsLabel: 6,050", play.Screen);
 		}
 	}
