@@ -71,4 +71,22 @@ public class GarageShopTests
 			Assert.Equal(Singleton<Game>.Instance.SceneName, UnityEngine.SceneManagement.SceneManager.GetActiveScene().name);
 		}
 	}
+
+	[Fact]
+	public void BikeShop_ABikeBoughtFromHome_OpensOnlyTheHomeScreen()
+	{
+		System.Environment.SetEnvironmentVariable("GAME_START_COINS", "20000");
+		try
+		{
+			using (Play play = new Play().ToHome().Do("send HomePage OpenBuyBikes", "wait 3", "send Close ProBikeShopInfo",
+				"send OpenBuyBikes GenerateBikesList 1", "wait 1", "send brandHonda OnClick", "wait 1", "send OpenBuyBikes BuyUsingCoins", "wait 3"))
+			{
+				Assert.Contains("HUD/coinsLabel: 13,500", play.Screen);
+				Assert.Contains("[HomePage]", play.Screen);
+				Assert.DoesNotContain("[TournamentSelect]", play.Screen);
+				Assert.False(Singleton<Game>.Instance.isTournament);
+			}
+		}
+		finally { System.Environment.SetEnvironmentVariable("GAME_START_COINS", null); }
+	}
 }

@@ -114,21 +114,14 @@ public class PopupsServicesTests
 	}
 
 	[Fact]
-	public void DebugTools_RunWithoutErrors()
+	public void DebugPanel_InARace_ShowsTheFrameRateAndButtons_UntilToggledOff()
 	{
-		using (Play play = new Play().ToHome())
+		using (Play play = new Play().ToHome().Do("send Close OpenHomePage", "send Open OpenGarageScreen", "wait 3",
+			"send OpenGarage EquipCenteredBike", "wait 2", "send CompulsivePurchase EquipCenteredBike", "wait 14", "send AccelerateButton OnPress true"))
 		{
-			GameObject tools = new GameObject("DebugTools");
-			List<string> errors = Errors(() =>
-			{
-				tools.AddComponent<HUDFPS>();
-				tools.AddComponent<TestScript>();
-				tools.AddComponent<SampleTimer>();
-				tools.AddComponent<FBTest>();
-				play.Do("wait 1");
-			});
-			Assert.Empty(errors);
-			Assert.Equal("0", tools.GetComponent<TestScript>().GetComponentInChildren<UILabel>(true).text);
+			Assert.Contains("DebugUIObj/FPSLabel: 30f ac: 1 bk: 0", play.Screen);
+			play.Do("send DebugUI OnDebugUIToggle");
+			Assert.DoesNotContain("FPSLabel", play.Screen);
 		}
 	}
 }

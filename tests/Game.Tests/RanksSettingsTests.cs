@@ -85,4 +85,31 @@ public class RanksSettingsTests
 			Assert.True(Singleton<Game>.Instance.isHelpshifted);
 		}
 	}
+
+	[Fact]
+	public void Settings_SpanishRelabelsTheHomeScreen_AndTheSoundSwitchMutes()
+	{
+		using (Play play = new Play().ToHome())
+		{
+			string errors = "";
+			Engine.LogHandler = line => { if (line.StartsWith("ERROR:")) errors += line; };
+			play.Do("send Open OpenSettings", "wait 1", "send OpenSettings OpenLanguageFile true", "wait 1",
+				"send languagePrefab(Clone)#2 OnClick", "wait 2", "send toggleOff#2 OnClick", "send Close OpenSettings", "wait 1");
+			Assert.Empty(errors);
+			Assert.Contains("HomePage/garageLabel: Carrera rápida", play.Screen);
+			Assert.True(Singleton<Audio>.Instance.muteSfx);
+			Assert.False(Singleton<Audio>.Instance.muteBgm);
+		}
+	}
+
+	[Fact]
+	public void PreviousScreen_ClosesTheScoreCardBackToTheHomeScreen()
+	{
+		using (Play play = new Play().ToHome().Do("send HomePageButton RegisterPreviousScreen", "send HomeScreenRankThin(Clone) OnClick", "wait 3",
+			"send OpenScoreCardButton RegisterCurrentScreen", "send Open OpenPreviousScreen", "wait 2"))
+		{
+			Assert.DoesNotContain("[OpenScoreCard]", play.Screen);
+			Assert.Contains("[HomePage]", play.Screen);
+		}
+	}
 }

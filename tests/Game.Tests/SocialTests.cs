@@ -83,6 +83,8 @@ public class SocialTests
 
 			play.Do("send friendPrefab(Clone) OnPick", "send ChallengeFriendController SendChallenge", "wait 3");
 			Assert.DoesNotContain("friendPrefab(Clone)/username", play.Screen);
+			play.Do("send ChallengeFriend TransitionIn", "wait 3");
+			Assert.Contains("friendPrefab(Clone)/username: Rider Ana", play.Screen);
 			play.Do("send Open OpenInbox", "wait 3");
 			Assert.Contains("inboxItemPrefab(Clone)/subjectLabel: Challenge finished", play.Screen);
 		}
@@ -156,6 +158,18 @@ public class SocialTests
 			Assert.Contains("[NewsInfoPopUp]", screen);
 			Assert.Contains("WorldStandingTable(Clone)/riderLabel: Rider Ana", screen);
 			Assert.Contains("NewsInfoPopUp/HeaderLabel: DummyNews2", screen);
+		}
+	}
+
+	[Fact]
+	public void Inbox_Reply_SendsTheTypedText()
+	{
+		using (Play play = new Play().ToHome().Do("send Open OpenInbox", "wait 3", "send inboxItemPrefab(Clone) OnClick", "wait 2",
+			"send Open OpenWriteMessage", "wait 1", "type writeInput See you at Valencia", "send InboxMessageView OnClickReply",
+			"send OpenInbox OnClickSend", "wait 3"))
+		{
+			Assert.Equal("See you at Valencia", Singleton<SocialFeats>.Instance.inboxWriteMessage);
+			Assert.Contains("NoticePopup/msgContent: Your message has been sent.", play.Screen);
 		}
 	}
 }

@@ -105,4 +105,17 @@ public class StoreRewardsTests
 			finally { Facebook.Unity.FB.LogOut(); }
 		}
 	}
+
+	[Fact]
+	public void Sponsor_SecondRowTapped_IsChosen_AndItsCollectPopupCloses()
+	{
+		using (Play play = ToSponsors().Do("send Open OpenSponsorSelect", "wait 2", "send sponsorSelectPrefab(Clone)#2 OnSponsorClicked",
+			"send SponsorSelect ConfirmSponsor", "wait 3", "send CollectSponsor InitialCollect"))
+		{
+			Assert.Contains("CollectSponsor/payRatePrize: 600", play.Screen);
+			Assert.Contains("TeamManagerObj/ContentLabel: Watch a video", play.Screen);
+			play.Do("send CollectSponsor CloseCollect");
+			Assert.DoesNotContain("ContentLabel", play.Screen);
+		}
+	}
 }

@@ -57,4 +57,18 @@ public class TournamentFwcTests
 			Assert.Matches(@"FWCpopup/tickerLabel: Round \d+/18 leaders: +1\. Dovizioso", play.Screen);
 		}
 	}
+
+	[Fact]
+	public void BackKey_WalksBackFromTheLeaderboardToTheHomeScreen()
+	{
+		using (Play play = ToTournamentLeaderboard("001").Do("send Open RegisterBackBtn TourLeaderToTourEntryBack", "send Menu TriggerBackButton", "wait 3"))
+		{
+			Assert.Contains("[TournamentSelect]", play.Screen);
+			Assert.DoesNotContain("[TournamentLeaderboard]", play.Screen);
+			play.Do("send Menu TriggerBackButton", "wait 3");
+			Assert.Contains("[HomePage]", play.Screen);
+			Assert.DoesNotContain("[TournamentSelect]", play.Screen);
+			Assert.False(Singleton<Game>.Instance.isTournament);
+		}
+	}
 }
