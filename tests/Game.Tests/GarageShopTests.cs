@@ -89,4 +89,23 @@ public class GarageShopTests
 		}
 		finally { System.Environment.SetEnvironmentVariable("GAME_START_COINS", null); }
 	}
+
+	[Fact]
+	public void TeamManager_Unlocked_ShowsItsUpgradeWithThePaymentRates()
+	{
+		InAppPurchase.IapBase.AnswerPaid = true;
+		try
+		{
+			using (Play play = ToGarage().Do("send OpenGarage OpenBuyStat 4", "wait 1", "send GarageUnlockStat UnlockStat", "wait 3"))
+			{
+				string errors = "";
+				UnityEngine.Engine.LogHandler = line => { if (line.StartsWith("ERROR:")) errors += line; };
+				play.Do("send OpenGarage OpenBuyStat 4", "wait 1");
+				Assert.Empty(errors);
+				Assert.Contains("[GarageBuyStat]", play.Screen);
+				Assert.Equal(1, Singleton<Bikes>.Instance.equippedBike.GeneralManager);
+			}
+		}
+		finally { InAppPurchase.IapBase.AnswerPaid = false; }
+	}
 }

@@ -105,8 +105,8 @@ public class RanksSettingsTests
 	[Fact]
 	public void PreviousScreen_ClosesTheScoreCardBackToTheHomeScreen()
 	{
-		using (Play play = new Play().ToHome().Do("send HomePageButton RegisterPreviousScreen", "send HomeScreenRankThin(Clone) OnClick", "wait 3",
-			"send OpenScoreCardButton RegisterCurrentScreen", "send Open OpenPreviousScreen", "wait 2"))
+		using (Play play = new Play().ToHome().Do("send HomePageKey RegisterPreviousScreen", "send HomeScreenRankThin(Clone) OnClick", "wait 3",
+			"send OpenScoreCardKey RegisterCurrentScreen", "send Open OpenPreviousScreen", "wait 2"))
 		{
 			Assert.DoesNotContain("[OpenScoreCard]", play.Screen);
 			Assert.Contains("[HomePage]", play.Screen);
