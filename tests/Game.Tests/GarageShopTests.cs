@@ -71,4 +71,41 @@ public class GarageShopTests
 			Assert.Equal(Singleton<Game>.Instance.SceneName, UnityEngine.SceneManagement.SceneManager.GetActiveScene().name);
 		}
 	}
+
+	[Fact]
+	public void BikeShop_ABikeBoughtFromHome_OpensOnlyTheHomeScreen()
+	{
+		System.Environment.SetEnvironmentVariable("GAME_START_COINS", "20000");
+		try
+		{
+			using (Play play = new Play().ToHome().Do("send HomePage OpenBuyBikes", "wait 3", "send Close ProBikeShopInfo",
+				"send OpenBuyBikes GenerateBikesList 1", "wait 1", "send brandHonda OnClick", "wait 1", "send OpenBuyBikes BuyUsingCoins", "wait 3"))
+			{
+				Assert.Contains("HUD/coinsLabel: 13,500", play.Screen);
+				Assert.Contains("[HomePage]", play.Screen);
+				Assert.DoesNotContain("[TournamentSelect]", play.Screen);
+				Assert.False(Singleton<Game>.Instance.isTournament);
+			}
+		}
+		finally { System.Environment.SetEnvironmentVariable("GAME_START_COINS", null); }
+	}
+
+	[Fact]
+	public void TeamManager_Unlocked_ShowsItsUpgradeWithThePaymentRates()
+	{
+		InAppPurchase.IapBase.AnswerPaid = true;
+		try
+		{
+			using (Play play = ToGarage().Do("send OpenGarage OpenBuyStat 4", "wait 1", "send GarageUnlockStat UnlockStat", "wait 3"))
+			{
+				string errors = "";
+				UnityEngine.Engine.LogHandler = line => { if (line.StartsWith("ERROR:")) errors += line; };
+				play.Do("send OpenGarage OpenBuyStat 4", "wait 1");
+				Assert.Empty(errors);
+				Assert.Contains("[GarageBuyStat]", play.Screen);
+				Assert.Equal(1, Singleton<Bikes>.Instance.equippedBike.GeneralManager);
+			}
+		}
+		finally { InAppPurchase.IapBase.AnswerPaid = false; }
+	}
 }

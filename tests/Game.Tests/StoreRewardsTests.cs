@@ -89,7 +89,7 @@ public class StoreRewardsTests
 			Assert.Contains("CollectSponsor/payRatePrize: 400", play.Screen);
 
 			play.Do("send CollectSponsor InitialCollect", "send CollectSponsor ShowAds", "wait 3");
-			Assert.Contains("CollectSponsor/coinLabel: 400", play.Screen);
+			Assert.Contains("coinUIObj/coinLabel: 400", play.Screen);
 			Assert.Contains("HUD/coinsLabel: 6,050", play.Screen);
 		}
 	}
@@ -109,6 +109,19 @@ public class StoreRewardsTests
 				Assert.Contains("CollectSponsor/payRatePrize: 680", play.Screen);
 			}
 			finally { Facebook.Unity.FB.LogOut(); }
+		}
+	}
+
+	[Fact]
+	public void Sponsor_SecondRowTapped_IsChosen_AndItsCollectPopupCloses()
+	{
+		using (Play play = ToSponsors().Do("send Open OpenSponsorSelect", "wait 2", "send sponsorSelectPrefab(Clone)#2 OnSponsorClicked",
+			"send SponsorSelect ConfirmSponsor", "wait 3", "send CollectSponsor InitialCollect"))
+		{
+			Assert.Contains("CollectSponsor/payRatePrize: 600", play.Screen);
+			Assert.Contains("TeamManagerObj/ContentLabel: Watch a video", play.Screen);
+			play.Do("send CollectSponsor CloseCollect");
+			Assert.DoesNotContain("ContentLabel", play.Screen);
 		}
 	}
 }
