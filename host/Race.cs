@@ -105,6 +105,10 @@ namespace Host
 			foreach (string f in new[] { "LevelUpTitleLabel", "LevelUpContentLabel", "BonusLabel" })
 				Under(levelUpView, Field<UILabel>(levelUp, f));
 			levelUpView.SetActive(false);
+			// The screens the result opens beside it: the championship's post-race, the challenge's resolution, the rate prompt.
+			Popup(ui, "FWCPostRace", typeof(FWCPostRaceController));
+			Popup(ui, "ChallengeResolution", typeof(ChallengeResolutionController));
+			Popup(ui, "RateMyDylan", typeof(RateMyDylanController));
 
 			WireWithin(root);
 			Scenes.Wire(root);
@@ -227,6 +231,16 @@ namespace Host
 			for (; t != null; t = t.parent)
 				if (t.localScale.x == 0f || t.localScale.y == 0f) return false;
 			return true;
+		}
+
+		/// <summary>A popup of the race screen: its parts go under its view, which starts hidden.</summary>
+		static void Popup(GameObject ui, string key, Type type)
+		{
+			GameObject popup = Child(ui, key, type);
+			GameObject view = Field<GameObject>(popup.GetComponent(type), "animatorObject");
+			foreach (Transform part in popup.transform)
+				if (part.gameObject != view) Under(view, part.gameObject);
+			view.SetActive(false);
 		}
 
 		static GameObject Child(GameObject parent, string name, params Type[] components)

@@ -171,6 +171,9 @@ public class GameplayHUDController : MonoBehaviour
 				ScoreToBeatLabel.text = Singleton<Game>.Instance.UserChallengeInfo.score.ToString("n0");
 			}
 		}
+
+		// The bonus goal of the boosts screen, followed by Update.
+		bonusTargetNameLabel.text = Singleton<Player>.Instance.generatedGoal.name;
 		
 		
 		// Lap
@@ -193,7 +196,7 @@ public class GameplayHUDController : MonoBehaviour
 	/// Returns the gameplay stat that matches the generated goal type, as text. Unknown types fall
 	/// back to checkpoints, and the result is "none" when there is no Player.
 	/// </summary>
-	string bonusCounter()
+	public string bonusCounter()
 	{
 		if(Singleton<Player>.Instance == null)
 		{
@@ -344,6 +347,7 @@ public class GameplayHUDController : MonoBehaviour
 		
 
 		CoinHUDLabel.text = gGameplay.gCoinCount.ToString("n0");
+		bonusTargetLabel.text = bonusCounter() + "/" + Singleton<Player>.Instance.generatedGoal.goalTarget;
 
 		// A combo of 0 breaks it, above 1 scales it, and exactly 1 starts its intro animation.
 		if(gGameplay.gGameCombo == 0)

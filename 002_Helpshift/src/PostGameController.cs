@@ -24,6 +24,8 @@ public class PostGameController : MonoBehaviour {
 	// Coins earned in the race itself, without the bonus.
 	public int totalbetearn;
 	public ulong score;
+	// The encrypted result as sent, which a tournament race sends again with its score.
+	private string data;
 
 	public int TotalCoinsEarn {
 		get { return totalbetearn + (paidSocialBonus ? 100 : 0); }
@@ -39,6 +41,7 @@ public class PostGameController : MonoBehaviour {
 
 		if (!isQuit) {
 			SendScore(gameplay);
+			HandOnResult();
 		}
 		AnimateTotalEarnCoins(0, TotalCoinsEarn, () => { StartCoroutine(ShowBelowButtons()); });
 	}
@@ -60,7 +63,8 @@ public class PostGameController : MonoBehaviour {
 					gameplay.gPassString +
 					"+0+0";
 
-		Singleton<Endpoints>.Instance.PostQuickRaceScore(AesEncryptionWrapper.AES_encrypt(s1), (dict, errorMessage) => {
+		data = AesEncryptionWrapper.AES_encrypt(s1);
+		Singleton<Endpoints>.Instance.PostQuickRaceScore(data, (dict, errorMessage) => {
 			if (dict.ContainsKey("coins")) {
 				Singleton<Player>.Instance.PlayerCoins = Convert.ToInt32(dict["coins"]);
 			}
@@ -71,6 +75,57 @@ public class PostGameController : MonoBehaviour {
 				UpdateLevel(Convert.ToUInt64(dict["xpPoints"]));
 			}
 		});
+	}
+
+	/// <summary>
+	/// What the result hands on besides the score, each under its own condition: the tournament
+	/// board, the championship contribution of a Pro bike's rider, the accepted challenge, the
+	/// friends leaderboard (a new best may ask for a rating) and the bonus goal.
+	/// </summary>
+	private void HandOnResult() {
+		Game game = Singleton<Game>.Instance;
+		BikeTemplate bike = Singleton<Bikes>.Instance.equippedBike;
+		if (game.isTournament) {
+			Singleton<Endpoints>.Instance.PostTournamentRace(data, (int)score, bike.UserBikeId);
+			Singleton<Tournament>.Instance.UpdateTournLeaderboards(score);
+		}
+		if (bike is ProBikeTemplate) {
+			Action contribute = () => {
+				Singleton<Leaderboard>.Instance.UpdatePlayerContributions(bike.ID, score);
+				Singleton<Menu>.Instance.TransitionKeys("FWCPostRace", TransitionState.In);
+			};
+			if (Singleton<Leaderboard>.Instance.contributorsObtained) {
+				contribute();
+			} else {
+				Singleton<Endpoints>.Instance.GetFWC(callback: contribute);
+			}
+		}
+		if (game.isExistingChallenge) {
+			game.isExistingChallenge = false;
+			bool won = (int)score > game.UserChallengeInfo.score;
+			Singleton<Endpoints>.Instance.FinishChallengeFriend(game.UserChallengeInfo.challengeId, (int)score, () => {
+				FindObjectOfType<ChallengeResolutionController>().SetStatus(won);
+				Singleton<Menu>.Instance.TransitionKeys("ChallengeResolution", TransitionState.In);
+			});
+		}
+
+		// The player's race count, as the server counts it, decides whether a new best asks for a rating.
+		// The friends leaderboard is there once it was loaded (an anonymous player's is not at start-up).
+		Singleton<Player>.Instance.RaceOrdinal++;
+		SocialFeats social = Singleton<SocialFeats>.Instance;
+		if (social.rankList.Exists(o => o.userId == Singleton<Player>.Instance.Id)) {
+			social.UpdateLeaderboardScore((int)score);
+			if (social.higherScore && SecurePrefs.GetInt("Rated") == 0) {
+				Singleton<Menu>.Instance.TransitionKeys("RateMyDylan", TransitionState.In);
+			}
+		}
+
+		BonusGoalList goal = Singleton<Player>.Instance.generatedGoal;
+		if (int.Parse(GameplayHUDController.Instance.bonusCounter()) >= goal.goalTarget) {
+			int currency = goal.rewardCurrency.Contains("Coin") ? 1 : goal.rewardCurrency.Contains("Diamond") ? 2 : 4;
+			Singleton<Endpoints>.Instance.UpdateCurrencyAmount(currency, goal.rewardAmount, "add");
+			Singleton<Player>.Instance.GenerateNewGoal();
+		}
 	}
 
 	/// <summary>

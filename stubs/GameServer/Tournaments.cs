@@ -103,8 +103,10 @@ namespace GameServer
 				}
 				else
 				{
+					// Racer type 1, a tournament race: its score is counted by the TournamentRace the game sends with it.
 					int.TryParse(parts[2], out int userBikeId);
-					Raced(r.Me, r.Me.Bikes.FirstOrDefault(b => b.Id == userBikeId) ?? r.Me.Equipped ?? r.Me.Bikes[0], score, r.Now);
+					if (parts[8] != "1")
+						Raced(r.Me, r.Me.Bikes.FirstOrDefault(b => b.Id == userBikeId) ?? r.Me.Equipped ?? r.Me.Bikes[0], score, r.Now);
 					r.Me.Coins += coins;
 					r.Me.Xp += (ulong)score;
 					r.Me.LastRaceCoins = Math.Max(0, coins - (parts[10] == "1" ? 100 : 0));
