@@ -218,4 +218,29 @@ public class RaceTests
 			Assert.Contains("HUD/levelLabel: 2", play.Screen);
 		}
 	}
+
+	/// <summary>A race's presses from its scene's start (brake and throttle held, the tutorial's brake); "wait 160" then finishes it.</summary>
+	internal static readonly string[] Race = { "send BrakeButton OnPress true", "send AccelerateButton OnPress true", "wait 8",
+		"send BrakeButton OnPress false", "wait 12", "send BrakeButton OnPress true", "wait 3", "send BrakeButton OnPress false" };
+
+	[Fact]
+	public void The_HUD_follows_the_bonus_goal_and_a_reached_goal_pays_its_reward_and_draws_the_next()
+	{
+		using (Play play = new Play().ToHome())
+		{
+			// The race-ticket goal, within reach of one perfect.
+			Player player = Player.Instance;
+			player.generatedGoal = player.bonusGoalList.Find(g => g.rewardCurrency == "RaceTickets");
+			player.generatedGoal.goalTarget = 1;
+			int tickets = player.PlayerRaceTickets;
+			SceneManager.LoadScene("qatar");
+			play.Do(Race);
+			Assert.Contains("GameplayHUD/bonusTargetNameLabel: Perfectionist", play.Screen);
+			Assert.Contains("GameplayHUD/bonusTargetLabel: " + IxraLiaGameplay.Instance.gMaxPerfects + "/1", play.Screen);
+
+			play.Do("wait 160");
+			Assert.Equal(tickets + 1, player.PlayerRaceTickets);
+			Assert.NotEqual("Perfectionist", player.generatedGoal.name);
+		}
+	}
 }

@@ -85,4 +85,27 @@ public class RanksSettingsTests
 			Assert.True(Singleton<Game>.Instance.isHelpshifted);
 		}
 	}
+
+	[Fact]
+	public void RatePrompt_AfterANewBestFromTheThirdRace_NotWithoutANewBest()
+	{
+		// The friends screen loads the friends leaderboard with the player's row.
+		using (Play play = new Play().ToHome().Do("send Open OpenFriends", "wait 3"))
+		{
+			// Two races behind the player. The player's row is rebuilt from the equipped bike (issue 13 keeps the two the same).
+			Singleton<Player>.Instance.RaceOrdinal = 2;
+			Player.Instance.UserInfo.equippedBike = Bikes.Instance.equippedBike;
+			UnityEngine.SceneManagement.SceneManager.LoadScene("qatar");
+			play.Do(RaceTests.Race).Do("wait 160");
+			int score = IxraLiaGameplay.Instance.gGameScore;
+			Assert.Equal(score, Singleton<SocialFeats>.Instance.rankList.Find(r => r.userId == Player.Instance.Id).score);
+			Assert.Contains("animatorObject/MessageA: Do you enjoy the game?", play.Screen);
+
+			UnityEngine.SceneManagement.SceneManager.LoadScene("qatar");
+			play.Do(RaceTests.Race).Do("wait 160");
+			// The second race is no new best.
+			Assert.True(IxraLiaGameplay.Instance.gGameScore <= score);
+			Assert.DoesNotContain("MessageA", play.Screen);
+		}
+	}
 }

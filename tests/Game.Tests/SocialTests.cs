@@ -158,4 +158,20 @@ public class SocialTests
 			Assert.Contains("NewsInfoPopUp/HeaderLabel: DummyNews2", screen);
 		}
 	}
+
+	[Fact]
+	public void Challenge_AcceptedAndRaced_TheResolutionShowsTheWinAndTheResultReachesTheInbox()
+	{
+		using (Play play = new Play().ToHome().Do("send Open OpenInbox", "wait 3", "send inboxItemPrefab(Clone) OnClick", "wait 2",
+			"send OpenInbox AcceptChallenge", "wait 1", "send ErrorPopup OnClickButton", "wait 12").Do(RaceTests.Race))
+		{
+			// The race beats Rider Ana's 1,820.
+			play.Do("wait 160");
+			Assert.True(IxraLiaGameplay.Instance.gGameScore > 1820);
+			Assert.Contains("animatorObject/messageLabel: You won the challenge against Rider Ana!", play.Screen);
+			Assert.False(Singleton<Game>.Instance.isExistingChallenge);
+			play.Do("send HomeButton SetUpNextScene", "wait 12", "send Open OpenInbox", "wait 3");
+			Assert.Contains("inboxItemPrefab(Clone)/subjectLabel: Challenge finished", play.Screen);
+		}
+	}
 }

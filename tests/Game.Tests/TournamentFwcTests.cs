@@ -57,4 +57,36 @@ public class TournamentFwcTests
 			Assert.Matches(@"FWCpopup/tickerLabel: Round \d+/18 leaders: +1\. Dovizioso", play.Screen);
 		}
 	}
+
+	[Fact]
+	public void Tournament_Raced_TheBoardShowsThePlayersScoreAndRank()
+	{
+		using (Play play = ToTournamentLeaderboard("001").Do("send TournamentLeaderboard ProceedToRace", "wait 12").Do(RaceTests.Race))
+		{
+			play.Do("wait 160");
+			string score = UnityEngine.Object.FindObjectOfType<PostGameController>().score.ToString("n0");
+			play.Do("send HomeButton SetUpNextScene", "wait 12");
+			Assert.Contains("000/name: Player" + Singleton<Player>.Instance.Id, play.Screen);
+			Assert.Contains("000/score: " + score, play.Screen);
+			// The rank plate shows only for a rider who has raced.
+			Assert.Contains("000/rank: ", play.Screen);
+		}
+	}
+
+	[Fact]
+	public void Fwc_RaceOnAProBike_CountsTheRidersContributionAndShowsThePostRace()
+	{
+		System.Environment.SetEnvironmentVariable("GAME_START_COINS", "2000000");
+		Play play = new Play();
+		System.Environment.SetEnvironmentVariable("GAME_START_COINS", null);
+		using (play.ToHome().Do("send HomePage OpenBuyBikes", "wait 3", "send OpenBuyBikes BuyUsingCoins", "wait 3", "send Close OpenBuyBikes",
+			"send Close OpenHomePage", "send Open OpenGarageScreen", "wait 3", "send OpenGarage RightScroll", "wait 2",
+			"send OpenGarage EquipCenteredBike", "wait 2", "send CompulsivePurchase EquipCenteredBike", "wait 12").Do(RaceTests.Race))
+		{
+			play.Do("wait 160");
+			ulong score = UnityEngine.Object.FindObjectOfType<PostGameController>().score;
+			Assert.Contains("animatorObject/bottomDescription: You scored " + score.ToString("n0") + " points for Valentino Rossi.", play.Screen);
+			Assert.Contains(Singleton<Leaderboard>.Instance.fwcContributors.playerContributions, c => c.lastName == "Rossi" && c.score == score);
+		}
+	}
 }
