@@ -1,9 +1,11 @@
 // Stand-in for Facebook.Unity.FB, the sign-in service's Unity SDK. Nothing leaves the machine:
 // Init always succeeds, login signs in a fixed local user, graph queries about that user and
 // their friends are answered here in the JSON shapes the game parses, and app requests are
-// reported as sent. Every call is logged to the console.
+// reported as sent. The sign-in is kept under Application.persistentDataPath, so Init of a later launch
+// finds it as the SDK does. Every call is logged to the console.
 using System;
 using System.Collections.Generic;
+using System.IO;
 using Newtonsoft.Json;
 
 namespace Facebook.Unity
@@ -24,6 +26,7 @@ namespace Facebook.Unity
 		static readonly Person[] friends = { new Person("100002", "Sam", "Local", null) };
 		static readonly Person[] invitable = { new Person("100003", "Alex", "Local", null), new Person("100004", "Kim", "Local", null) };
 		static int requestCount;
+		static string SessionFile { get { return Path.Combine(UnityEngine.Application.persistentDataPath, "FacebookSession.json"); } }
 
 		public static bool IsInitialized { get; private set; }
 
@@ -41,6 +44,8 @@ namespace Facebook.Unity
 		{
 			Log("Init");
 			IsInitialized = true;
+			if (File.Exists(SessionFile))
+				AccessToken.CurrentAccessToken = new AccessToken("local-access-token-" + me.Id, JsonConvert.DeserializeObject<List<string>>(File.ReadAllText(SessionFile)));
 			if (onInitComplete != null)
 				onInitComplete();
 		}
@@ -55,6 +60,7 @@ namespace Facebook.Unity
 			var granted = new List<string>(permissions ?? new[] { "public_profile" });
 			Log("LogInWithReadPermissions " + string.Join(",", granted));
 			AccessToken.CurrentAccessToken = new AccessToken("local-access-token-" + me.Id, granted);
+			File.WriteAllText(SessionFile, JsonConvert.SerializeObject(granted));
 			string raw = JsonConvert.SerializeObject(new Dictionary<string, object> {
 				{ "access_token", AccessToken.CurrentAccessToken.TokenString },
 				{ "user_id", me.Id },
@@ -69,6 +75,7 @@ namespace Facebook.Unity
 		{
 			Log("LogOut");
 			AccessToken.CurrentAccessToken = null;
+			File.Delete(SessionFile);
 		}
 
 		public static void API(string query, HttpMethod method, FacebookDelegate<IGraphResult> callback = null, IDictionary<string, string> formData = null)

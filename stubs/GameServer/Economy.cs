@@ -46,8 +46,6 @@ namespace GameServer
 			new object[] { "Vault of coins", "4.99", 35000, "25" },
 		};
 
-		readonly Dictionary<int, DateTime> sponsorPaid = new Dictionary<int, DateTime>();
-
 		static DateTime NextDay(DateTime now) { return now.Date.AddDays(1); }
 
 		Dictionary<string, object> Times(DateTime now, DateTime next)
@@ -133,9 +131,9 @@ namespace GameServer
 				var bike = MyBike(r, r.Need("user_bike_id"));
 				var s = Sponsors.FirstOrDefault(x => (int)x[0] == id);
 				if (s == null) throw new Refused("unknown sponsor " + id);
-				if (sponsorPaid.TryGetValue(bike.Id, out var last) && last.Date >= r.Now.Date)
+				if (bike.SponsorPaid.Date >= r.Now.Date)
 					throw new Refused("sponsor payment already collected today", Times(r.Now, NextDay(r.Now)));
-				sponsorPaid[bike.Id] = r.Now;
+				bike.SponsorPaid = r.Now;
 				int amount = (int)s[3] / 7 * 4;
 				r.Me.Coins += amount;
 				return J("currency_id", 1, "amount", amount);

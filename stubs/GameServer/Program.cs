@@ -3,8 +3,10 @@
 // (URL = base URL + "/<lookupKey>", dispatched on the last path segment) with the JSON fields the endpoint
 // controllers read, keeping each player's state in memory and computing each answer from the request.
 // A refused request or an unknown access token gets {"error": "..."} (HTTP 200), the shape the
-// controllers check. GET "/" answers the connectivity probe; GET "/img/<name>" serves a tiny PNG.
-// Usage: GameServer <port> | --port <port> [--exit-on-stdin-close]. Stops on SIGTERM, Ctrl+C, or (with
+// controllers check. GET "/" answers the connectivity probe; GET "/img/<name>" and "/picture/<id>" (the sign-in
+// stand-in's picture addresses) serve a tiny PNG.
+// Usage: GameServer <port> | --port <port> [--data <folder>] [--exit-on-stdin-close]. With --data the state is
+// kept in <folder>/server-state.json, so a relaunch continues it. Stops on SIGTERM, Ctrl+C, or (with
 // --exit-on-stdin-close) when standard input reaches end of file.
 using System;
 using System.Collections.Generic;
@@ -27,15 +29,17 @@ namespace GameServer
 		{
 			int port = 0;
 			bool exitOnStdinClose = false;
+			string file = null;
 			for (int i = 0; i < args.Length; i++)
 			{
 				if (args[i] == "--port" && i + 1 < args.Length) port = int.Parse(args[++i]);
+				else if (args[i] == "--data" && i + 1 < args.Length) file = Path.Combine(args[++i], "server-state.json");
 				else if (args[i] == "--exit-on-stdin-close") exitOnStdinClose = true;
 				else if (int.TryParse(args[i], out int p)) port = p;
 			}
 			if (port <= 0)
 			{
-				Console.Error.WriteLine("usage: GameServer <port> | --port <port> [--exit-on-stdin-close]");
+				Console.Error.WriteLine("usage: GameServer <port> | --port <port> [--data <folder>] [--exit-on-stdin-close]");
 				return 2;
 			}
 
@@ -43,7 +47,7 @@ namespace GameServer
 			listener.Prefixes.Add("http://127.0.0.1:" + port + "/");
 			listener.Start();
 
-			var server = new Server(new State(), "http://127.0.0.1:" + port);
+			var server = new Server(State.Load(file), "http://127.0.0.1:" + port);
 			var stop = new ManualResetEventSlim();
 			using var term = PosixSignalRegistration.Create(PosixSignal.SIGTERM, c => { c.Cancel = true; stop.Set(); });
 			using var intr = PosixSignalRegistration.Create(PosixSignal.SIGINT, c => { c.Cancel = true; stop.Set(); });
@@ -77,7 +81,7 @@ namespace GameServer
 				byte[] body;
 				string type = "application/json";
 				int status = 200;
-				if (path.StartsWith("/img/"))
+				if (path.StartsWith("/img/") || path.StartsWith("/picture/"))
 				{
 					body = Png;
 					type = "image/png";

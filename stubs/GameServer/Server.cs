@@ -79,7 +79,9 @@ namespace GameServer
 				try
 				{
 					if (!open.Contains(key)) r.Me = Authenticate(r);
-					return h(r);
+					object answer = h(r);
+					S.Save();
+					return answer;
 				}
 				catch (Refused e)
 				{

@@ -5,18 +5,20 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using Newtonsoft.Json;
 
 namespace GameServer
 {
 	public class UserBike
 	{
 		public int Id, BikeId, SponsorId, Score;
+		public DateTime SponsorPaid;
 		public bool Equipped;
 		// Stat levels, in BikeRow.Stats order, starting at the catalogue's base levels.
 		public int[] Levels;
 		// Acceleration (34) and braking (33) boosts held for this bike, by economy id.
 		public Dictionary<int, int> AccBrake = new Dictionary<int, int>();
-		public BikeRow Row { get { return Catalogue.Rows.First(r => r.Id == BikeId); } }
+		[JsonIgnore] public BikeRow Row { get { return Catalogue.Rows.First(r => r.Id == BikeId); } }
 	}
 
 	public class Message
@@ -68,7 +70,7 @@ namespace GameServer
 		public int PendingQuestionId;
 		public bool FwcSeasonClaimed;
 		public int FwcRoundClaimed;
-		public UserBike Equipped { get { return Bikes.FirstOrDefault(b => b.Equipped); } }
+		[JsonIgnore] public UserBike Equipped { get { return Bikes.FirstOrDefault(b => b.Equipped); } }
 	}
 
 	// World championship points a player's race earned for the rider of the Pro Team bike ridden.
@@ -105,8 +107,8 @@ namespace GameServer
 		// Circuits in race order (the track ids of Store.2.cs).
 		public readonly string[] Circuits = { "QATAR", "ARGENTINA", "AUSTIN", "JEREZ", "LEMANS", "MUGELLO", "CATALUNYA", "ASSEN",
 			"SACHSENRING", "SPIELBERG", "BRNO", "SILVERSTONE", "SANMARINO", "ARAGON", "MOTEGI", "PHILLIPISLAND", "SEPANG", "VALENCIA" };
-		public User Last;
-		int nextUserBikeId = 1, nextMessageId = 1, nextChallengeId = 1;
+		[JsonIgnore] public User Last;
+		[JsonProperty] int nextUserBikeId = 1, nextMessageId = 1, nextChallengeId = 1;
 
 		// Bot riders: name, bike id, score; each also holds a secret code "BOT<n>".
 		static readonly object[][] BotSeed = {
@@ -114,6 +116,20 @@ namespace GameServer
 			new object[] { "Rider Cai", 43, 12100L }, new object[] { "Rider Dee", 1, 9800L },
 			new object[] { "Rider Eli", 2, 6500L },
 		};
+
+		// The file the state is kept in (null: in memory only); written after every answered request.
+		[JsonIgnore] public string File;
+
+		[JsonConstructor] State(bool loaded) { }
+
+		public static State Load(string file)
+		{
+			var s = file != null && System.IO.File.Exists(file) ? JsonConvert.DeserializeObject<State>(System.IO.File.ReadAllText(file)) : new State();
+			s.File = file;
+			return s;
+		}
+
+		public void Save() { if (File != null) System.IO.File.WriteAllText(File, JsonConvert.SerializeObject(this)); }
 
 		public State()
 		{
