@@ -10,7 +10,7 @@ public class SponsorGoalsList
 	public int id;
 	public string name;
 	public int amount;
-	public int currencyType;
+	public string currencyType;
 	public int frequency;
 
 	public SponsorGoalsList(Dictionary<string, object> dict)
@@ -18,7 +18,7 @@ public class SponsorGoalsList
 		if (dict.ContainsKey("id")) id = Convert.ToInt32(dict["id"]);
 		if (dict.ContainsKey("name")) name = dict["name"].ToString();
 		if (dict.ContainsKey("amount")) amount = Convert.ToInt32(dict["amount"]);
-		if (dict.ContainsKey("currency_type")) currencyType = Convert.ToInt32(dict["currency_type"]);
+		if (dict.ContainsKey("currency_type")) currencyType = dict["currency_type"].ToString();
 		if (dict.ContainsKey("frequency")) frequency = Convert.ToInt32(dict["frequency"]);
 	}
 }

@@ -13,8 +13,9 @@ namespace GameServer
 		static readonly string[] StatKeys = { "speed", "acceleration", "handling", "personal_trainer", "general_manager", "head_mechanic", "publicist" };
 		const int AccelBoostEconomy = 34, BrakeBoostEconomy = 33;
 
-		// Price of raising stat s from level: bike stats cost coins, staff cost more coins.
-		static int StatPrice(int s, int level) { return (s < 3 ? 500 : 2000) * (level + 1); }
+		// Price of raising stat s from level: bike stats cost coins, staff cost more coins; a staff's first step
+		// (its unlock) is 0, the step the game sells for money.
+		static int StatPrice(int s, int level) { return s >= 3 && level == 0 ? 0 : (s < 3 ? 500 : 2000) * (level + 1); }
 
 		// Price of one acceleration or braking boost at the bike's level of that stat.
 		static int AccBrakePrice(int level) { return 5 + level; }
@@ -44,6 +45,7 @@ namespace GameServer
 				else if (currency == 2 && economy == row.DiaEconomy) price = row.Diamonds;
 				else if (currency == 2 && economy == row.DiscountDiaEconomy) price = row.DiscountDiamonds;
 				else throw new Refused("price not found for economy id " + economy);
+				if (price == 0) throw new Refused("bike not sold for " + CurrencyName(currency));
 				Pay(r.Me, currency, price);
 				var bike = S.NewBike(id, false);
 				r.Me.Bikes.Add(bike);

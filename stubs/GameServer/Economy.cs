@@ -134,7 +134,11 @@ namespace GameServer
 				if (bike.SponsorPaid.Date >= r.Now.Date)
 					throw new Refused("sponsor payment already collected today", Times(r.Now, NextDay(r.Now)));
 				bike.SponsorPaid = r.Now;
-				int amount = (int)s[3] / 7 * 4;
+				// What the collect screen shows (CollectSponsorPaymentController): base / 7, plus 70 for the social link
+				// (which the game counts for every player it has loaded), times 1 + the general manager's rate
+				// (10% a level, levels 1-5), times 4.
+				float pay = (int)s[3] / 7 + 70, rate = bike.Levels[4] >= 1 && bike.Levels[4] <= 5 ? bike.Levels[4] * 10 / 100f : 0;
+				int amount = (int)Math.Round((rate * pay + pay) * 4);
 				r.Me.Coins += amount;
 				return J("currency_id", 1, "amount", amount);
 			});
@@ -186,9 +190,9 @@ namespace GameServer
 
 		static Dictionary<string, object> SponsorJson(object[] s)
 		{
-			var daily = J("id", 1, "name", "Daily Sponsor", "amount", s[3], "currency_type", 1, "frequency", 1);
+			var daily = J("id", 1, "name", "Daily Sponsor", "amount", s[3], "currency_type", CurrencyName(1), "frequency", 1);
 			return J("id", s[0], "name", s[1], "category_id", s[2], "available", 1, "sort_order", s[4],
-				"sponsor_base", J("id", 0, "name", s[1], "amount", s[3], "currency_type", 1, "frequency", 7),
+				"sponsor_base", J("id", 0, "name", s[1], "amount", s[3], "currency_type", CurrencyName(1), "frequency", 7),
 				"sponsor_goals", new List<object> { daily });
 		}
 

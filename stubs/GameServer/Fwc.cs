@@ -15,10 +15,10 @@ namespace GameServer
 			{
 				var modes = r.Str("modes", "current_rounds,riders,contributors,season_entries").Split(',').Select(m => m.Trim()).ToList();
 				var d = J();
-				// The current round comes with every championship answer: the screens and the ticker show it whatever
-				// sections they asked for.
+				// The current round and the riders come with every championship answer: the screens and the ticker
+				// show them whatever sections they asked for.
 				d["roundInfo"] = RoundInfo(r.Now);
-				if (modes.Contains("riders")) d["fwcRiders"] = FwcRiders(r.Now);
+				d["fwcRiders"] = FwcRiders(r.Now);
 				if (modes.Contains("contributors")) d["fwcContributors"] = FwcContributors(r);
 				if (modes.Contains("season_entries")) d["fwcSeason"] = FwcSeason();
 				return d;
