@@ -57,6 +57,23 @@ namespace GameServer
 			});
 		}
 
+		// When a round has ended, its top three contributors get the round's prize message (type 11: text key and
+		// fields 1-5 for <AAA>..<EEE>, field 5 the receipt); after the last round, each rider's top contributor
+		// gets the season's (type 10: "text|receipt:<round>").
+		void SettleRounds(DateTime now)
+		{
+			int round = S.RoundSettled;
+			if (State.Round(now) == round) return;
+			S.RoundSettled = State.Round(now);
+			var top = S.Contributions.Where(c => c.Round == round).GroupBy(c => c.UserId).OrderByDescending(g => g.Sum(c => c.Score)).Take(3).ToList();
+			for (int i = 0; i < top.Count; i++)
+				S.AddMessage(0, top[i].Key, 11, "", "*You finished <AAA> in round <BBB> of the <CCC> with <DDD> points!|" + Place(i + 1) + "|" + round
+					+ "|~FWC|" + top[i].Sum(c => c.Score) + "|" + round, now);
+			if (round == State.MaxRound)
+				foreach (var g in S.Contributions.GroupBy(c => c.RiderId))
+					S.AddMessage(0, (int)ContributorRows(g).First()["userId"], 10, "", "You are the top contributor of a rider this season!|receipt:" + round, now);
+		}
+
 		static void ClaimDetails(Req r)
 		{
 			if (r.Str("email").Trim().Length == 0 || r.Str("shipping_address").Trim().Length == 0)

@@ -78,6 +78,7 @@ namespace GameServer
 				var r = new Req { F = fields, Now = DateTime.UtcNow, Method = method };
 				try
 				{
+					Settle(r.Now);
 					if (!open.Contains(key)) r.Me = Authenticate(r);
 					object answer = h(r);
 					S.Save();

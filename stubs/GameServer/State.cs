@@ -45,6 +45,9 @@ namespace GameServer
 	public class Tournament
 	{
 		public int Id, CircuitId, Fee, FeeCurrency, Laps, PrizeCoins;
+		// Settled: its top three were sent their prize messages. A tournament with RepeatSeconds starts again when it ends.
+		public int RepeatSeconds;
+		public bool Settled;
 		public string Name;
 		public DateTime Start, End;
 		public Dictionary<int, TournamentEntryState> Entries = new Dictionary<int, TournamentEntryState>();
@@ -165,6 +168,18 @@ namespace GameServer
 					t.Entries[Users[b].Id] = new TournamentEntryState { Score = (int)(Users[b].GlobalScore / (i + 2)), UserBikeId = Users[b].Bikes[0].Id, BikeId = Users[b].Bikes[0].BikeId, Races = 1 };
 				Tournaments.Add(t);
 			}
+			// A short tournament (GAME_QUICK_CUP_SECONDS, 10 minutes by default), so one ends within a session.
+			QuickCup(now, Setting("GAME_QUICK_CUP_SECONDS", 600));
+			RoundSettled = Round(now);
+		}
+
+		// The last championship round whose prize messages were sent.
+		public int RoundSettled;
+
+		public void QuickCup(DateTime now, int seconds)
+		{
+			Tournaments.Add(new Tournament { Id = Tournaments.Max(x => x.Id) + 1, Name = "Quick Cup", CircuitId = 4, Fee = 50, FeeCurrency = 1,
+				Laps = 2, PrizeCoins = 500, Start = now, End = now.AddSeconds(seconds), RepeatSeconds = seconds });
 		}
 
 		public User NewUser(string guid, DateTime now)

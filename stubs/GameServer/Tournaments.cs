@@ -64,19 +64,20 @@ namespace GameServer
 						"BikeStatsCurrent", bike.Levels.Sum().ToString(), "BikeStatsTotal", bike.Row.StatMax.Sum().ToString());
 				}).ToList();
 			});
-			// A finished tournament's top three may claim their prize once (physical prizes need the
-			// winner's details).
+			// A finished tournament's top three claim their prize once, from its prize message (receipt = tournament id;
+			// the winner's details are required); the claim pays the prize.
 			On("ClaimTournamentReward", r =>
 			{
 				if (r.Str("name").Trim().Length == 0 || r.Str("email").Trim().Length == 0 || r.Str("shipping_address").Trim().Length == 0)
 					throw new Refused("name, email and shipping address are required");
-				var t = S.Tournaments.Where(x => x.End <= r.Now && x.Entries.TryGetValue(r.Me.Id, out var e) && !e.Claimed)
-					.FirstOrDefault(x => Ranked(x).Take(3).Any(kv => kv.Key == r.Me.Id));
-				if (t == null) throw new Refused("no tournament reward to claim");
-				t.Entries[r.Me.Id].Claimed = true;
 				int msg = r.Int("message_id");
-				var m = S.Messages.FirstOrDefault(x => x.Id == msg && x.ToUserId == r.Me.Id);
-				if (m != null) m.State = "claimed";
+				var m = S.Messages.FirstOrDefault(x => x.Id == msg && x.ToUserId == r.Me.Id && x.TypeId == 7);
+				var t = S.Tournaments.FirstOrDefault(x => x.Id == r.Int("receipt") && x.Settled);
+				if (m == null || t == null || !t.Entries.TryGetValue(r.Me.Id, out var e)) throw new Refused("no tournament reward to claim");
+				if (e.Claimed) throw new Refused("tournament reward already claimed");
+				e.Claimed = true;
+				m.State = "claimed";
+				r.Me.Coins += t.PrizeCoins / (1 << Ranked(t).FindIndex(x => x.Key == r.Me.Id));
 				return J("tournament_id", t.Id);
 			});
 			// The race result: '+'-joined fields (user, circuit, user bike, score, coins with the social bonus, time,
@@ -117,6 +118,23 @@ namespace GameServer
 				return J("received", r.Str("data").Length);
 			});
 		}
+
+		// A tournament that has ended sends its prize message (type 7: "tw_phys|receipt|place|name|prize|class") to
+		// its top three players; a repeating one starts again. Then the championship rounds (Fwc.cs).
+		void Settle(DateTime now)
+		{
+			foreach (var t in S.Tournaments.Where(x => x.End <= now && !x.Settled).ToList())
+			{
+				t.Settled = true;
+				var top = Ranked(t).Take(3).ToList();
+				for (int i = 0; i < top.Count; i++)
+					S.AddMessage(0, top[i].Key, 7, t.Name, "tw_phys|" + t.Id + "|" + Place(i + 1) + "|*" + t.Name + "|*" + (t.PrizeCoins >> i).ToString("n0") + " coins|1", now);
+				if (t.RepeatSeconds > 0) S.QuickCup(now, t.RepeatSeconds);
+			}
+			SettleRounds(now);
+		}
+
+		static string Place(int rank) { return rank + (rank == 1 ? "st" : rank == 2 ? "nd" : "rd"); }
 
 		// The nonce the next race result must carry (FNV-1a of token and race count).
 		static string Nonce(User u)
