@@ -134,10 +134,11 @@ namespace GameServer
 				if (bike.SponsorPaid.Date >= r.Now.Date)
 					throw new Refused("sponsor payment already collected today", Times(r.Now, NextDay(r.Now)));
 				bike.SponsorPaid = r.Now;
-				// What the collect screen shows (CollectSponsorPaymentController): base / 7, plus 70 for the social link
-				// (which the game counts for every player it has loaded), times 1 + the general manager's rate
-				// (10% a level, levels 1-5), times 4.
-				float pay = (int)s[3] / 7 + 70, rate = bike.Levels[4] >= 1 && bike.Levels[4] <= 5 ? bike.Levels[4] * 10 / 100f : 0;
+				// What the collect screen shows (CollectSponsorPaymentController): base / 7, plus 70 for a player signed in
+				// with Facebook or with a profile picture, times 1 + the general manager's rate (10% a level, levels 1-5), times 4.
+				int gm = bike.Levels[4];
+				float pay = (int)s[3] / 7 + (r.Me.FacebookId.Length > 0 || r.Me.ProfilePicture.Length > 0 ? 70 : 0);
+				float rate = gm >= 1 && gm <= 5 ? gm * 10 / 100f : 0;
 				int amount = (int)Math.Round((rate * pay + pay) * 4);
 				r.Me.Coins += amount;
 				return J("currency_id", 1, "amount", amount);

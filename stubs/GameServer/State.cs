@@ -179,7 +179,7 @@ namespace GameServer
 		public void QuickCup(DateTime now, int seconds)
 		{
 			Tournaments.Add(new Tournament { Id = Tournaments.Max(x => x.Id) + 1, Name = "Quick Cup", CircuitId = 4, Fee = 50, FeeCurrency = 1,
-				Laps = 2, PrizeCoins = 500, Start = now, End = now.AddSeconds(seconds), RepeatSeconds = seconds });
+				Laps = 2, PrizeCoins = 500, Start = now.AddMinutes(-1), End = now.AddSeconds(seconds), RepeatSeconds = seconds });
 		}
 
 		public User NewUser(string guid, DateTime now)

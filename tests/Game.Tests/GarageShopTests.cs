@@ -71,4 +71,36 @@ public class GarageShopTests
 			Assert.Equal(Singleton<Game>.Instance.SceneName, UnityEngine.SceneManagement.SceneManager.GetActiveScene().name);
 		}
 	}
+
+	[Fact]
+	public void Garage_StaffRowsShowTheBillingPrice_AndAPaidUnlockTakesNoCoins()
+	{
+		using (Play play = ToGarage())
+		{
+			Assert.Contains("OpenGarage/currency3: $2.99", play.Screen);
+			InAppPurchase.IapBase.AnswerPaid = true;
+			try { play.Do("send OpenGarage OpenBuyStat 4", "wait 1", "send GarageUnlockStat UnlockStat", "wait 3"); }
+			finally { InAppPurchase.IapBase.AnswerPaid = false; }
+			Assert.Equal(1, Singleton<Bikes>.Instance.equippedBike.GeneralManager);
+			Assert.Contains("HUD/coinsLabel: 5,500", play.Screen);
+		}
+	}
+
+	[Fact]
+	public void BikeShop_AnOpenBikeIsBoughtWithCoins_AndNotForDiamonds()
+	{
+		System.Environment.SetEnvironmentVariable("GAME_START_COINS", "20000");
+		try
+		{
+			using (Play play = new Play().ToHome().Do("send HomePage OpenBuyBikes", "wait 3", "send OpenBuyBikes GenerateBikesList 1", "wait 1",
+				"send OpenBuyBikes FindBrand Honda", "wait 1", "send OpenBuyBikes BuyUsingDiamonds", "wait 3"))
+			{
+				Assert.Contains("ErrorPopup/msgContent: bike not sold for Diamonds", play.Screen);
+				play.Do("send ErrorPopup OnClickButton", "send OpenBuyBikes BuyUsingCoins", "wait 3");
+				Assert.Contains("HUD/coinsLabel: 13,500", play.Screen);
+				Assert.Equal(2, Singleton<Bikes>.Instance.ownedBikes.Count);
+			}
+		}
+		finally { System.Environment.SetEnvironmentVariable("GAME_START_COINS", null); }
+	}
 }

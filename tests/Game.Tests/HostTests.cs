@@ -29,4 +29,17 @@ public class HostTests
 			Assert.DoesNotContain("[InitialLoad]", play.Screen);
 		}
 	}
+
+	[Fact]
+	public void Relaunch_ContinuesTheSameAccount()
+	{
+		int id;
+		using (Play play = new Play().ToHome()) id = Singleton<Player>.Instance.Id;
+		using (Play play = new Play(relaunch: true).Do("wait 15", "send Open OpenHomePage", "wait 5"))
+		{
+			Assert.Equal(id, Singleton<Player>.Instance.Id);
+			Assert.Contains("HUD/coinsLabel: 5,500", play.Screen);
+			Assert.DoesNotContain("[DailyReward]", play.Screen);
+		}
+	}
 }

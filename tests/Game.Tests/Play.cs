@@ -15,15 +15,20 @@ public sealed class Play : IDisposable
 	static Process server;
 	static bool exitHooked;
 
-	public Play(bool reachableServer = true)
+	/// <summary>A new player, or with relaunch the same data folder's player (prefs, sign-in, server state) again.</summary>
+	public Play(bool reachableServer = true, bool relaunch = false)
 	{
+		if (!relaunch) File.Delete(Path.Combine(Application.persistentDataPath, "server-state.json"));
 		string url = reachableServer ? StartServer() : "http://127.0.0.1:" + FreePort();
 		Environment.SetEnvironmentVariable("GAME_BASE_URL", url);
 		Environment.SetEnvironmentVariable("GAME_TOURN_BASE_URL", url);
 		Engine.Reset();
-		PlayerPrefs.DeleteAll();
-		// A new player: the sign-in service's session ends with the last game.
-		Facebook.Unity.FB.LogOut();
+		if (!relaunch)
+		{
+			PlayerPrefs.DeleteAll();
+			// A new player: the sign-in service's session ends with the last game.
+			Facebook.Unity.FB.LogOut();
+		}
 		Host.Scenes.Install();
 		SceneManager.LoadScene("Start");
 		Host.Program.Wait(1f);
@@ -56,7 +61,7 @@ public sealed class Play : IDisposable
 		if (server != null && !server.HasExited) server.Kill();
 		int port = FreePort();
 		string dll = Path.Combine(AppContext.BaseDirectory, "..", "..", "..", "..", "..", "stubs", "GameServer", "bin", "Debug", "net10.0", "GameServer.dll");
-		server = Process.Start(new ProcessStartInfo("dotnet", "\"" + dll + "\" " + port + " --exit-on-stdin-close")
+		server = Process.Start(new ProcessStartInfo("dotnet", "\"" + dll + "\" " + port + " --data \"" + Application.persistentDataPath + "\" --exit-on-stdin-close")
 			{ RedirectStandardInput = true, RedirectStandardOutput = true, UseShellExecute = false });
 		server.StandardOutput.ReadLine();
 		if (server.Id > 0 && !exitHooked)

@@ -101,6 +101,9 @@ public class StoreRewardsTests
 				play.Do("send bonusPrefab(Clone) OnClick", "wait 3");
 				// Connected riders get 70 more a day before the four days are paid: (700 / 7 + 70) * 4.
 				Assert.Contains("CollectSponsor/payRatePrize: 680", play.Screen);
+				// The server pays what the screen shows.
+				play.Do("send CollectSponsor InitialCollect", "send CollectSponsor ShowAds", "wait 3");
+				Assert.Contains("HUD/coinsLabel: 6,330", play.Screen);
 			}
 			finally { Facebook.Unity.FB.LogOut(); }
 		}

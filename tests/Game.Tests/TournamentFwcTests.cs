@@ -57,4 +57,32 @@ public class TournamentFwcTests
 			Assert.Matches(@"FWCpopup/tickerLabel: Round \d+/18 leaders: +1\. Dovizioso", play.Screen);
 		}
 	}
+
+	[Fact]
+	public void TournamentPrize_TheEndedCupsWinnerClaimsItOnceFromTheInbox()
+	{
+		// The Quick Cup (the fourth tournament) ends 40 s after the server starts (the screens count it down in game time).
+		System.Environment.SetEnvironmentVariable("GAME_QUICK_CUP_SECONDS", "40");
+		System.DateTime end = System.DateTime.UtcNow.AddSeconds(42);
+		try
+		{
+			using (Play play = ToTournamentLeaderboard("003").Do("send TournamentLeaderboard ProceedToRace", "wait 15",
+				"send BrakeButton OnPress true", "send AccelerateButton OnPress true", "wait 8", "send BrakeButton OnPress false", "wait 12",
+				"send BrakeButton OnPress true", "wait 3", "send BrakeButton OnPress false", "wait 160", "send HomeButton SetUpNextScene", "wait 12"))
+			{
+				// The leaderboard counted the cup down in game time, which runs ahead of the server's clock.
+				Assert.Contains("ErrorPopup/msgContent: This tournament has ended.", play.Screen);
+				System.Threading.Thread.Sleep(System.TimeSpan.FromTicks(System.Math.Max(0, (end - System.DateTime.UtcNow).Ticks)));
+				play.Do("send ErrorPopup OnClickButton", "send Open OpenInbox", "wait 3", "send inboxItemPrefab(Clone) OnClick", "wait 2");
+				Assert.Contains("InboxMessageView/messageLabel: You finished 1st in Quick Cup and won 500 coins!", play.Screen);
+				play.Do("send InboxMessageView OpenSendReplyReward", "wait 1", "send name set_value Local Rider",
+					"send email set_value rider@example.com", "send address set_value 1 Paddock Road", "send RewardTournamentSender SendRewardReply", "wait 3");
+				Assert.DoesNotContain("[ErrorPopup]", play.Screen);
+				Assert.Equal("claimed", Singleton<SocialFeats>.Instance.inboxList[0].state);
+				play.Do("send RewardTournamentSender SendRewardReply", "wait 3");
+				Assert.Contains("ErrorPopup/msgContent: tournament reward already claimed", play.Screen);
+			}
+		}
+		finally { System.Environment.SetEnvironmentVariable("GAME_QUICK_CUP_SECONDS", null); }
+	}
 }
