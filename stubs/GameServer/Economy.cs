@@ -46,8 +46,6 @@ namespace GameServer
 			new object[] { "Vault of coins", "4.99", 35000, "25" },
 		};
 
-		readonly Dictionary<int, DateTime> sponsorPaid = new Dictionary<int, DateTime>();
-
 		static DateTime NextDay(DateTime now) { return now.Date.AddDays(1); }
 
 		Dictionary<string, object> Times(DateTime now, DateTime next)
@@ -133,10 +131,15 @@ namespace GameServer
 				var bike = MyBike(r, r.Need("user_bike_id"));
 				var s = Sponsors.FirstOrDefault(x => (int)x[0] == id);
 				if (s == null) throw new Refused("unknown sponsor " + id);
-				if (sponsorPaid.TryGetValue(bike.Id, out var last) && last.Date >= r.Now.Date)
+				if (bike.SponsorPaid.Date >= r.Now.Date)
 					throw new Refused("sponsor payment already collected today", Times(r.Now, NextDay(r.Now)));
-				sponsorPaid[bike.Id] = r.Now;
-				int amount = (int)s[3] / 7 * 4;
+				bike.SponsorPaid = r.Now;
+				// What the collect screen shows (CollectSponsorPaymentController): base / 7, plus 70 for a player signed in
+				// with Facebook or with a profile picture, times 1 + the general manager's rate (10% a level, levels 1-5), times 4.
+				int gm = bike.Levels[4];
+				float pay = (int)s[3] / 7 + (r.Me.FacebookId.Length > 0 || r.Me.ProfilePicture.Length > 0 ? 70 : 0);
+				float rate = gm >= 1 && gm <= 5 ? gm * 10 / 100f : 0;
+				int amount = (int)Math.Round((rate * pay + pay) * 4);
 				r.Me.Coins += amount;
 				return J("currency_id", 1, "amount", amount);
 			});
@@ -188,9 +191,9 @@ namespace GameServer
 
 		static Dictionary<string, object> SponsorJson(object[] s)
 		{
-			var daily = J("id", 1, "name", "Daily Sponsor", "amount", s[3], "currency_type", 1, "frequency", 1);
+			var daily = J("id", 1, "name", "Daily Sponsor", "amount", s[3], "currency_type", CurrencyName(1), "frequency", 1);
 			return J("id", s[0], "name", s[1], "category_id", s[2], "available", 1, "sort_order", s[4],
-				"sponsor_base", J("id", 0, "name", s[1], "amount", s[3], "currency_type", 1, "frequency", 7),
+				"sponsor_base", J("id", 0, "name", s[1], "amount", s[3], "currency_type", CurrencyName(1), "frequency", 7),
 				"sponsor_goals", new List<object> { daily });
 		}
 

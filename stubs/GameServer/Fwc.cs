@@ -15,10 +15,10 @@ namespace GameServer
 			{
 				var modes = r.Str("modes", "current_rounds,riders,contributors,season_entries").Split(',').Select(m => m.Trim()).ToList();
 				var d = J();
-				// The current round comes with every championship answer: the screens and the ticker show it whatever
-				// sections they asked for.
+				// The current round and the riders come with every championship answer: the screens and the ticker
+				// show them whatever sections they asked for.
 				d["roundInfo"] = RoundInfo(r.Now);
-				if (modes.Contains("riders")) d["fwcRiders"] = FwcRiders(r.Now);
+				d["fwcRiders"] = FwcRiders(r.Now);
 				if (modes.Contains("contributors")) d["fwcContributors"] = FwcContributors(r);
 				if (modes.Contains("season_entries")) d["fwcSeason"] = FwcSeason();
 				return d;
@@ -55,6 +55,23 @@ namespace GameServer
 				r.Me.FwcRoundClaimed = round;
 				return J("claimed", "round", "round", round);
 			});
+		}
+
+		// When a round has ended, its top three contributors get the round's prize message (type 11: text key and
+		// fields 1-5 for <AAA>..<EEE>, field 5 the receipt); after the last round, each rider's top contributor
+		// gets the season's (type 10: "text|receipt:<round>").
+		void SettleRounds(DateTime now)
+		{
+			int round = S.RoundSettled;
+			if (State.Round(now) == round) return;
+			S.RoundSettled = State.Round(now);
+			var top = S.Contributions.Where(c => c.Round == round).GroupBy(c => c.UserId).OrderByDescending(g => g.Sum(c => c.Score)).Take(3).ToList();
+			for (int i = 0; i < top.Count; i++)
+				S.AddMessage(0, top[i].Key, 11, "", "*You finished <AAA> in round <BBB> of the <CCC> with <DDD> points!|" + Place(i + 1) + "|" + round
+					+ "|~FWC|" + top[i].Sum(c => c.Score) + "|" + round, now);
+			if (round == State.MaxRound)
+				foreach (var g in S.Contributions.GroupBy(c => c.RiderId))
+					S.AddMessage(0, (int)ContributorRows(g).First()["userId"], 10, "", "You are the top contributor of a rider this season!|receipt:" + round, now);
 		}
 
 		static void ClaimDetails(Req r)

@@ -78,8 +78,11 @@ namespace GameServer
 				var r = new Req { F = fields, Now = DateTime.UtcNow, Method = method };
 				try
 				{
+					Settle(r.Now);
 					if (!open.Contains(key)) r.Me = Authenticate(r);
-					return h(r);
+					object answer = h(r);
+					S.Save();
+					return answer;
 				}
 				catch (Refused e)
 				{

@@ -5,18 +5,20 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using Newtonsoft.Json;
 
 namespace GameServer
 {
 	public class UserBike
 	{
 		public int Id, BikeId, SponsorId, Score;
+		public DateTime SponsorPaid;
 		public bool Equipped;
 		// Stat levels, in BikeRow.Stats order, starting at the catalogue's base levels.
 		public int[] Levels;
 		// Acceleration (34) and braking (33) boosts held for this bike, by economy id.
 		public Dictionary<int, int> AccBrake = new Dictionary<int, int>();
-		public BikeRow Row { get { return Catalogue.Rows.First(r => r.Id == BikeId); } }
+		[JsonIgnore] public BikeRow Row { get { return Catalogue.Rows.First(r => r.Id == BikeId); } }
 	}
 
 	public class Message
@@ -43,6 +45,9 @@ namespace GameServer
 	public class Tournament
 	{
 		public int Id, CircuitId, Fee, FeeCurrency, Laps, PrizeCoins;
+		// Settled: its top three were sent their prize messages. A tournament with RepeatSeconds starts again when it ends.
+		public int RepeatSeconds;
+		public bool Settled;
 		public string Name;
 		public DateTime Start, End;
 		public Dictionary<int, TournamentEntryState> Entries = new Dictionary<int, TournamentEntryState>();
@@ -68,7 +73,7 @@ namespace GameServer
 		public int PendingQuestionId;
 		public bool FwcSeasonClaimed;
 		public int FwcRoundClaimed;
-		public UserBike Equipped { get { return Bikes.FirstOrDefault(b => b.Equipped); } }
+		[JsonIgnore] public UserBike Equipped { get { return Bikes.FirstOrDefault(b => b.Equipped); } }
 	}
 
 	// World championship points a player's race earned for the rider of the Pro Team bike ridden.
@@ -105,8 +110,8 @@ namespace GameServer
 		// Circuits in race order (the track ids of Store.2.cs).
 		public readonly string[] Circuits = { "QATAR", "ARGENTINA", "AUSTIN", "JEREZ", "LEMANS", "MUGELLO", "CATALUNYA", "ASSEN",
 			"SACHSENRING", "SPIELBERG", "BRNO", "SILVERSTONE", "SANMARINO", "ARAGON", "MOTEGI", "PHILLIPISLAND", "SEPANG", "VALENCIA" };
-		public User Last;
-		int nextUserBikeId = 1, nextMessageId = 1, nextChallengeId = 1;
+		[JsonIgnore] public User Last;
+		[JsonProperty] int nextUserBikeId = 1, nextMessageId = 1, nextChallengeId = 1;
 
 		// Bot riders: name, bike id, score; each also holds a secret code "BOT<n>".
 		static readonly object[][] BotSeed = {
@@ -114,6 +119,20 @@ namespace GameServer
 			new object[] { "Rider Cai", 43, 12100L }, new object[] { "Rider Dee", 1, 9800L },
 			new object[] { "Rider Eli", 2, 6500L },
 		};
+
+		// The file the state is kept in (null: in memory only); written after every answered request.
+		[JsonIgnore] public string File;
+
+		[JsonConstructor] State(bool loaded) { }
+
+		public static State Load(string file)
+		{
+			var s = file != null && System.IO.File.Exists(file) ? JsonConvert.DeserializeObject<State>(System.IO.File.ReadAllText(file)) : new State();
+			s.File = file;
+			return s;
+		}
+
+		public void Save() { if (File != null) System.IO.File.WriteAllText(File, JsonConvert.SerializeObject(this)); }
 
 		public State()
 		{
@@ -149,6 +168,18 @@ namespace GameServer
 					t.Entries[Users[b].Id] = new TournamentEntryState { Score = (int)(Users[b].GlobalScore / (i + 2)), UserBikeId = Users[b].Bikes[0].Id, BikeId = Users[b].Bikes[0].BikeId, Races = 1 };
 				Tournaments.Add(t);
 			}
+			// A short tournament (GAME_QUICK_CUP_SECONDS, 10 minutes by default), so one ends within a session.
+			QuickCup(now, Setting("GAME_QUICK_CUP_SECONDS", 600));
+			RoundSettled = Round(now);
+		}
+
+		// The last championship round whose prize messages were sent.
+		public int RoundSettled;
+
+		public void QuickCup(DateTime now, int seconds)
+		{
+			Tournaments.Add(new Tournament { Id = Tournaments.Max(x => x.Id) + 1, Name = "Quick Cup", CircuitId = 4, Fee = 50, FeeCurrency = 1,
+				Laps = 2, PrizeCoins = 500, Start = now.AddMinutes(-1), End = now.AddSeconds(seconds), RepeatSeconds = seconds });
 		}
 
 		public User NewUser(string guid, DateTime now)

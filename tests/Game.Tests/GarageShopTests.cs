@@ -73,39 +73,42 @@ public class GarageShopTests
 	}
 
 	[Fact]
-	public void BikeShop_ABikeBoughtFromHome_OpensOnlyTheHomeScreen()
+	public void Garage_StaffRowsShowTheBillingPrice_AndAPaidUnlockTakesNoCoinsAndShowsTheManagersUpgrade()
+	{
+		using (Play play = ToGarage())
+		{
+			Assert.Contains("OpenGarage/currency3: $2.99", play.Screen);
+			InAppPurchase.IapBase.AnswerPaid = true;
+			try { play.Do("send OpenGarage OpenBuyStat 4", "wait 1", "send GarageUnlockStat UnlockStat", "wait 3"); }
+			finally { InAppPurchase.IapBase.AnswerPaid = false; }
+			Assert.Equal(1, Singleton<Bikes>.Instance.equippedBike.GeneralManager);
+			Assert.Contains("HUD/coinsLabel: 5,500", play.Screen);
+			string errors = "";
+			UnityEngine.Engine.LogHandler = line => { if (line.StartsWith("ERROR:")) errors += line; };
+			play.Do("send OpenGarage OpenBuyStat 4", "wait 1");
+			Assert.Empty(errors);
+			Assert.Contains("[GarageBuyStat]", play.Screen);
+		}
+	}
+
+	[Fact]
+	public void BikeShop_AnOpenBikeIsBoughtWithCoins_NotForDiamonds_AndOpensOnlyTheHomeScreen()
 	{
 		System.Environment.SetEnvironmentVariable("GAME_START_COINS", "20000");
 		try
 		{
 			using (Play play = new Play().ToHome().Do("send HomePage OpenBuyBikes", "wait 3", "send Close ProBikeShopInfo",
-				"send OpenBuyBikes GenerateBikesList 1", "wait 1", "send brandHonda OnClick", "wait 1", "send OpenBuyBikes BuyUsingCoins", "wait 3"))
+				"send OpenBuyBikes GenerateBikesList 1", "wait 1", "send brandHonda OnClick", "wait 1", "send OpenBuyBikes BuyUsingDiamonds", "wait 3"))
 			{
+				Assert.Contains("ErrorPopup/msgContent: bike not sold for Diamonds", play.Screen);
+				play.Do("send ErrorPopup OnClickButton", "send OpenBuyBikes BuyUsingCoins", "wait 3");
 				Assert.Contains("HUD/coinsLabel: 13,500", play.Screen);
+				Assert.Equal(2, Singleton<Bikes>.Instance.ownedBikes.Count);
 				Assert.Contains("[HomePage]", play.Screen);
 				Assert.DoesNotContain("[TournamentSelect]", play.Screen);
 				Assert.False(Singleton<Game>.Instance.isTournament);
 			}
 		}
 		finally { System.Environment.SetEnvironmentVariable("GAME_START_COINS", null); }
-	}
-
-	[Fact]
-	public void TeamManager_Unlocked_ShowsItsUpgradeWithThePaymentRates()
-	{
-		InAppPurchase.IapBase.AnswerPaid = true;
-		try
-		{
-			using (Play play = ToGarage().Do("send OpenGarage OpenBuyStat 4", "wait 1", "send GarageUnlockStat UnlockStat", "wait 3"))
-			{
-				string errors = "";
-				UnityEngine.Engine.LogHandler = line => { if (line.StartsWith("ERROR:")) errors += line; };
-				play.Do("send OpenGarage OpenBuyStat 4", "wait 1");
-				Assert.Empty(errors);
-				Assert.Contains("[GarageBuyStat]", play.Screen);
-				Assert.Equal(1, Singleton<Bikes>.Instance.equippedBike.GeneralManager);
-			}
-		}
-		finally { InAppPurchase.IapBase.AnswerPaid = false; }
 	}
 }
