@@ -3,7 +3,7 @@ using System.Collections.Generic;
 
 /// <summary>
 /// One payment goal of a sponsor: "id" (1 is the daily payment), "name", "amount",
-/// "currency_type" (1 coins, 2 diamonds) and "frequency". Missing keys leave the defaults.
+/// "currency_type" (the currency's name, "Coins" or "Diamonds") and "frequency". Missing keys leave the defaults.
 /// </summary>
 public class SponsorGoalsList
 {
