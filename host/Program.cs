@@ -47,7 +47,8 @@ namespace Host
 					break;
 				case "type":
 					string[] typed = line.Split(new[] { ' ' }, 3, StringSplitOptions.RemoveEmptyEntries);
-					UIInput input = typed.Length < 3 || Scenes.FindAny(typed[1]) == null ? null : Scenes.FindAny(typed[1]).GetComponent<UIInput>();
+					GameObject field = typed.Length < 3 ? null : Scenes.FindAny(typed[1]);
+					UIInput input = field == null ? null : field.GetComponent<UIInput>();
 					if (input == null) { Console.WriteLine("usage: type <object with an input> <text>"); break; }
 					input.value = typed[2];
 					Engine.Frame();

@@ -59,7 +59,7 @@ public class RanksEndpointController : IxraLiaEndpointController
 			player.trophies.bronze = Convert.ToInt32(dict["trophy_count_bronze"]);
 			card.UpdateGeneralInfo(player);
 			if (dict.ContainsKey("user_bike"))
-				Singleton<SocialFeats>.Instance.RankedFriendInfo.equippedBike = BikeEndpointController.ParseUserBike(dict["user_bike"] as Dictionary<string, object>);
+				player.equippedBike = BikeEndpointController.ParseUserBike(dict["user_bike"] as Dictionary<string, object>);
 		}, callback, failedCallback);
 	}
 

@@ -66,21 +66,7 @@ public class ScoreCardStats : PlayerStats, IMenuTransition
 	{
 		BikeTemplate bike = Singleton<SocialFeats>.Instance.ScoreCardInfo.generalInfo.equippedBike;
 		bikedetails.InitializeBikeDetails(bike);
-
-		topspeed.InitializeBlocks(bike.MaxBraking);
-		acceleration.InitializeBlocks(bike.MaxAcceleration);
-		handling.InitializeBlocks(bike.MaxHandling);
-		teamManager.InitializeBlocks(bike.MaxGeneralManager);
-		chiefEngineer.InitializeBlocks(bike.MaxHeadMechanic);
-		personalTrainer.InitializeBlocks(bike.MaxPersonalTrainer);
-		publicityManager.InitializeBlocks(bike.MaxPublicist);
-		topspeed.SetLevel(bike.Braking, 0.1f);
-		acceleration.SetLevel(bike.Acceleration, 0.1f);
-		handling.SetLevel(bike.Handling, 0.1f);
-		teamManager.SetLevel(bike.GeneralManager, 0.1f);
-		chiefEngineer.SetLevel(bike.HeadMechanic, 0.1f);
-		personalTrainer.SetLevel(bike.PersonalTrainer, 0.1f);
-		publicityManager.SetLevel(bike.Publicist, 0.1f);
+		InitializeBars(bike);
 
 		bikeImage.mainTexture = Singleton<Images>.Instance.GetTexture("Bikes", bike.ImageUrl);
 		bikeImage.color = normalColor;

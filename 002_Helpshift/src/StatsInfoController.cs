@@ -35,11 +35,17 @@ public class StatsInfoController : IxraLiaTweenPopup {
 	}
 
 	/// <summary>
-	/// Fills the bars from the equipped bike: block counts from the Max values first, then the
-	/// levels. The top speed bar shows braking.
+	/// Fills the bars from the equipped bike.
 	/// </summary>
 	protected virtual void InitializeStats() {
-		BikeTemplate bike = Singleton<Bikes>.Instance.equippedBike;
+		InitializeBars(Singleton<Bikes>.Instance.equippedBike);
+	}
+
+	/// <summary>
+	/// Fills the bars from a bike: block counts from the Max values first, then the levels. The
+	/// top speed bar shows braking.
+	/// </summary>
+	protected void InitializeBars(BikeTemplate bike) {
 		topspeed.InitializeBlocks(bike.MaxBraking);
 		acceleration.InitializeBlocks(bike.MaxAcceleration);
 		handling.InitializeBlocks(bike.MaxHandling);

@@ -19,7 +19,7 @@ namespace GameServer
 			On("LoadTournaments", r => S.Tournaments.Where(t => t.End > r.Now).Select(t => (object)J("Id", t.Id, "Name", t.Name,
 				"Circuit_id", t.CircuitId, "Circuit_name", S.Circuits[t.CircuitId - 1], "Time_left", Left(t.End - r.Now),
 				"On_race", t.Entries.ContainsKey(r.Me.Id) ? 1 : 0, "start_date", Time(t.Start), "end_date", Time(t.End),
-				"Amount_1st", t.PrizeCoins, "Amount_2nd", t.PrizeCoins / 2, "Amount_3rd", t.PrizeCoins / 4,
+				"Amount_1st", Prize(t, 1), "Amount_2nd", Prize(t, 2), "Amount_3rd", Prize(t, 3),
 				"Currency_1st", "Coins", "Currency_2nd", "Coins", "Currency_3rd", "Coins", "Competitors", t.Entries.Count,
 				"Entry_fee", t.Fee, "Currency_entry_fee", CurrencyName(t.FeeCurrency))).ToList());
 			On("TournamentJoin", r =>
@@ -77,7 +77,7 @@ namespace GameServer
 				if (e.Claimed) throw new Refused("tournament reward already claimed");
 				e.Claimed = true;
 				m.State = "claimed";
-				r.Me.Coins += t.PrizeCoins / (1 << Ranked(t).FindIndex(x => x.Key == r.Me.Id));
+				r.Me.Coins += Prize(t, Ranked(t).FindIndex(x => x.Key == r.Me.Id) + 1);
 				return J("tournament_id", t.Id);
 			});
 			// The race result: '+'-joined fields (user, circuit, user bike, score, coins with the social bonus, time,
@@ -130,11 +130,14 @@ namespace GameServer
 				t.Settled = true;
 				var top = Ranked(t).Take(3).ToList();
 				for (int i = 0; i < top.Count; i++)
-					S.AddMessage(0, top[i].Key, 7, t.Name, "tw_phys|" + t.Id + "|" + Place(i + 1) + "|*" + t.Name + "|*" + (t.PrizeCoins >> i).ToString("n0") + " coins|1", now);
+					S.AddMessage(0, top[i].Key, 7, t.Name, "tw_phys|" + t.Id + "|" + Place(i + 1) + "|*" + t.Name + "|*" + Prize(t, i + 1).ToString("n0") + " coins|1", now);
 				if (t.RepeatSeconds > 0) S.QuickCup(now, t.RepeatSeconds);
 			}
 			SettleRounds(now);
 		}
+
+		// The coins of a place in the top three: the winner's prize, halved for each place below.
+		static int Prize(Tournament t, int place) { return t.PrizeCoins >> (place - 1); }
 
 		static string Place(int rank) { return rank + (rank == 1 ? "st" : rank == 2 ? "nd" : "rd"); }
 
@@ -198,7 +201,7 @@ namespace GameServer
 			var d = J("id", t.Id, "name", t.Name, "circuit_id", t.CircuitId, "circuit_name", S.Circuits[t.CircuitId - 1],
 				"timestamp", Instance(t) + "|" + Time(t.Start) + "|" + Time(t.End) + "|" + Time(t.End) + "|" + Time(now),
 				"desc", "1|" + t.Name, "excl", "", "countryWhiteList", "ALL",
-				"prize1", "1|1|Coins|" + t.PrizeCoins + "|", "prize2", "1|2|Coins|" + t.PrizeCoins / 2 + "|", "prize3", "1|3|Coins|" + t.PrizeCoins / 4 + "|",
+				"prize1", "1|1|Coins|" + Prize(t, 1) + "|", "prize2", "1|2|Coins|" + Prize(t, 2) + "|", "prize3", "1|3|Coins|" + Prize(t, 3) + "|",
 				// No limits: the client limits the division only when field 20 >= field 21.
 				"configs", string.Join("|", Enumerable.Repeat("0", 21)) + "|1",
 				"entry_cost", t.Fee, "entry_currency", t.FeeCurrency, "laps", t.Laps, "sort_order", t.Id, "num_entrants", t.Entries.Count,
