@@ -156,9 +156,7 @@ public class RaceTests
 			int coins = Player.Instance.PlayerCoins;
 			// The circuit the reload screen loads; a new player's first race carries the tutorial.
 			SceneManager.LoadScene("qatar");
-			play.Do("send BrakeButton OnPress true", "send AccelerateButton OnPress true", "wait 8",
-				"send BrakeButton OnPress false", "wait 12", "send BrakeButton OnPress true", "wait 3",
-				"send BrakeButton OnPress false", "wait 160");
+			play.Do(Race).Do("wait 160");
 
 			IxraLiaGameplay race = IxraLiaGameplay.Instance;
 			Assert.Equal(race.gMaxLaps + 1, race.gPlayerGameState.mCurrentLap);

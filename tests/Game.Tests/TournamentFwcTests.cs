@@ -112,9 +112,8 @@ public class TournamentFwcTests
 		System.DateTime end = System.DateTime.UtcNow.AddSeconds(42);
 		try
 		{
-			using (Play play = ToTournamentLeaderboard("003").Do("send TournamentLeaderboard ProceedToRace", "wait 15",
-				"send BrakeButton OnPress true", "send AccelerateButton OnPress true", "wait 8", "send BrakeButton OnPress false", "wait 12",
-				"send BrakeButton OnPress true", "wait 3", "send BrakeButton OnPress false", "wait 160", "send HomeButton SetUpNextScene", "wait 12"))
+			using (Play play = ToTournamentLeaderboard("003").Do("send TournamentLeaderboard ProceedToRace", "wait 15")
+				.Do(RaceTests.Race).Do("wait 160", "send HomeButton SetUpNextScene", "wait 12"))
 			{
 				// The leaderboard counted the cup down in game time, which runs ahead of the server's clock.
 				Assert.Contains("ErrorPopup/msgContent: This tournament has ended.", play.Screen);
