@@ -47,7 +47,7 @@ namespace Host
 					break;
 				case "type":
 					string[] typed = line.Split(new[] { ' ' }, 3, StringSplitOptions.RemoveEmptyEntries);
-					GameObject field = typed.Length < 3 ? null : Scenes.FindAny(typed[1]);
+					GameObject field = typed.Length < 3 ? null : Scenes.FindAny(typed[1], typeof(UIInput));
 					UIInput input = field == null ? null : field.GetComponent<UIInput>();
 					if (input == null) { Console.WriteLine("usage: type <object with an input> <text>"); break; }
 					input.value = typed[2];

@@ -25,6 +25,8 @@ public class Game : Singleton<Game>
 	// Tournament / Challenges
 	public TournamentObject TournamentReference;
 	public string RaceID;
+	// The score of the player's last race, as PostGameController sent it.
+	public int LastRaceScore;
 
 	// DQ/Login Bonus
 	public int SessionOrdinal;

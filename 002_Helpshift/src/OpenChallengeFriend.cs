@@ -14,8 +14,7 @@ public class OpenChallengeFriend : MonoBehaviour {
 	}
 
 	void OnEnable () {
-		// Runs on every enable, always with the fixed arguments 10000 and "Valencia".
-		challengefriendcontroller.OpenChallenge (10000, "Valencia");
+		challengefriendcontroller.OpenChallenge (Singleton<Game>.Instance.LastRaceScore, Singleton<Game>.Instance.CircuitName (Singleton<Game>.Instance.CircuitId));
 
 	}
 }

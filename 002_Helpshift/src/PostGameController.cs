@@ -64,6 +64,7 @@ public class PostGameController : MonoBehaviour {
 					"+0+0";
 
 		data = AesEncryptionWrapper.AES_encrypt(s1);
+		Singleton<Game>.Instance.LastRaceScore = (int)score;
 		Singleton<Endpoints>.Instance.PostQuickRaceScore(data, (dict, errorMessage) => {
 			if (dict.ContainsKey("coins")) {
 				Singleton<Player>.Instance.PlayerCoins = Convert.ToInt32(dict["coins"]);

@@ -47,8 +47,8 @@ namespace GameServer
 			On("ClaimFwcSeasonRound", r =>
 			{
 				ClaimDetails(r);
-				int round = State.Round(r.Now) - 1;
-				if (round < 1) throw new Refused("no finished round");
+				// The round before round 1 is the last round of the season.
+				int round = State.Round(r.Now) == 1 ? State.MaxRound : State.Round(r.Now) - 1;
 				if (r.Me.FwcRoundClaimed == round) throw new Refused("round prize already claimed");
 				var top = S.Contributions.Where(c => c.Round == round).GroupBy(c => c.UserId).OrderByDescending(g => g.Sum(c => c.Score)).Take(3).Select(g => g.Key);
 				if (!top.Contains(r.Me.Id)) throw new Refused("no round prize to claim");
@@ -67,11 +67,11 @@ namespace GameServer
 			S.RoundSettled = State.Round(now);
 			var top = S.Contributions.Where(c => c.Round == round).GroupBy(c => c.UserId).OrderByDescending(g => g.Sum(c => c.Score)).Take(3).ToList();
 			for (int i = 0; i < top.Count; i++)
-				S.AddMessage(0, top[i].Key, 11, "", "*You finished <AAA> in round <BBB> of the <CCC> with <DDD> points!|" + Place(i + 1) + "|" + round
+				S.AddMessage(0, top[i].Key, 11, "Championship round " + round + " prize", "*You finished <AAA> in round <BBB> of the <CCC> with <DDD> points!|" + Place(i + 1) + "|" + round
 					+ "|~FWC|" + top[i].Sum(c => c.Score) + "|" + round, now);
 			if (round == State.MaxRound)
 				foreach (var g in S.Contributions.GroupBy(c => c.RiderId))
-					S.AddMessage(0, (int)ContributorRows(g).First()["userId"], 10, "", "You are the top contributor of a rider this season!|receipt:" + round, now);
+					S.AddMessage(0, (int)ContributorRows(g).First()["userId"], 10, "Championship season prize", "You are the top contributor of a rider this season!|receipt:" + round, now);
 		}
 
 		static void ClaimDetails(Req r)

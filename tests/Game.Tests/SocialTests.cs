@@ -74,11 +74,15 @@ public class SocialTests
 	[Fact]
 	public void Challenge_AFriendAfterARace_TheRiderAnswersAndTheResultReachesTheInbox()
 	{
-		using (Play play = new Play().ToHome())
+		using (Play play = new Play().ToHome().Do("send Close OpenHomePage", "send Open OpenGarageScreen", "wait 3", "send OpenGarage EquipCenteredBike",
+			"wait 2", "send CompulsivePurchase EquipCenteredBike", "wait 12").Do(RaceTests.Race))
 		{
-			// The circuit of the race just run, as the race start picks it.
-			Singleton<Game>.Instance.StartPlayRace();
-			play.Do("send ChallengeFriend TransitionIn", "wait 3");
+			play.Do("wait 160");
+			ulong score = UnityEngine.Object.FindObjectOfType<PostGameController>().score;
+			play.Do("send HomeButton SetUpNextScene", "wait 12", "send ChallengeFriend TransitionIn", "wait 3");
+			// The panel names the circuit just raced.
+			Game game = Singleton<Game>.Instance;
+			Assert.Contains("ChallengeFriendController/circuitLabel: " + game.CircuitName(game.CircuitId), play.Screen);
 			Assert.Contains("friendPrefab(Clone)/username: Rider Ana", play.Screen);
 
 			play.Do("send friendPrefab(Clone) OnPick", "send ChallengeFriendController SendChallenge", "wait 3");
@@ -87,6 +91,9 @@ public class SocialTests
 			Assert.Contains("friendPrefab(Clone)/username: Rider Ana", play.Screen);
 			play.Do("send Open OpenInbox", "wait 3");
 			Assert.Contains("inboxItemPrefab(Clone)/subjectLabel: Challenge finished", play.Screen);
+			// The challenge carried the race's score.
+			play.Do("send inboxItemPrefab(Clone) OnClick", "wait 2");
+			Assert.Contains("InboxMessageView/messageChallengeLabel: Player" + Singleton<Player>.Instance.Id + " won the challenge " + score + " to ", play.Screen);
 		}
 	}
 

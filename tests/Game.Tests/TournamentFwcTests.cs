@@ -105,6 +105,21 @@ public class TournamentFwcTests
 	}
 
 	[Fact]
+	public void FwcRoundPrize_TheOpenClaimFormIsFilledAndSent_TheServersRefusalShowsUnderTheErrorHeader()
+	{
+		using (Play play = new Play().ToHome())
+		{
+			// As the round-prize message's OpenSendReplyReward leaves it; the tournament claim form stays closed.
+			Singleton<Game>.Instance.FWCRewardInfo.type = "FWCRound";
+			Singleton<Game>.Instance.FWCRewardInfo.receipt = "18";
+			Singleton<Menu>.Instance.TransitionKeys("RewardFWCSender", TransitionState.In);
+			play.Do("wait 1", "type email rider@example.com", "type address 1 Paddock Road", "send RewardFWCSender SendRewardReply", "wait 3");
+			Assert.Contains("ErrorPopup/msgHeader: Your request could not be completed.", play.Screen);
+			Assert.Contains("ErrorPopup/msgContent: no round prize to claim", play.Screen);
+		}
+	}
+
+	[Fact]
 	public void TournamentPrize_TheEndedCupsWinnerClaimsItOnceFromTheInbox()
 	{
 		// The Quick Cup (the fourth tournament) ends 40 s after the server starts (the screens count it down in game time).
