@@ -116,8 +116,7 @@ public class PopupsServicesTests
 	[Fact]
 	public void DebugPanel_InARace_ShowsTheFrameRateAndButtons_UntilToggledOff()
 	{
-		using (Play play = new Play().ToHome().Do("send Close OpenHomePage", "send Open OpenGarageScreen", "wait 3",
-			"send OpenGarage EquipCenteredBike", "wait 2", "send CompulsivePurchase EquipCenteredBike", "wait 14", "send AccelerateButton OnPress true"))
+		using (Play play = new Play().ToHome().Do(RaceTests.ToRace).Do("wait 14", "send AccelerateButton OnPress true"))
 		{
 			Assert.Contains("DebugUIObj/FPSLabel: 30f ac: 1 bk: 0", play.Screen);
 			play.Do("send DebugUI OnDebugUIToggle");

@@ -207,6 +207,10 @@ public class RaceTests
 		}
 	}
 
+	/// <summary>From the home screen to the race with the equipped bike: the garage, then the boosts screen's go; a wait then loads the race.</summary>
+	internal static readonly string[] ToRace = { "send Close OpenHomePage", "send Open OpenGarageScreen", "wait 3", "send OpenGarage EquipCenteredBike",
+		"wait 2", "send CompulsivePurchase EquipCenteredBike" };
+
 	/// <summary>A race's presses from its scene's start (brake and throttle held, the tutorial's brake); "wait 160" then finishes it.</summary>
 	internal static readonly string[] Race = { "send BrakeButton OnPress true", "send AccelerateButton OnPress true", "wait 8",
 		"send BrakeButton OnPress false", "wait 12", "send BrakeButton OnPress true", "wait 3", "send BrakeButton OnPress false" };

@@ -74,8 +74,7 @@ public class SocialTests
 	[Fact]
 	public void Challenge_AFriendAfterARace_TheRiderAnswersAndTheResultReachesTheInbox()
 	{
-		using (Play play = new Play().ToHome().Do("send Close OpenHomePage", "send Open OpenGarageScreen", "wait 3", "send OpenGarage EquipCenteredBike",
-			"wait 2", "send CompulsivePurchase EquipCenteredBike", "wait 12").Do(RaceTests.Race))
+		using (Play play = new Play().ToHome().Do(RaceTests.ToRace).Do("wait 12").Do(RaceTests.Race))
 		{
 			play.Do("wait 160");
 			ulong score = UnityEngine.Object.FindObjectOfType<PostGameController>().score;
