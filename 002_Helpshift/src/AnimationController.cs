@@ -213,7 +213,7 @@ public class AnimationController : MonoBehaviour {
 
     public void AnimateBegin(bool isForward)
     {
-        if (!animatorCallback)
+        if (!animatorCallback || (animationStyle == AnimationType.Scale ? !tweenscale : !tweenposition))
         {
             SetUpComponents();
         }
