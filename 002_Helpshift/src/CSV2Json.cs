@@ -17,6 +17,11 @@ public static class CSV2Json
         }
         // Rows must end with Environment.NewLine. Input with no line break gives an empty array.
         String[] allFileLine = value.Split(new string[] { Environment.NewLine }, StringSplitOptions.None);
+        int rowCount = allFileLine.Length;
+        if (rowCount > 1 && allFileLine[rowCount - 1].Length == 0)
+        {
+            rowCount--;
+        }
 
         //get a list of titles of every spreadsheet column 
         String[] header = allFileLine[0].Split('#');
@@ -25,7 +30,7 @@ public static class CSV2Json
         StringBuilder jsonBuilder = new StringBuilder();
         jsonBuilder.AppendLine("[");
 
-        for (int i = 1 ; i < allFileLine.Length ; i++)
+        for (int i = 1 ; i < rowCount ; i++)
         {
             String[] fields = allFileLine[i].Split('#');  // a list of the values in the current line/row
 
@@ -35,7 +40,7 @@ public static class CSV2Json
 
             // convert to Json and add to primary json stringbuilder.
             var json = "{" + String.Format("{0}", String.Join(",", pairs)) + "}";
-            if (i < allFileLine.Length - 1)
+            if (i < rowCount - 1)
             {
                 json += ",";
             }
