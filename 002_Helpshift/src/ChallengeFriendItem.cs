@@ -99,6 +99,7 @@ public class ChallengeFriendItem : MonoBehaviour
 		// them.
 		CheckSocial();
 
+		ChallengeFriendController.updateOutline -= new ChallengeFriendController.UpdateOutline(updateOutline);
 		ChallengeFriendController.updateOutline += new ChallengeFriendController.UpdateOutline(updateOutline);
 	}
 	
