@@ -494,6 +494,9 @@ public class CollectSponsorPaymentController : IxraLiaTweenPopup, IMenuTransitio
         else
         {
             Singleton<Game>.Instance.isPlayingAds = false;
+            blackObj.SetActive(false);
+            Singleton<Audio>.Instance.ReturnSound();
+            TeamManagerObj.SetActive(true);
         }
 	}
 	
@@ -526,6 +529,8 @@ public class CollectSponsorPaymentController : IxraLiaTweenPopup, IMenuTransitio
 			},delegate {
 				//No Video Available
 				blackObj.SetActive(false);
+				Singleton<Audio>.Instance.ReturnSound();
+				Singleton<Game>.Instance.isPlayingAds = false;
 				Singleton<Menu>.Instance.UpdateNoticeMessage(Singleton<Game>.Instance.TranslateString("notice_advisory"),Singleton<Game>.Instance.TranslateString("video_not_ready"),null,true,"OK",true);
 			});
 	}
