@@ -152,6 +152,8 @@ public class CompulsivePurchaseController : OwnedBikesDisplay, IMenuTransition
             centeredChild.CenterOn(newTransform);
 
             isScrolled = true;
+            Singleton<Bikes>.Instance.equippedBike.IsEquippedByPlayer = false;
+            centeredBikeTemp.IsEquippedByPlayer = true;
             Singleton<Bikes>.Instance.equippedBike = centeredBikeTemp;
             Singleton<Bikes>.Instance.EquippedBikeId = centeredBikeTemp.UserBikeId;
 
@@ -191,6 +193,8 @@ public class CompulsivePurchaseController : OwnedBikesDisplay, IMenuTransition
             centeredChild.CenterOn(newTransform);
 
             isScrolled = true;
+            Singleton<Bikes>.Instance.equippedBike.IsEquippedByPlayer = false;
+            centeredBikeTemp.IsEquippedByPlayer = true;
             Singleton<Bikes>.Instance.equippedBike = centeredBikeTemp;
             Singleton<Bikes>.Instance.EquippedBikeId = centeredBikeTemp.UserBikeId;
 
