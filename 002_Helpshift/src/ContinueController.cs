@@ -295,6 +295,8 @@ public class ContinueController : MonoBehaviour {
 			ContinueLabel.transform.localPosition = new Vector3(0,-2127,0);
 		if(Bike.activeSelf)
 			Bike.transform.localPosition = new Vector3(0,-2000,0);
+		if(!isExit)
+			isAnimating = false;
 		if(isExit)
 		{
 
