@@ -49,12 +49,14 @@ public class DailyLoginRewardController : RewardsController, IMenuTransition {
                }
                else
                {
+                   Singleton<Menu>.Instance.ShowProcessingPopup(false);
                    Singleton<Menu>.Instance.TransitionKeys("HourlyReward", TransitionState.In, storedCallback);
                    GenerateStoredTime();
                }
            },
            () =>
-           {Singleton<Menu>.Instance.TransitionKeys("HourlyReward", TransitionState.In, storedCallback);
+           {Singleton<Menu>.Instance.ShowProcessingPopup(false);
+               Singleton<Menu>.Instance.TransitionKeys("HourlyReward", TransitionState.In, storedCallback);
                GenerateStoredTime();
            });
 
