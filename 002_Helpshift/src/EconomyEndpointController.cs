@@ -209,7 +209,7 @@ public class EconomyEndpointController : IxraLiaEndpointController
 							Singleton<Player>.Instance.PlayerDiamond = Convert.ToInt32(dict["amount"]);
 							break;
 						}
-						if(callback != null) { callback(dict["currentDatetime"].ToString(),dict["next_datetime"].ToString()); }
+						if(callback != null) { callback(dict["current_datetime"].ToString(),dict["next_datetime"].ToString()); }
 					}
 				}
 				else if(failedCallback != null){ 
