@@ -152,7 +152,7 @@ public class EngineAudioManager {
 			int j;
 			for (j=0; j<MAX_RPM_AUDIO_CLIPS; j++)
 			{
-				gEngineAudioSource[i,j].mute = mute;
+				if (gEngineAudioSource[i,j] != null) gEngineAudioSource[i,j].mute = mute;
 			}
 		}
 	}
@@ -184,7 +184,8 @@ public class EngineAudioManager {
 				// gCurrCarID starts at 1, hence the -1. The player's bike is set to priority 0 on
 				// every pass.
 				AudioSource currEngineSrc = gEngineAudioSource[CarCamera.gCurrCarID-1, j];
-				currEngineSrc.priority = 0;
+				if (currEngineSrc != null) currEngineSrc.priority = 0;
+				if (gEngineAudioSource[i,j] == null) continue;
 				
 				if (isCulled)
 				{
@@ -222,6 +223,7 @@ public class EngineAudioManager {
 			
 			for(j=0;j<MAX_RPM_AUDIO_CLIPS;j++)
 			{
+				if (gEngineAudioSource[i,j] == null) continue;
 				// When the plugin disables a clip, volume and pitch are still updated, but the
 				// source is stopped.
 				if(gEngineAudioState[i].playEnabled[j] == 0)
