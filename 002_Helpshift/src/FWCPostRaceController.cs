@@ -122,7 +122,7 @@ public class FWCPostRaceController : IxraLiaPopup
         }
         else
         {
-            riderTexture.mainTexture = null;
+            Debug.LogWarning("FWCPostRaceController: riderTexture is not assigned.");
         }
     }
 
