@@ -31,7 +31,7 @@ public class FadeTransition : TransitionModule<TweenColor>, IMenuTransition
     {
         // Uses the tween cached by TransitionIn, so TransitionIn must have run first.
         base.TransitionOut(callback);
-        eventDel = new EventDelegate(TransitionInCall);
+        eventDel = new EventDelegate(TransitionOutCall);
         tween.AddOnFinished(eventDel);
         TransitionOut<TweenColor>();
     }
