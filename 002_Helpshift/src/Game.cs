@@ -48,7 +48,8 @@ public class Game : Singleton<Game>
         {
             if (string.IsNullOrEmpty(value))
                 mCountryCode = "ALL";
-            mCountryCode = "GB";
+            else
+                mCountryCode = value;
             if (updateCountryCode != null)
                 updateCountryCode(mCountryCode);
         }
