@@ -306,7 +306,7 @@ public class GameSoundAndMusicManager : MonoBehaviour {
 		if(isFadeIn)
 		{
 			BackgroundMusicSource.volume += bgmTransitionSpeed * Time.deltaTime;
-			if(BackgroundMusicSource.volume > 1)
+			if(BackgroundMusicSource.volume >= 1)
 			{
 				BackgroundMusicSource.volume = 1;
 				isFadeIn = false;
@@ -315,7 +315,7 @@ public class GameSoundAndMusicManager : MonoBehaviour {
 		else if(isFadeOut)
 		{
 			BackgroundMusicSource.volume -= bgmTransitionSpeed * Time.deltaTime;
-			if(BackgroundMusicSource.volume < 0)
+			if(BackgroundMusicSource.volume <= 0)
 			{
 				BackgroundMusicSource.volume = 0;
 				isFadeOut = false;
