@@ -51,11 +51,12 @@ public class HelpShift : MonoBehaviour {
 
 	void Awake()
 	{
-		instance = FindObjectOfType<HelpShift>();
-
-		if (instance == null) {
-			instance = new GameObject("HelpShiftManager").AddComponent<HelpShift>();
+		if (instance != null && instance != this) {
+			Destroy (gameObject);
+			return;
 		}
+
+		instance = this;
 
 		DontDestroyOnLoad (gameObject);
 		Init ();
@@ -128,6 +129,7 @@ public class HelpShift : MonoBehaviour {
 	public void Logout ()
 	{
 		help.logout ();
+		hasLoggedIn = false;
 	}
 
 	public void pushNotificationAddProperties(Dictionary<string, object> properties){
