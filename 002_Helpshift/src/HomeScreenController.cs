@@ -601,7 +601,7 @@ public class HomeScreenController : IxraLiaTweenPopup, IMenuTransition {
 
     IEnumerator delayTimer(){
         yield return new WaitForSeconds(.1f);
-        isStart = false;
+        isStart = true;
     }
 
     /// <summary>
