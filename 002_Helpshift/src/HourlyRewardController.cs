@@ -31,6 +31,10 @@ public class HourlyRewardController : RewardsController, IMenuTransition {
                     storedCallback();
                     GenerateStoredTime();
                 }
+                else
+                {
+                    Singleton<Menu>.Instance.ShowProcessingPopup(false);
+                }
             }
         });
     }
