@@ -310,7 +310,16 @@ public class HudController : MonoBehaviour
 	{
 		endidletime = FunUtility.ToInt(DateTime.Now) - startidletime;
 		currentTime = timeCounter.CurrentTime + endidletime;
-		timeCounter.CurrentTime = currentTime;
+		while(isStart && currentTime >= timeCounter.EndTime)
+		{
+			currentTime -= timeCounter.EndTime;
+			isStart = false;
+			CheckRaceTicket();
+		}
+		if(isStart)
+		{
+			timeCounter.CurrentTime = currentTime;
+		}
 	}
 	void ConvertServerTimeToLocal()
 	{
