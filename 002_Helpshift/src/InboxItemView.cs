@@ -27,7 +27,7 @@ public class InboxItemView : MonoBehaviour {
 		dateLabel.text = messageList.elapseTime;
 		MessageTypeId = (int)messageList.messageTypeId;
 
-		if (MessageTypeId == (int)InboxMessageDataModel.MESSAGETYPE.system_messages) 
+		if (!string.IsNullOrEmpty(messageList.subject) && MessageTypeId == (int)InboxMessageDataModel.MESSAGETYPE.system_messages) 
 		{
 			SetSubjectUI(Singleton<Game>.Instance.TranslateString(messageList.subject));
 		} 
@@ -134,7 +134,7 @@ public class InboxItemView : MonoBehaviour {
 
 	void SetSubjectUI(string name)
 	{
-		if(name.Length > 30)
+		if(name != null && name.Length > 30)
 		{
 			name = name.Substring(0,30)+"...";
 		}
