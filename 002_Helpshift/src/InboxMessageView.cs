@@ -327,7 +327,7 @@ public class InboxMessageView : MonoBehaviour
 				messageLabel.text = Reward4[0];
 
 				// Reward4[5] is read as the receipt, so the message needs at least six fields.
-				if(Reward4.Length > 0)
+				if(Reward4.Length > 5)
 				{
 					string baseStr = Singleton<Game>.Instance.TranslateString(Reward4[0]);
 					// Field i fills placeholder i-1, e.g. field 1 goes into <AAA> and field 5 into
