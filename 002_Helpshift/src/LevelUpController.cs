@@ -56,6 +56,8 @@ public class LevelUpController : IxraLiaPopup
 		if(bonus > 0){
 			BonusLabel.text = Singleton<Game>.Instance.TranslateString("bonus_reward") + " " + bonus;
 			ShowBonus(true);
+		}else{
+			ShowBonus(false);
 		}
 	}
 
