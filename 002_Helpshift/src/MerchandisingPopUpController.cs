@@ -92,7 +92,7 @@ public class MerchandisingPopUpController : IxraLiaPopup
     /// </summary>
     public void ButtonAction()
     {
-        buttonAction();
+        if (buttonAction != null) buttonAction();
     }
 
     public override void TransitionIn(Action callback = null)
@@ -245,7 +245,7 @@ public class MerchandisingPopUpController : IxraLiaPopup
             if (popup != MerchPopupType.NONE)
             {
                 MerchandisingPopupTriggers.Instance.ResetRacesSinceLastFWCPopup();
-                MerchandisingPopupTriggers.Instance.FwcPopupsTimestamp();
+                MerchandisingPopupTriggers.Instance.UpdateFWCPopupsTimestamp();
             }
         }
 
@@ -477,7 +477,7 @@ public class MerchandisingPopUpController : IxraLiaPopup
         foreach (BikeInfoTable bit in BikeTables.itemList)
         {
             // Candidates are Pro Team bikes whose "_like" pref equals 1.
-            if (SecurePrefs.GetInt(bit.image_url + "_like", 0) == 1 && SecurePrefs.GetString(bit.category) == "Pro Team")
+            if (SecurePrefs.GetInt(bit.image_url + "_like", 0) == 1 && bit.category == "Pro Team")
             {
                 bikesList.Add(bit);
             }
