@@ -15,6 +15,13 @@ public class PerfectController : MonoBehaviour
 	UILabel label = null;
 
     bool isAnimating = false;
+
+    Coroutine plateRoutine = null;
+
+    void OnDisable()
+    {
+        isAnimating = false;
+    }
 	
 	// Use this for initialization
 	void Start () 
@@ -43,8 +50,8 @@ public class PerfectController : MonoBehaviour
     #region Animatorss
 
     /// <summary>
-    /// isAnimating blocks overlapping runs. It is cleared only at the end of a run with isExit
-    /// true.
+    /// isAnimating blocks overlapping runs. It is cleared at the end of every run, or when the
+    /// object is disabled.
     /// </summary>
     public void AnimatePerfect(bool isExit)
     {
@@ -52,14 +59,14 @@ public class PerfectController : MonoBehaviour
         if (isAnimating) return;        
         isAnimating = true;
         
-        StartCoroutine(delayAnimatePerfect(isExit));
+        plateRoutine = StartCoroutine(delayAnimatePerfect(isExit));
     }
 
 	//Start Enabling
 	public void StartEnable()
 	{
-		StopCoroutine(delayAnimatePerfect(true));
-        StartCoroutine(delayAnimatePerfect(true));
+		if (plateRoutine != null) StopCoroutine(plateRoutine);
+        plateRoutine = StartCoroutine(delayAnimatePerfect(true));
 	}
 
     /// <summary>
@@ -102,9 +109,9 @@ public class PerfectController : MonoBehaviour
             yield return new WaitForSeconds(0.06f);
 
             ScaleDown(true);
-
-            isAnimating = false;
         }        
+
+        isAnimating = false;
     }
 
     /// <summary>
