@@ -351,13 +351,14 @@ public class Player : Singleton<Player> {
 
 	}
 	/// <summary>
-	/// Draws a random goal and redraws until its id differs from the current one, then persists the
+	/// Draws a random goal and, when more than one goal exists, redraws until its id differs from
+	/// the current one, then persists the
 	/// id under "GeneratedGoal". Expects bonusGoalList to be non-empty, since Random.Range(0, 0)
 	/// yields index 0 and the indexer then throws.
 	/// </summary>
 	public void GenerateNewGoal(){
 		BonusGoalList temp = bonusGoalList[Random.Range(0, bonusGoalList.Count)];
-		if(temp.id == generatedGoal.id){
+		if(temp.id == generatedGoal.id && bonusGoalList.Count > 1){
 			
 			GenerateNewGoal();
 		}else{
