@@ -77,7 +77,11 @@ class ProfilePictureCache
 		
 		if  ( image != null )
         {
-			destination = image as Texture2D;
+			Texture2D cached = image as Texture2D;
+			if (destination != null && cached != null)
+			{
+				destination.LoadImage(cached.EncodeToPNG());
+			}
 		}
         else
         {
@@ -89,7 +93,7 @@ class ProfilePictureCache
                     if (!isError && obj != null)
                     {
                         AddToCache(profilePictureURL, obj);
-                        destination = obj as Texture2D;
+                        if (destination != null) destination.LoadImage((obj as Texture2D).EncodeToPNG());
                     }
                 },
                 null,
