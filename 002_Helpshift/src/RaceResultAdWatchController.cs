@@ -73,6 +73,10 @@ public class RaceResultAdWatchController : MonoBehaviour {
 			StartCoroutine(delayShowAdplacement());
 		} else {
 			Singleton<Game>.Instance.isPlayingAds = false;
+			if(blackObj != null) {
+				blackObj.SetActive(false);
+			}
+			Singleton<Audio>.Instance.ReturnSound();
 		}
 	}
 
@@ -102,6 +106,8 @@ public class RaceResultAdWatchController : MonoBehaviour {
             if(blackObj != null) {
     			blackObj.SetActive(false);
             }
+    		Singleton<Audio>.Instance.ReturnSound();
+    		Singleton<Game>.Instance.isPlayingAds = false;
     		Singleton<Menu>.Instance.UpdateNoticeMessage(Singleton<Game>.Instance.TranslateString("notice_advisory"), Singleton<Game>.Instance.TranslateString("video_not_ready"), null, true, "OK", true, -1);
 		});
 	}
