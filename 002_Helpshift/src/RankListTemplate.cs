@@ -201,6 +201,8 @@ public class RankList {
 		gold = tle.gold;
 		silver = tle.silver;
 		bronze = tle.bronze;
+		upgradesCount = speed + acceleration + handling + personalTrainer + generalManager + headMechanic + publicist;
+		upgradesTotal = bike.speed_max + bike.acceleration_max + bike.handling_max + bike.personal_trainer_max + bike.general_manager_max + bike.head_mechanic_max + bike.publicist_max;
 	}
 
 	/// <summary>
