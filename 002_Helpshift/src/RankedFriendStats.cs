@@ -25,8 +25,7 @@ public class RankedFriendStats : PlayerStats, IMenuTransition
 
 		Singleton<Game>.Instance.LoadProfilePicture(profilePic, Singleton<SocialFeats>.Instance.RankedFriendInfo.profilePic, defaultPic);
 
-		// A rank of -1 means unranked. rankScore is only ever enabled here, so it keeps whatever
-		// state it already had.
+		// A rank of -1 means unranked. rankScore is hidden for an unranked friend.
 		if (Singleton<SocialFeats>.Instance.RankedFriendInfo.rank != -1)
 		{
 			rankScore.SetActive(true);
@@ -43,6 +42,10 @@ public class RankedFriendStats : PlayerStats, IMenuTransition
 				}
 			}
 			playerScore.text = scoreString;
+		}
+		else
+		{
+			rankScore.SetActive(false);
 		}
 
 		UpdateProgressBar();
