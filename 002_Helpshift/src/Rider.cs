@@ -92,6 +92,8 @@ public class ContributorEntry : EntryItem
         userName = contrib.userName;
         profilePicture = contrib.profilePicture;
         lastName = contrib.lastName;
+        score = contrib.score;
+        riderName = contrib.riderName;
         rank = contrib.rank;
         userBikeId = contrib.userBikeId;
     }
