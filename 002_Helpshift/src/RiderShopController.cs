@@ -801,9 +801,9 @@ public class RiderShopController : StoreItemsController, IMenuTransition
 			gameObject.transform.parent = grid.transform;
 			gameObject.transform.localPosition = Vector3.zero;
 			gameObject.transform.localScale = Vector3.one;
-			gameObject.name = i.ToString("000");
+			gameObject.name = bikeItems.Count.ToString("000");
 			GameObject gameObject2 = UnityEngine.Object.Instantiate(crumbItemPrefab, new Vector3(0f, -1000f, 0f), Quaternion.identity);
-			gameObject2.name = i.ToString("000");
+			gameObject2.name = bikeItems.Count.ToString("000");
 			gameObject2.transform.parent = crumbGrid.transform;
 			gameObject2.transform.localScale = Vector3.one;
 			CrumbItem component = gameObject2.GetComponent<CrumbItem>();
@@ -842,9 +842,9 @@ public class RiderShopController : StoreItemsController, IMenuTransition
 			gameObject.transform.parent = grid.transform;
 			gameObject.transform.localPosition = Vector3.zero;
 			gameObject.transform.localScale = Vector3.one;
-			gameObject.name = i.ToString("000");
+			gameObject.name = bikeItems.Count.ToString("000");
 			GameObject gameObject2 = UnityEngine.Object.Instantiate(crumbItemPrefab, new Vector3(0f, 0f, 0f), Quaternion.identity);
-			gameObject2.name = i.ToString("000");
+			gameObject2.name = bikeItems.Count.ToString("000");
 			gameObject2.transform.parent = crumbGrid.transform;
 			gameObject2.transform.localScale = Vector3.one;
 			CrumbItem component = gameObject2.GetComponent<CrumbItem>();
@@ -1123,7 +1123,7 @@ public class RiderShopController : StoreItemsController, IMenuTransition
 				bikeItems.checkmark.SetActive(false);
 				if (bikeItems.bikeTemp == centeredBikeTemp)
 				{
-					bikeItems.checkmark.SetActive(false);
+					bikeItems.checkmark.SetActive(true);
 					bikeItems.bikeTemp.IsEquippedByPlayer = true;
 				}
 				else

@@ -107,6 +107,15 @@ public class GarageShopTests
 				Assert.Contains("[HomePage]", play.Screen);
 				Assert.DoesNotContain("[TournamentSelect]", play.Screen);
 				Assert.False(Singleton<Game>.Instance.isTournament);
+
+				// The other owned bike, equipped from the shop's owned list, is the one card with the checkmark.
+				play.Do("send HomePage OpenBuyBikes", "wait 3", "send Close ProBikeShopInfo", "send OpenBuyBikes GenerateBikesList 0",
+					"wait 1", "send OpenBuyBikes ScrollRight", "wait 1", "send OpenBuyBikes EquipBike", "wait 3");
+				BikeItems[] cards = System.Array.FindAll(UnityEngine.Object.FindObjectsOfType<BikeItems>(), b => b.transform.parent.name == "grid");
+				Assert.Equal(2, cards.Length);
+				BikeItems[] checkmarked = System.Array.FindAll(cards, b => b.checkmark.activeSelf);
+				Assert.Single(checkmarked);
+				Assert.Same(Singleton<Bikes>.Instance.equippedBike, checkmarked[0].bikeTemp);
 			}
 		}
 		finally { System.Environment.SetEnvironmentVariable("GAME_START_COINS", null); }
