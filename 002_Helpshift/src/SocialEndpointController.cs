@@ -542,7 +542,7 @@ public class SocialEndpointController : IxraLiaEndpointController
 			{
 				if (dictionary.ContainsKey("error"))
 				{
-					ErrorPopup(dictionary["error"].ToString(), callback);
+					ErrorPopup(dictionary["error"].ToString(), failedCallback);
 				}
 				else
 				{
@@ -575,7 +575,7 @@ public class SocialEndpointController : IxraLiaEndpointController
 			{
 				if (dictionary.ContainsKey("error"))
 				{
-					ErrorPopup(dictionary["error"].ToString(), callback);
+					ErrorPopup(dictionary["error"].ToString(), failedCallback);
 				}
 				else
 				{
