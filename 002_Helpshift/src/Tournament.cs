@@ -159,7 +159,8 @@ public class Tournament : Singleton<Tournament>
 					var alreadyListedPlayer = tournamentLeaderboards.Find(obj => obj.userId == Singleton<Player>.Instance.UserInfo.id);
 					if(alreadyListedPlayer == null)
 					{
-						this.tournamentLeaderboards[i] = new TournamentLeaderboardEntry(genTournDict);
+						this.tournamentLeaderboards.Add(new TournamentLeaderboardEntry(genTournDict));
+						i = tournamentLeaderboards.Count - 1;
 					}
 				}
 				else
