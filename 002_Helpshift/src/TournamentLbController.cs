@@ -453,10 +453,13 @@ public class TournamentLbController : TournamentCheckController,IMenuTransition
         }
 
         Singleton<Menu>.Instance.ShowProcessingPopup(true);
-        // Deactivated again only in ProceedRace's failure callback.
+        // Deactivated again when the bike check fails, or in the join or ProceedRace failure callbacks.
         ColliderObj.SetActive(true);
         if (!CheckAllowedBike())
+        {
+            ColliderObj.SetActive(false);
             return;
+        }
 
         Action proceedRace = () =>
         {
@@ -481,6 +484,8 @@ public class TournamentLbController : TournamentCheckController,IMenuTransition
 
             }, () =>
                 {
+                    Singleton<Menu>.Instance.ShowProcessingPopup(false);
+                    ColliderObj.SetActive(false);
                     // An entryCurrency that is neither coins nor diamonds passes an empty currency
                     // name. The result of canBuy is ignored.
                     string currency = string.Empty;

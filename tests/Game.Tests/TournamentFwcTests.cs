@@ -40,6 +40,9 @@ public class TournamentFwcTests
 			Assert.DoesNotContain("[ReloadScreen]", play.Screen);
 			Assert.Contains("[ErrorPopup]", play.Screen);
 			Assert.Contains("HUD/diamondLabel: 50", play.Screen);
+			// The refused join unlocks the screen again.
+			Assert.DoesNotContain("[ProcessingPopup]", play.Screen);
+			Assert.False(UnityEngine.Object.FindObjectOfType<TournamentLbController>().transform.Find("ColliderObj").gameObject.activeSelf);
 		}
 	}
 
