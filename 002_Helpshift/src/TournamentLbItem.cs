@@ -64,7 +64,7 @@ public class TournamentLbItem : MonoBehaviour
 			// grey "01".
 			int i = 1;
 			foreach (var prize in Singleton<Tournament>.Instance.selectedTournament.prizes) {
-				if (tle.rank < 0) {
+				if (tle.rank <= 0) {
 					passedMinRank = false;
 					break;
 				}
