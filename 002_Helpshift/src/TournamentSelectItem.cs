@@ -67,6 +67,7 @@ public class TournamentSelectItem : MonoBehaviour
 
     private int endidletime;
     private float currentTime;
+    private float tournamentEndTime;
     public TimeStamper.TimeCounter timeCounter = new TimeCounter();
 
     void OnEnable()
@@ -203,6 +204,7 @@ public class TournamentSelectItem : MonoBehaviour
         float endTimeinSeconds = (float)time.TotalSeconds;
         timeCounter.CurrentTime = 0;
         timeCounter.EndTime = endTimeinSeconds >= 0 ? endTimeinSeconds : 0;
+        tournamentEndTime = timeCounter.EndTime;
     }
 
     public void SelectItem(bool isSelected)
@@ -324,7 +326,7 @@ public class TournamentSelectItem : MonoBehaviour
         timeCounter.active = true;
         timeCounter.TimerID = 2;
         timeCounter.CurrentTime = currentTime;
-        timeCounter.EndTime = Singleton<SocialFeats>.Instance.WeeklyLeaderboardEndDate;
+        timeCounter.EndTime = tournamentEndTime;
     }
 
 }
