@@ -129,8 +129,12 @@ public class TournamentSelectionController : IxraLiaTweenPopup , IMenuTransition
 
 		entries = tingList;
 
-		// A stored id that is no longer running falls back to the first entry. This needs at least
-		// one running tournament.
+		// A stored id that is no longer running falls back to the first entry. With no running
+		// tournament the list stays empty and nothing is selected.
+		if(entries.Count == 0)
+		{
+			return;
+		}
 		if(entries.Find(o => o.refId == entryId) == null)
 		{
 			entryId = entries[0].refId;
