@@ -68,10 +68,12 @@ public class UnityAdsManager : MonoBehaviour
 
 	void Awake()
 	{
-		if (instance == null)
+		if (instance != null && instance != this)
 		{
-			instance = FindObjectOfType<UnityAdsManager>();
+			Destroy(gameObject);
+			return;
 		}
+		instance = this;
 		
 		if (!isInitialized)
 		{
@@ -93,7 +95,7 @@ public class UnityAdsManager : MonoBehaviour
 			if(failCB != null){
 				mCB = failCB;
 			}
-			mCB();
+			if (mCB != null) mCB();
 		}
 	}
 
@@ -113,15 +115,15 @@ public class UnityAdsManager : MonoBehaviour
 		switch (result) {
 		case UnityEngine.Advertisements.ShowResult.Failed:
 			resultValue = 0;
-			mCB ();
+			if (mCB != null) mCB ();
 			break;
 		case UnityEngine.Advertisements.ShowResult.Skipped:
 			resultValue = 1;
-			mCB ();
+			if (mCB != null) mCB ();
 			break;
 		case UnityEngine.Advertisements.ShowResult.Finished:
 			resultValue = 2;
-			mCB ();
+			if (mCB != null) mCB ();
 			break;
 		}
 	}
