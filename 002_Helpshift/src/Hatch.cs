@@ -97,10 +97,12 @@ public class Hatch : MonoBehaviour
 
     void Awake()
     {
-        if (instance == null)
+        if (instance != null && instance != this)
         {
-            instance = FindObjectOfType<Hatch>();
+            Destroy(gameObject);
+            return;
         }
+        instance = this;
 
         if (!isInitialised)
         {
