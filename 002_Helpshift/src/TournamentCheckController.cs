@@ -213,6 +213,5 @@ public class TournamentCheckController : IxraLiaTweenPopup, IMenuTransition {
         timeCounter.active = true;
         timeCounter.TimerID = 2;
         timeCounter.CurrentTime = currentTime;
-        timeCounter.EndTime = Singleton<SocialFeats>.Instance.WeeklyLeaderboardEndDate;
     }
 }
