@@ -45,6 +45,10 @@ public class ScoreCardStats : PlayerStats, IMenuTransition
 			playerRank.text = info.rank + string.Empty;
 			playerScore.text = info.score > 0 ? info.score.ToString("n0") : Singleton<Game>.Instance.GetTranslatedText("not_raced_label");
 		}
+		else
+		{
+			rankScore.SetActive(false);
+		}
 
 		progressbar.value = Singleton<Game>.Instance.UpdateProgressBar(info.level, info.nextXp, info.xp);
 	}
