@@ -77,5 +77,10 @@ public class ContinueUp : MonoBehaviour {
             EnableBoxCollider();
 
         }
+        else
+        {
+            isAnimating = false;
+            EnableBoxCollider();
+        }
     }
 }
