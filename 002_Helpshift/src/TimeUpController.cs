@@ -74,6 +74,11 @@ public class TimeUpController : MonoBehaviour {
 			isAnimating = false;
 			EnableBoxCollider();
 		}
+		else
+		{
+			isAnimating = false;
+			EnableBoxCollider();
+		}
 
 	}
 }
