@@ -29,15 +29,15 @@ public class TestScript : MonoBehaviour {
 		int lvlA = uLevel;//level at first
 		ulong uBase = 1000000;//base xp for level 1
 		ulong calcXP = 0;
-		string bimossss = string.Empty;
+		string levelLog = string.Empty;
 		for(int i = 0; i < lvlA - 1; i++)
 		{
 			calcXP = (ulong) ((float)uBase * 1.2f);
 			uBase = calcXP;
-			bimossss += "Level: " + (i + 1) + " NextXP: " + calcXP + "\n";
+			levelLog += "Level: " + (i + 1) + " NextXP: " + calcXP + "\n";
 
         }
-        Debug.Log(bimossss);
+        Debug.Log(levelLog);
 		return uBase;
     }
 	
