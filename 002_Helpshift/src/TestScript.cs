@@ -109,9 +109,9 @@ public class TestScript : MonoBehaviour {
 
 					string anumber = realTimeBonus.ToString();
 					
-					int firstilya = int.Parse(anumber.Substring(0,1));
+					int leadingDigit = int.Parse(anumber.Substring(0,1));
 
-					if(firstilya % 2 == 0) {
+					if(leadingDigit % 2 == 0) {
 						//no Racer Card
 						bonus = 40;
 					} else {
