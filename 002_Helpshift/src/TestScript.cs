@@ -82,17 +82,17 @@ public class TestScript : MonoBehaviour {
 	void Test() {
 		int count = level - oldlevel;
 		
-		int anum = oldlevel;
+		int currentLevel = oldlevel;
 		int realTimeBonus = 0;
 	
 
 
 		for(int i = 0; i < count; i++) {
-			anum++;
-			Debug.Log("aNum: " + anum) ;
+			currentLevel++;
+			Debug.Log("aNum: " + currentLevel) ;
 
-			if(anum % 10 == 0) {
-				realTimeBonus = anum;
+			if(currentLevel % 10 == 0) {
+				realTimeBonus = currentLevel;
 			}		
 			Debug.Log("tempLevel: " + realTimeBonus);
 				
