@@ -961,7 +961,7 @@ public class Game : Singleton<Game>
 	/// </summary>
 	public float UpdateProgressBar(int uLevel, ulong nxtXp, ulong uXp)
 	{		
-		ulong xxp = 0;
+		ulong levelStartXp = 0;
 		if(uLevel <= 1)
 		{
 			nxtXp = nxtXp;
@@ -971,15 +971,15 @@ public class Game : Singleton<Game>
 			nxtXp = CalculatePrevNextXp(uLevel,false);
 	    }	
 	
-		ulong nXpLimit = nxtXp - xxp;
-		ulong aespXp = uXp - xxp;
+		ulong nXpLimit = nxtXp - levelStartXp;
+		ulong aespXp = uXp - levelStartXp;
 	
 		// Level 1 measures from 0; higher levels measure from the start of their own band.
 		if(uLevel > 1)
 		{
-			xxp = CalculatePrevNextXp(uLevel,true);
-			nXpLimit = nxtXp - xxp;
-			aespXp = uXp - xxp;		
+			levelStartXp = CalculatePrevNextXp(uLevel,true);
+			nXpLimit = nxtXp - levelStartXp;
+			aespXp = uXp - levelStartXp;		
 		}
 	
 		float f = 0;
