@@ -972,20 +972,20 @@ public class Game : Singleton<Game>
 	    }	
 	
 		ulong nXpLimit = nxtXp - levelStartXp;
-		ulong aespXp = uXp - levelStartXp;
+		ulong xpIntoLevel = uXp - levelStartXp;
 	
 		// Level 1 measures from 0; higher levels measure from the start of their own band.
 		if(uLevel > 1)
 		{
 			levelStartXp = CalculatePrevNextXp(uLevel,true);
 			nXpLimit = nxtXp - levelStartXp;
-			aespXp = uXp - levelStartXp;		
+			xpIntoLevel = uXp - levelStartXp;		
 		}
 	
 		float f = 0;
-		if(aespXp > 0)
+		if(xpIntoLevel > 0)
 		{
-			f = (float)aespXp/(float)nXpLimit;
+			f = (float)xpIntoLevel/(float)nXpLimit;
 		}
 	
 		float pgBarValue = Mathf.Clamp(f, 0, 1);
