@@ -1020,7 +1020,7 @@ public class Game : Singleton<Game>
 	/// </summary>
 	public bool canBuy(string currencyType, int amountValue)
 	{
-		bool isMinusTrue = false;
+		bool canAfford = false;
 		if(currencyType == "Coins")
 		{
 			if(Singleton<Player>.Instance.PlayerCoins < amountValue)
@@ -1035,7 +1035,7 @@ public class Game : Singleton<Game>
 			}
 			else
 			{
-				isMinusTrue = true;
+				canAfford = true;
 			}
 		}
 		else if(currencyType == "Diamonds")
@@ -1052,7 +1052,7 @@ public class Game : Singleton<Game>
 			}
 			else
 			{
-				isMinusTrue = true;
+				canAfford = true;
 			}
 		}
 		else if(currencyType == "RaceTickets")
@@ -1067,11 +1067,11 @@ public class Game : Singleton<Game>
 			}
 			else
 			{
-				isMinusTrue = true;
+				canAfford = true;
 			}
 		}
 		
-		return isMinusTrue;
+		return canAfford;
 	}
 	
 	List<string> circuitRestriction
