@@ -540,32 +540,32 @@ public class Store:Singleton<Store> {
 	
 	/// <summary>
 	/// Returns the first held track prize in race order, or null when none is held. The || stops at
-	/// the first match, so frg holds the matching item.
+	/// the first match, so heldTrackItem holds the matching item.
 	/// </summary>
 	public CompulsivePurchase FindPurchasedTrackItem()
 	{
-		CompulsivePurchase frg;
-		if((frg = Store.Instance.compulsivePurch.Find(o=>o.id == QATARConst)).count >0 
-		   || (frg = Store.Instance.compulsivePurch.Find(o=>o.id == ARGENTINAConst)).count >0
-		   || (frg = Store.Instance.compulsivePurch.Find(o=>o.id == AUSTINConst)).count >0
-		   || (frg = Store.Instance.compulsivePurch.Find(o=>o.id == JEREZConst)).count >0
-		   || (frg = Store.Instance.compulsivePurch.Find(o=>o.id == LEMANSConst)).count >0
-		   || (frg = Store.Instance.compulsivePurch.Find(o=>o.id == MUGELLOConst)).count >0
-		   || (frg = Store.Instance.compulsivePurch.Find(o=>o.id == CATALUNYAConst)).count >0
-		   || (frg = Store.Instance.compulsivePurch.Find(o=>o.id == ASSENConst)).count >0
-		   || (frg = Store.Instance.compulsivePurch.Find(o=>o.id == SACHSENRINGConst)).count >0
-		   || (frg = Store.Instance.compulsivePurch.Find(o=>o.id == SPIELBERGConst)).count >0
-		   || (frg = Store.Instance.compulsivePurch.Find(o=>o.id == BRNOConst)).count >0
-		   || (frg = Store.Instance.compulsivePurch.Find(o=>o.id == SILVERSTONEConst)).count >0
-		   || (frg = Store.Instance.compulsivePurch.Find(o=>o.id == SANMARINOConst)).count >0
-		   || (frg = Store.Instance.compulsivePurch.Find(o=>o.id == ARAGONConst)).count >0
-		   || (frg = Store.Instance.compulsivePurch.Find(o=>o.id == MOTEGIConst)).count >0
-		   || (frg = Store.Instance.compulsivePurch.Find(o=>o.id == PHILLIPISLANDConst)).count >0
-		   || (frg = Store.Instance.compulsivePurch.Find(o=>o.id == SEPANGConst)).count >0
-		   || (frg = Store.Instance.compulsivePurch.Find(o=>o.id == VALENCIAConst)).count >0
+		CompulsivePurchase heldTrackItem;
+		if((heldTrackItem = Store.Instance.compulsivePurch.Find(o=>o.id == QATARConst)).count >0 
+		   || (heldTrackItem = Store.Instance.compulsivePurch.Find(o=>o.id == ARGENTINAConst)).count >0
+		   || (heldTrackItem = Store.Instance.compulsivePurch.Find(o=>o.id == AUSTINConst)).count >0
+		   || (heldTrackItem = Store.Instance.compulsivePurch.Find(o=>o.id == JEREZConst)).count >0
+		   || (heldTrackItem = Store.Instance.compulsivePurch.Find(o=>o.id == LEMANSConst)).count >0
+		   || (heldTrackItem = Store.Instance.compulsivePurch.Find(o=>o.id == MUGELLOConst)).count >0
+		   || (heldTrackItem = Store.Instance.compulsivePurch.Find(o=>o.id == CATALUNYAConst)).count >0
+		   || (heldTrackItem = Store.Instance.compulsivePurch.Find(o=>o.id == ASSENConst)).count >0
+		   || (heldTrackItem = Store.Instance.compulsivePurch.Find(o=>o.id == SACHSENRINGConst)).count >0
+		   || (heldTrackItem = Store.Instance.compulsivePurch.Find(o=>o.id == SPIELBERGConst)).count >0
+		   || (heldTrackItem = Store.Instance.compulsivePurch.Find(o=>o.id == BRNOConst)).count >0
+		   || (heldTrackItem = Store.Instance.compulsivePurch.Find(o=>o.id == SILVERSTONEConst)).count >0
+		   || (heldTrackItem = Store.Instance.compulsivePurch.Find(o=>o.id == SANMARINOConst)).count >0
+		   || (heldTrackItem = Store.Instance.compulsivePurch.Find(o=>o.id == ARAGONConst)).count >0
+		   || (heldTrackItem = Store.Instance.compulsivePurch.Find(o=>o.id == MOTEGIConst)).count >0
+		   || (heldTrackItem = Store.Instance.compulsivePurch.Find(o=>o.id == PHILLIPISLANDConst)).count >0
+		   || (heldTrackItem = Store.Instance.compulsivePurch.Find(o=>o.id == SEPANGConst)).count >0
+		   || (heldTrackItem = Store.Instance.compulsivePurch.Find(o=>o.id == VALENCIAConst)).count >0
 		   )
 		{
-			return frg;
+			return heldTrackItem;
 		}
 		
 		return null;
