@@ -130,17 +130,17 @@ public class GlobalDylanPopUp : PopupTransition, IMenuTransition
 				string[] xs =(string[])s.Split(new char[]{'|'});
 				string tp =(string)xs[0];
 
-				string place, tName, tlocation, chk5, detail, prize;
+				string place, tName, tlocation, locationNumber, detail, prize;
 
 				if(xs.Length > 1)
 				{
 					place = string.Empty;
 					tName = xs[2];
 					tlocation = xs[3];
-					chk5 = xs.Length >= 6 ? xs[5] : string.Empty;
+					locationNumber = xs.Length >= 6 ? xs[5] : string.Empty;
 					// A missing sixth field or a value of 0 or 1 adds nothing. A value of 3
 					// appends " #3" to the translated location.
-					detail =(chk5 == string.Empty || chk5 == "0" || chk5 == "1") ? string.Empty : (" #" + chk5);
+					detail =(locationNumber == string.Empty || locationNumber == "0" || locationNumber == "1") ? string.Empty : (" #" + locationNumber);
 					tlocation = Singleton<Game>.Instance.GetTranslatedText(tlocation) + detail;
 
 					// A tw_phys reward stores the receipt, type and full message id in
