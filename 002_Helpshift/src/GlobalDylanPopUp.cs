@@ -202,22 +202,22 @@ public class GlobalDylanPopUp : PopupTransition, IMenuTransition
 			case 11: //FWC Round reward
 			{
 				// Same layout as format 10, stored with the type FWCRound.
-				string[] dt0 = s.Split(new char[]{'|'});
-				s = dt0[0];
+				string[] parts = s.Split(new char[]{'|'});
+				s = parts[0];
 
-				string[] dt10;
-				string dt20;
+				string[] pair;
+				string receipt;
 				
-				if(dt0.Length > 1)
+				if(parts.Length > 1)
 				{
 
-					dt10 = (string[])dt0[1].Split(new char[]{','});
-					dt10 = (string[])dt10[0].Split(new char[]{':'});
-					dt20 = ((string)dt10[1]).ToString();
+					pair = (string[])parts[1].Split(new char[]{','});
+					pair = (string[])pair[0].Split(new char[]{':'});
+					receipt = ((string)pair[1]).ToString();
 
 					Singleton<Game>.Instance.FWCRewardInfo.email = string.Empty;
 					Singleton<Game>.Instance.FWCRewardInfo.address = string.Empty;
-					Singleton<Game>.Instance.FWCRewardInfo.receipt = (string)dt20;
+					Singleton<Game>.Instance.FWCRewardInfo.receipt = (string)receipt;
 					Singleton<Game>.Instance.FWCRewardInfo.type = (string)"FWCRound";
 				}
 			}
