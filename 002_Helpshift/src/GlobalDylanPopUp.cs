@@ -178,22 +178,22 @@ public class GlobalDylanPopUp : PopupTransition, IMenuTransition
 				// Only the text before the first '|' is shown, and it is not translated. The rest
 				// is read as comma-separated key:value pairs, and the first pair's value becomes
 				// the receipt. For example, "msg|r:12,x:4" shows "msg" and stores "12".
-				string[] dt =(string[])s.Split(new char[]{'|'});
-				s = dt[0];
+				string[] parts =(string[])s.Split(new char[]{'|'});
+				s = parts[0];
 
-				string[] dt1;
-				string dt2;
+				string[] pair;
+				string receipt;
 
-				if(dt.Length > 1)
+				if(parts.Length > 1)
 				{
 					//the detail is contained in the string
-					dt1 =(string[])dt[1].Split(new char[]{','});
-					dt1 =(string[])dt1[0].Split(new char[]{':'});
-					dt2 =((string)dt1[1]).ToString();
+					pair =(string[])parts[1].Split(new char[]{','});
+					pair =(string[])pair[0].Split(new char[]{':'});
+					receipt =((string)pair[1]).ToString();
 
 					Singleton<Game>.Instance.FWCRewardInfo.email = string.Empty;
 					Singleton<Game>.Instance.FWCRewardInfo.address = string.Empty;
-					Singleton<Game>.Instance.FWCRewardInfo.receipt = dt2;
+					Singleton<Game>.Instance.FWCRewardInfo.receipt = receipt;
 					Singleton<Game>.Instance.FWCRewardInfo.type = (string)"FWCSeason";
 				}
 			}
