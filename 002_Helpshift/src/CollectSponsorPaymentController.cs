@@ -316,14 +316,14 @@ public class CollectSponsorPaymentController : IxraLiaTweenPopup, IMenuTransitio
 					//Compute Team Prize
 					//------------------------------------------------------------------------------------------
 					ComputeRiderPay = sponsorList[i].sponsorBase.amount/7;
-					float com1 = (ComputeRiderPay + randomNumberPlus);
+					float dailyPayWithBonus = (ComputeRiderPay + randomNumberPlus);
 					
 					//Get rate of sponsor amount
 					float sponsorRate = SponsorBase / (float)100;
 					
 					// Payout is (amount/7 + bonus) × (1 + rate/100) × 4. For example, amount 700,
 					// bonus 70 and rate 20 give 170 × 1.2 × 4 = 816.
-					resultSponsorPayment = Mathf.RoundToInt(((sponsorRate*com1)+com1)*4);				
+					resultSponsorPayment = Mathf.RoundToInt(((sponsorRate*dailyPayWithBonus)+dailyPayWithBonus)*4);				
 				}	
 				
 				if(Singleton<Bikes>.Instance.equippedBike.Category == "Pro Team" && sponsorList[i].categoryId == 4)
@@ -331,12 +331,12 @@ public class CollectSponsorPaymentController : IxraLiaTweenPopup, IMenuTransitio
 					//Compute Team Prize
 					//------------------------------------------------------------------------------------------
 					ComputeRiderPay = sponsorList[i].sponsorBase.amount/7;
-					float com1 = (ComputeRiderPay + randomNumberPlus);
+					float dailyPayWithBonus = (ComputeRiderPay + randomNumberPlus);
 					
 					//Get rate of sponsor amount
 					float sponsorRate = SponsorBase / (float)100;
 					
-					resultSponsorPayment = Mathf.RoundToInt(((sponsorRate*com1)+com1)*4);
+					resultSponsorPayment = Mathf.RoundToInt(((sponsorRate*dailyPayWithBonus)+dailyPayWithBonus)*4);
 				}
 				
 			}
@@ -352,12 +352,12 @@ public class CollectSponsorPaymentController : IxraLiaTweenPopup, IMenuTransitio
 			//Compute Team Prize
 			//------------------------------------------------------------------------------------------
 			ComputeRiderPay = tempSponsor.sponsorBase.amount/7;
-			float com1 = (ComputeRiderPay + randomNumberPlus);
+			float dailyPayWithBonus = (ComputeRiderPay + randomNumberPlus);
 			
 			//Get rate of sponsor amount
 			float sponsorRate = SponsorBase / (float)100;
 			
-			resultSponsorPayment = Mathf.RoundToInt(((sponsorRate*com1)+com1)*4);
+			resultSponsorPayment = Mathf.RoundToInt(((sponsorRate*dailyPayWithBonus)+dailyPayWithBonus)*4);
 			string SponsorPaymenttext = resultSponsorPayment.ToString("n0");
 			payRatePrize.text = SponsorPaymenttext;			
 		}
