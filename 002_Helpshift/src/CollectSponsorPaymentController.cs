@@ -423,9 +423,9 @@ public class CollectSponsorPaymentController : IxraLiaTweenPopup, IMenuTransitio
 					SecurePrefs.SetInt("NoSponsor",0);
 				}
 				
-				int COunt = SecurePrefs.GetInt("NoSponsor");
+				int infoShown = SecurePrefs.GetInt("NoSponsor");
 				
-				if(COunt==0)
+				if(infoShown==0)
 				{
 					infoPopup.SetActive(true);
 					FTUELabel.text = FTUELabel1.text;
@@ -453,9 +453,9 @@ public class CollectSponsorPaymentController : IxraLiaTweenPopup, IMenuTransitio
 			SecurePrefs.SetInt("WithSponsor",0);
 		}
 		
-		int COunt = SecurePrefs.GetInt("WithSponsor");
+		int infoShown = SecurePrefs.GetInt("WithSponsor");
 		
-		if(COunt==0)
+		if(infoShown==0)
 		{
 			infoPopup.SetActive(true);
 			FTUELabel.text = FTUELabel2.text;
