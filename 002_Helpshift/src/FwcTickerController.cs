@@ -46,15 +46,15 @@ public class FwcTickerController : MonoBehaviour
 
 		// Skipped names use no number, so numbering stays consecutive: riders "A", "", "B" give
 		// "1. A  2. B  ".
-		for (int with = 0; with < list.Count; with++)
+		for (int i = 0; i < list.Count; i++)
 		{
 			// NOTES: Don't count them "1..2..3.."
-			if (list[with].riderName == "Smith" || list[with].riderName == string.Empty || string.IsNullOrEmpty(list[with].riderName))
+			if (list[i].riderName == "Smith" || list[i].riderName == string.Empty || string.IsNullOrEmpty(list[i].riderName))
 			{
 				continue;
 			}
             num++;
-            print_StringVar = print_StringVar + num + ". " + list[with].riderName + "  ";
+            print_StringVar = print_StringVar + num + ". " + list[i].riderName + "  ";
 		}
 		
 		tickerLabel.text = format_StringVar + print_StringVar;
