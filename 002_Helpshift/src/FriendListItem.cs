@@ -260,9 +260,9 @@ public class FriendListItem : MonoBehaviour
 
 	private void FriendContentStatus(bool isShow)
 	{
-		for ( int with = 0; with < friendContent.Length; with++ )
+		for ( int i = 0; i < friendContent.Length; i++ )
 		{
-			friendContent[with].SetActive((isShow ? true : false));
+			friendContent[i].SetActive((isShow ? true : false));
 		}
 	}
 }
