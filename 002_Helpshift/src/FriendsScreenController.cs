@@ -128,10 +128,10 @@ public class FriendsScreenController : IxraLiaTweenPopup
 			prefab = Resources.Load("Prefab/FriendPrefab") as GameObject;
 		}
 
-		for (int with = 0; with < Singleton<SocialFeats>.Instance.friendsList.Count; with++)
+		for (int i = 0; i < Singleton<SocialFeats>.Instance.friendsList.Count; i++)
 		{
 			// NOTES: Do not add any friends if you're doing "Load More" unless it's within 10 for the list
-			if (!isInit && with < listpos - 1)
+			if (!isInit && i < listpos - 1)
 			{
 				continue;
 			}
@@ -150,15 +150,15 @@ public class FriendsScreenController : IxraLiaTweenPopup
 			// NOTES: Setup Friends list
 			object[] setObj = new object[6];
 			setObj[0] = 1;
-			setObj[1] = with + 1;
+			setObj[1] = i + 1;
 
 			setObj[3] = grid;
 			setObj[4] = scrollview;
 			setObj[5] = this;
 
-			if (with > listpos + 9)
+			if (i > listpos + 9)
 			{
-				if (with <= Singleton<SocialFeats>.Instance.friendsList.Count - 1)
+				if (i <= Singleton<SocialFeats>.Instance.friendsList.Count - 1)
 				{
 					setObj[0] = 0;
 					newchild.transform.name = "z_FriendPrefab";
@@ -169,17 +169,17 @@ public class FriendsScreenController : IxraLiaTweenPopup
 			}
 			else
 			{
-				if (Singleton<SocialFeats>.Instance.friendsList[with].isFavorite)
+				if (Singleton<SocialFeats>.Instance.friendsList[i].isFavorite)
 				{
-					newchild.transform.name = "a_" + Singleton<SocialFeats>.Instance.friendsList[with].id + "_FriendPrefab";
+					newchild.transform.name = "a_" + Singleton<SocialFeats>.Instance.friendsList[i].id + "_FriendPrefab";
 				}
 				else
 				{
-					newchild.transform.name = "b_" + Singleton<SocialFeats>.Instance.friendsList[with].id + "_FriendPrefab";
+					newchild.transform.name = "b_" + Singleton<SocialFeats>.Instance.friendsList[i].id + "_FriendPrefab";
 				}
 			}
 
-			setObj[2] = Singleton<SocialFeats>.Instance.friendsList[with];
+			setObj[2] = Singleton<SocialFeats>.Instance.friendsList[i];
 			item.SetUpFriends(setObj);
 		}
 
