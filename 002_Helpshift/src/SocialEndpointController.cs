@@ -106,16 +106,16 @@ public class SocialEndpointController : IxraLiaEndpointController
 	{
 		WwwHandler.PostRequest<string>(endpointSettings.GetUrl("FriendsRanking"), endpointSettings.GetPostFields("FriendsRanking"), delegate(object obj, bool isError)
 		{
-			Dictionary<string, object> menuKumiawase = WwwHandler.ConvertJsonToDict(obj);
+			Dictionary<string, object> response = WwwHandler.ConvertJsonToDict(obj);
 			if (!isError)
 			{
-				if (menuKumiawase.ContainsKey("error"))
+				if (response.ContainsKey("error"))
 				{
-					ErrorPopup(menuKumiawase["error"].ToString(), failedCallback);
+					ErrorPopup(response["error"].ToString(), failedCallback);
 				}
 				else
 				{
-					callback?.Invoke(menuKumiawase);
+					callback?.Invoke(response);
 				}
 			}
 			else
@@ -235,12 +235,12 @@ public class SocialEndpointController : IxraLiaEndpointController
 		EditEndpointFieldValue("FollowPlayer", "followee", followee_user_id);
 		WwwHandler.PostRequest<string>(endpointSettings.GetUrl("FollowPlayer"), endpointSettings.GetPostFields("FollowPlayer"), delegate(object obj, bool isError)
 		{
-			Dictionary<string, object> menuKumiawase = WwwHandler.ConvertJsonToDict(obj);
+			Dictionary<string, object> response = WwwHandler.ConvertJsonToDict(obj);
 			if (!isError)
 			{
-				if (menuKumiawase.ContainsKey("error"))
+				if (response.ContainsKey("error"))
 				{
-					ErrorPopup(menuKumiawase["error"].ToString(), failedCallback);
+					ErrorPopup(response["error"].ToString(), failedCallback);
 				}
 				else
 				{
