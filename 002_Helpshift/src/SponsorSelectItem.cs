@@ -58,7 +58,7 @@ public class SponsorSelectItem : MonoBehaviour {
 	}
 
 	float UpdateLocalization (string k) {
-		float curcur = float.Parse (Singleton<Game>.Instance.GetTranslatedText (k));
-		return curcur;
+		float value = float.Parse (Singleton<Game>.Instance.GetTranslatedText (k));
+		return value;
 	}
 }
