@@ -98,7 +98,7 @@ public class TournamentSelectionController : IxraLiaTweenPopup , IMenuTransition
 
 	public void PopulateTournList()
 	{
-		List<TournamentSelectItem> tingList = new List<TournamentSelectItem>();
+		List<TournamentSelectItem> items = new List<TournamentSelectItem>();
 		int i = 0;
 
 		foreach(TournamentEntry tourn in Singleton<Tournament>.Instance.tournaments)
@@ -112,7 +112,7 @@ public class TournamentSelectionController : IxraLiaTweenPopup , IMenuTransition
 				ins.transform.localScale = Vector3.one;
 				// Three-digit names keep name order equal to list order, e.g. 7 becomes "007".
 				ins.name = i.ToString("000");
-				tingList.Add(ins.GetComponent<TournamentSelectItem>());
+				items.Add(ins.GetComponent<TournamentSelectItem>());
 				// The first running tournament becomes the selection when none is stored, and its
 				// leaderboard is flagged for refresh.
 				if(entryId == -1)
@@ -120,14 +120,14 @@ public class TournamentSelectionController : IxraLiaTweenPopup , IMenuTransition
 					entryId = tourn.tournamentId;
 					Singleton<Tournament>.Instance.updateLeaderboards = true;
 				}
-				// i counts only added items, so it matches the index in tingList.
-				tingList[i].Initialize(i, tourn, this);
+				// i counts only added items, so it matches the index in items.
+				items[i].Initialize(i, tourn, this);
 				i++;
 			}
 		}
 
 
-		entries = tingList;
+		entries = items;
 
 		// A stored id that is no longer running falls back to the first entry. With no running
 		// tournament the list stays empty and nothing is selected.
