@@ -454,23 +454,23 @@ public class Tournament : Singleton<Tournament>
 		int storedRank = 0;
 		bool replacedRank = false;
 
-		foreach(TournamentLeaderboardEntry tbaEntry in tournamentLeaderboards)
+		foreach(TournamentLeaderboardEntry entry in tournamentLeaderboards)
 		{
-			if(tleHolder.userId != tbaEntry.userId)
+			if(tleHolder.userId != entry.userId)
 			{
-				if(tleHolder.score > tbaEntry.score && !replacedRank && tleHolder.rank > (int)tbaEntry.rank)
+				if(tleHolder.score > entry.score && !replacedRank && tleHolder.rank > (int)entry.rank)
 				{
-					tleHolder.rank = (int)tbaEntry.rank;
+					tleHolder.rank = (int)entry.rank;
 
-					storedRank = (int)tbaEntry.rank + 1;
-					tbaEntry.rank = storedRank;
+					storedRank = (int)entry.rank + 1;
+					entry.rank = storedRank;
 
 					replacedRank = true;
 				}
-				else if(replacedRank && storedRank == (int)tbaEntry.rank)
+				else if(replacedRank && storedRank == (int)entry.rank)
 				{
-					storedRank = (int)tbaEntry.rank + 1;
-					tbaEntry.rank = storedRank;
+					storedRank = (int)entry.rank + 1;
+					entry.rank = storedRank;
 				}
 			}
 		}
