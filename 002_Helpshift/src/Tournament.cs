@@ -46,9 +46,9 @@ public class Tournament : Singleton<Tournament>
 		List<object> listedDictData1 = dict["data1"] as List<object>;
 		tournaments = new List<TournamentEntry>();
 
-		foreach(var utd in listedDictData)
+		foreach(var tournamentData in listedDictData)
 		{
-			Dictionary<string, object> genTournDict = utd as Dictionary<string, object>;
+			Dictionary<string, object> genTournDict = tournamentData as Dictionary<string, object>;
 			string[] delimConfigs = GameUtils.SplitString(genTournDict["timestamp"].ToString(), '|');
 			DateTime currentTimeStamp = DateTime.Parse(delimConfigs[4]);
 			DateTime expireTimeStamp = DateTime.Parse(delimConfigs[3]);
