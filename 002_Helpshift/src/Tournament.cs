@@ -109,9 +109,9 @@ public class Tournament : Singleton<Tournament>
 			}
 		}
 
-		foreach(var utdEl in listedDictData1)
+		foreach(var joinedEntry in listedDictData1)
 		{
-			Dictionary<string, object> tournDict = utdEl as Dictionary<string, object>;
+			Dictionary<string, object> tournDict = joinedEntry as Dictionary<string, object>;
 			if(tournDict.ContainsKey("d"))
 			{
 				string[] delim = GameUtils.SplitString(tournDict["d"].ToString(), '|');
@@ -636,9 +636,9 @@ public class Tournament : Singleton<Tournament>
 
 	private bool HasEnteredTournament(string tournamentInstanceId, List<object> listedDictData1)
 	{
-		foreach(var utdel in listedDictData1)
+		foreach(var joinedEntry in listedDictData1)
 		{
-			Dictionary<string, object> tournDict = utdel as Dictionary<string, object>;
+			Dictionary<string, object> tournDict = joinedEntry as Dictionary<string, object>;
 			if(tournDict.ContainsKey("d"))
 			{
 				string[] delim = GameUtils.SplitString(tournDict["d"].ToString(), '|');
