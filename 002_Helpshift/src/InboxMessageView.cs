@@ -385,17 +385,17 @@ public class InboxMessageView : MonoBehaviour
 				DeleteButton.SetActive(true);
 
 				string[] Reward5 = inbox.message.Split('|');
-                string translatedMsgSeaUp, playerNameSeaUp,levelSeaUp,classNameSeaUp;
+                string translatedMsg, playerName,level,className;
                  if(Reward5.Length > 1)
                 {
-                    translatedMsgSeaUp = Singleton<Game>.Instance.TranslateString(Reward5[0]);
-                    playerNameSeaUp = Singleton<Game>.Instance.TranslateString(Reward5[1]);
-                    levelSeaUp =  Reward5[2];
-                    classNameSeaUp = Singleton<Game>.Instance.TranslateString(Reward5[3]);
+                    translatedMsg = Singleton<Game>.Instance.TranslateString(Reward5[0]);
+                    playerName = Singleton<Game>.Instance.TranslateString(Reward5[1]);
+                    level =  Reward5[2];
+                    className = Singleton<Game>.Instance.TranslateString(Reward5[3]);
 
                     // Needs four fields. <AAA> gets field 1 exactly as sent, <BBB> the level, and
                     // <CCC> the translated class name.
-                    messageLabel.text = translatedMsgSeaUp.Replace("<AAA>",Reward5[1]).Replace("<BBB>",levelSeaUp).Replace("<CCC>",classNameSeaUp);
+                    messageLabel.text = translatedMsg.Replace("<AAA>",Reward5[1]).Replace("<BBB>",level).Replace("<CCC>",className);
                 }
                 break;
             default:
