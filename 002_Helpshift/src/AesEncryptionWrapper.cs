@@ -23,8 +23,8 @@ public class AesEncryptionWrapper
 		{
 			using (var cs = new CryptoStream(ms, e, CryptoStreamMode.Write))
 			{
-				byte[] xXml = Encoding.UTF8.GetBytes(Input);
-				cs.Write(xXml, 0, xXml.Length);
+				byte[] inputBytes = Encoding.UTF8.GetBytes(Input);
+				cs.Write(inputBytes, 0, inputBytes.Length);
 			}
 			buffer = ms.ToArray();
 		}
@@ -49,8 +49,8 @@ public class AesEncryptionWrapper
 		{
 			using (var cs = new CryptoStream(ms, d, CryptoStreamMode.Write))
 			{
-				byte[] xXml = Convert.FromBase64String(Input);
-				cs.Write(xXml, 0, xXml.Length);
+				byte[] inputBytes = Convert.FromBase64String(Input);
+				cs.Write(inputBytes, 0, inputBytes.Length);
 			}
 			buffer = ms.ToArray();
 		}
