@@ -620,9 +620,9 @@ public class MerchandisingPopUpController : IxraLiaPopup
         }
 
         var racesSinceTourny = MerchandisingPopupTriggers.Instance.RacesSinceLastTourny();
-        var hasntEnteredTourny = DateTime.Now - DateTime.Parse(MerchandisingPopupTriggers.Instance.TournyRaceTimestamp());
+        var timeSinceTournyRace = DateTime.Now - DateTime.Parse(MerchandisingPopupTriggers.Instance.TournyRaceTimestamp());
 
-        return racesSinceTourny >= 5 || hasntEnteredTourny.TotalDays >= 3;
+        return racesSinceTourny >= 5 || timeSinceTournyRace.TotalDays >= 3;
     }
 
     private static bool CheckFWC1()
