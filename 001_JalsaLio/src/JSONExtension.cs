@@ -420,10 +420,10 @@ namespace JalsaLio
 								// that already exists makes Add throw ArgumentException.
 								genericDictionary = fields[i].GetValue(behaviour) as IDictionary;
 								if(stuff != null) {
-									foreach( KeyValuePair< string, object> langElement in stuff  ) {
-										Dictionary<string, object> dataDict = langElement.Value as Dictionary<string, object>;
+									foreach( KeyValuePair< string, object> entry in stuff  ) {
+										Dictionary<string, object> dataDict = entry.Value as Dictionary<string, object>;
 										object fieldObj = Activator.CreateInstance( aType );
-										genericDictionary.Add( langElement.Key, DictionaryToObject( dataDict, fieldObj ) );
+										genericDictionary.Add( entry.Key, DictionaryToObject( dataDict, fieldObj ) );
 									}
 									fields[i].SetValue( behaviour, genericDictionary);
 								}
@@ -542,10 +542,10 @@ namespace JalsaLio
 								// Entries are added to the dictionary that T's constructor
 								// created. A duplicate key throws ArgumentException.
 								genericDictionary = fields[i].GetValue(obj) as IDictionary;
-								foreach( KeyValuePair< string, object> langElement in stuff  ) {
-									Dictionary<string, object> dataDict = langElement.Value as Dictionary<string, object>;
+								foreach( KeyValuePair< string, object> entry in stuff  ) {
+									Dictionary<string, object> dataDict = entry.Value as Dictionary<string, object>;
 									object fieldObj = Activator.CreateInstance( aType );
-									genericDictionary.Add( langElement.Key, DictionaryToObject( dataDict, fieldObj ) );
+									genericDictionary.Add( entry.Key, DictionaryToObject( dataDict, fieldObj ) );
 								}
 								fields[i].SetValue( obj, genericDictionary);
 							}
@@ -713,10 +713,10 @@ namespace JalsaLio
 								// A new dictionary instance is created here rather than reusing
 								// the field's current one.
 								IDictionary genericDictionary = (IDictionary)Activator.CreateInstance(dictionaryType);
-								foreach( KeyValuePair< string, object> langElement in stuff  ) {
-									Dictionary<string, object> dataDict = langElement.Value as Dictionary<string, object>;
+								foreach( KeyValuePair< string, object> entry in stuff  ) {
+									Dictionary<string, object> dataDict = entry.Value as Dictionary<string, object>;
 									object fieldObj = Activator.CreateInstance( aType );
-									genericDictionary.Add( langElement.Key, DictionaryToObject( dataDict, fieldObj ) );
+									genericDictionary.Add( entry.Key, DictionaryToObject( dataDict, fieldObj ) );
 								}
 								fields[i].SetValue( toObject, genericDictionary);
 							}
