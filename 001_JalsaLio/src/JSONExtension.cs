@@ -370,16 +370,16 @@ namespace JalsaLio
 						} else if( fields[i].FieldType.IsArray ) {
 							// Struct or some complex object
 							Type aType = TypeHelperExtensions.GetEnumeratedType(fields[i].FieldType);
-							// A JSON value that is not an array leaves stuff null, and the field
+							// A JSON value that is not an array leaves jsonItems null, and the field
 							// is left as it was.
-							List<object> stuff = dict[fields[i].Name] as List<object>;
+							List<object> jsonItems = dict[fields[i].Name] as List<object>;
 							
-							if( stuff != null ){
+							if( jsonItems != null ){
 								// The new array has exactly the JSON length. For example,
 								// [{...},{...}] gives two new elements of the element type.
-								Array arrayInstance = Array.CreateInstance( aType, stuff.Count );
-								for( int j = 0; j < stuff.Count; j++ ) {
-									Dictionary<string, object> dataDict = stuff[j] as Dictionary<string, object>;
+								Array arrayInstance = Array.CreateInstance( aType, jsonItems.Count );
+								for( int j = 0; j < jsonItems.Count; j++ ) {
+									Dictionary<string, object> dataDict = jsonItems[j] as Dictionary<string, object>;
 									// Each element type needs a parameterless constructor, or
 									// Activator throws MissingMethodException.
 									object fieldObj = Activator.CreateInstance( aType );
@@ -397,14 +397,14 @@ namespace JalsaLio
 								Type aType = TypeHelperExtensions.GetEnumeratedType(fields[i].FieldType);
 								Type genericListType = typeof(List<>);
 								Type listOfFieldType = genericListType.MakeGenericType(aType);
-								List<object> stuff = dict[fields[i].Name] as List<object>;
+								List<object> jsonItems = dict[fields[i].Name] as List<object>;
 								IList genericList = (IList)Activator.CreateInstance(listOfFieldType);
 								// The deserialized items are appended to the list the component
 								// already holds, so entries that were there before are kept.
 								genericList = fields[i].GetValue(behaviour) as IList;
-								if(stuff != null) {
-									for( int j = 0; j < stuff.Count; j++ ) {
-										Dictionary<string, object> dataDict = stuff[j] as Dictionary<string, object>;
+								if(jsonItems != null) {
+									for( int j = 0; j < jsonItems.Count; j++ ) {
+										Dictionary<string, object> dataDict = jsonItems[j] as Dictionary<string, object>;
 										object fieldObj = Activator.CreateInstance( aType );
 										genericList.Add( DictionaryToObject( dataDict, fieldObj ) );
 									}
