@@ -78,7 +78,7 @@ public class ProBikeShopInfo : BikeShopInfo
 
         int sponsorUpgrade = 0;
 
-        baseLevel = UpdateLocalization("sponsor_payment_team_manager_upgrade_lvl_1");
+        baseLevel = GetTranslatedNumber("sponsor_payment_team_manager_upgrade_lvl_1");
 
         List<SponsorInfo> sponsors = new List<SponsorInfo>(Singleton<Bikes>.Instance.sponsors);
         for (int i = 0; i < sponsors.Count; i++)
@@ -100,7 +100,7 @@ public class ProBikeShopInfo : BikeShopInfo
     /// float.Parse uses the current culture and throws FormatException if the translated text is
     /// not a number.
     /// </summary>
-    float UpdateLocalization(string k)
+    float GetTranslatedNumber(string k)
     {
         string sponsorlevelup = Singleton<Game>.Instance.GetTranslatedText(k);
 
