@@ -69,7 +69,7 @@ public class TeamBikeShopInfo : BikeShopInfo {
 		sponsorpayment.text = calculateSponsorPayment.ToString("n0");
 	}
 
-	float UpdateLocalization (string k){
+	float GetTranslatedNumber (string k){
 		return float.Parse(Singleton<Game>.Instance.GetTranslatedText(k));
 	}
 }
