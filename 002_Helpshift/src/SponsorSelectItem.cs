@@ -57,7 +57,7 @@ public class SponsorSelectItem : MonoBehaviour {
 		return totalAmountAfterCurrencyExchange.ToString ("n0");
 	}
 
-	float UpdateLocalization (string k) {
+	float GetTranslatedNumber (string k) {
 		float value = float.Parse (Singleton<Game>.Instance.GetTranslatedText (k));
 		return value;
 	}
