@@ -107,7 +107,7 @@ namespace GameServer
 		public readonly List<Message> Messages = new List<Message>();
 		public readonly List<Challenge> Challenges = new List<Challenge>();
 		public readonly List<Tournament> Tournaments = new List<Tournament>();
-		// Circuits in race order (the track ids of Store.2.cs).
+		// Circuits in race order (the track ids of Store.cs).
 		public readonly string[] Circuits = { "QATAR", "ARGENTINA", "AUSTIN", "JEREZ", "LEMANS", "MUGELLO", "CATALUNYA", "ASSEN",
 			"SACHSENRING", "SPIELBERG", "BRNO", "SILVERSTONE", "SANMARINO", "ARAGON", "MOTEGI", "PHILLIPISLAND", "SEPANG", "VALENCIA" };
 		[JsonIgnore] public User Last;
