@@ -1,5 +1,5 @@
 // Stand-in for Helpshift.HelpshiftInbox and its message type (support service's Unity SDK). The
-// game's own copy of SDK pieces (002_Helpshift/src/Helpshift) does not declare the message type,
+// game's own copy of SDK pieces (Game/src/Helpshift) does not declare the message type,
 // so it is declared here. The local inbox is always empty.
 using System.Collections.Generic;
 

@@ -1,5 +1,5 @@
 // Stand-in for JalsaLio.MiniJSON.Json, the copy of the MiniJSON helper that the JalsaLio JSON helper
-// (001_JalsaLio) uses. Forwards to the MiniJSON stand-in.
+// (JalsaLio) uses. Forwards to the MiniJSON stand-in.
 namespace JalsaLio.MiniJSON
 {
 	public static class Json
