@@ -127,8 +127,8 @@ public class GlobalDylanPopUp : PopupTransition, IMenuTransition
 			{
 				// Layout is type|receipt|place|location key|prize|number. Once a '|' is present,
 				// at least four fields are read; tw_phys also reads the prize.
-				string[] xs =(string[])s.Split(new char[]{'|'});
-				string tp =(string)xs[0];
+				string[] xs =s.Split(new char[]{'|'});
+				string tp =xs[0];
 
 				string place, tName, tlocation, locationNumber, detail, prize;
 
@@ -178,7 +178,7 @@ public class GlobalDylanPopUp : PopupTransition, IMenuTransition
 				// Only the text before the first '|' is shown, and it is not translated. The rest
 				// is read as comma-separated key:value pairs, and the first pair's value becomes
 				// the receipt. For example, "msg|r:12,x:4" shows "msg" and stores "12".
-				string[] parts =(string[])s.Split(new char[]{'|'});
+				string[] parts =s.Split(new char[]{'|'});
 				s = parts[0];
 
 				string[] pair;
@@ -187,14 +187,14 @@ public class GlobalDylanPopUp : PopupTransition, IMenuTransition
 				if(parts.Length > 1)
 				{
 					//the detail is contained in the string
-					pair =(string[])parts[1].Split(new char[]{','});
-					pair =(string[])pair[0].Split(new char[]{':'});
-					receipt =((string)pair[1]).ToString();
+					pair =parts[1].Split(new char[]{','});
+					pair =pair[0].Split(new char[]{':'});
+					receipt =pair[1];
 
 					Singleton<Game>.Instance.FWCRewardInfo.email = string.Empty;
 					Singleton<Game>.Instance.FWCRewardInfo.address = string.Empty;
 					Singleton<Game>.Instance.FWCRewardInfo.receipt = receipt;
-					Singleton<Game>.Instance.FWCRewardInfo.type = (string)"FWCSeason";
+					Singleton<Game>.Instance.FWCRewardInfo.type = "FWCSeason";
 				}
 			}
 			break;
@@ -211,14 +211,14 @@ public class GlobalDylanPopUp : PopupTransition, IMenuTransition
 				if(parts.Length > 1)
 				{
 
-					pair = (string[])parts[1].Split(new char[]{','});
-					pair = (string[])pair[0].Split(new char[]{':'});
-					receipt = ((string)pair[1]).ToString();
+					pair = parts[1].Split(new char[]{','});
+					pair = pair[0].Split(new char[]{':'});
+					receipt = pair[1];
 
 					Singleton<Game>.Instance.FWCRewardInfo.email = string.Empty;
 					Singleton<Game>.Instance.FWCRewardInfo.address = string.Empty;
-					Singleton<Game>.Instance.FWCRewardInfo.receipt = (string)receipt;
-					Singleton<Game>.Instance.FWCRewardInfo.type = (string)"FWCRound";
+					Singleton<Game>.Instance.FWCRewardInfo.receipt = receipt;
+					Singleton<Game>.Instance.FWCRewardInfo.type = "FWCRound";
 				}
 			}
 			break;

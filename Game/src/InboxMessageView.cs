@@ -309,7 +309,7 @@ public class InboxMessageView : MonoBehaviour
 
                     // Only the value after the colon in the first comma part is kept, as the
                     // receipt.
-                    string Reward3Int = ((string)PositionParser3[1]).ToString();
+                    string Reward3Int = PositionParser3[1];
 
                     Singleton<Game>.Instance.FWCRewardInfo.email = string.Empty;
                     Singleton<Game>.Instance.FWCRewardInfo.address = string.Empty;
