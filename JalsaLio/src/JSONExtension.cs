@@ -414,13 +414,13 @@ namespace JalsaLio
 								Type aType = TypeHelperExtensions.GetEnumeratedType(fields[i].FieldType);
 								Type genericDictionaryType = typeof(Dictionary<,>);
 								Type dictionaryType = genericDictionaryType.MakeGenericType(fields[i].FieldType.GetGenericArguments());	
-								Dictionary<string, object> stuff = dict[fields[i].Name] as Dictionary<string, object>;
+								Dictionary<string, object> jsonObject = dict[fields[i].Name] as Dictionary<string, object>;
 								IDictionary genericDictionary = (IDictionary)Activator.CreateInstance(dictionaryType);
 								// Entries are added to the component's current dictionary. A key
 								// that already exists makes Add throw ArgumentException.
 								genericDictionary = fields[i].GetValue(behaviour) as IDictionary;
-								if(stuff != null) {
-									foreach( KeyValuePair< string, object> entry in stuff  ) {
+								if(jsonObject != null) {
+									foreach( KeyValuePair< string, object> entry in jsonObject  ) {
 										Dictionary<string, object> dataDict = entry.Value as Dictionary<string, object>;
 										object fieldObj = Activator.CreateInstance( aType );
 										genericDictionary.Add( entry.Key, DictionaryToObject( dataDict, fieldObj ) );
@@ -507,10 +507,10 @@ namespace JalsaLio
 							Type aType = TypeHelperExtensions.GetEnumeratedType(fields[i].FieldType);
 							// Unlike JSONToMono, there is no null check. A key whose value is not
 							// an array throws NullReferenceException.
-							List<object> stuff = dict[fields[i].Name] as List<object>;
-							Array arrayInstance = Array.CreateInstance( aType, stuff.Count );
-							for( int j = 0; j < stuff.Count; j++ ) {
-								Dictionary<string, object> dataDict = stuff[j] as Dictionary<string, object>;
+							List<object> jsonItems = dict[fields[i].Name] as List<object>;
+							Array arrayInstance = Array.CreateInstance( aType, jsonItems.Count );
+							for( int j = 0; j < jsonItems.Count; j++ ) {
+								Dictionary<string, object> dataDict = jsonItems[j] as Dictionary<string, object>;
 								object fieldObj = Activator.CreateInstance( aType );
 								arrayInstance.SetValue( DictionaryToObject( dataDict, fieldObj ), j );
 							}
@@ -522,13 +522,13 @@ namespace JalsaLio
 								Type aType = TypeHelperExtensions.GetEnumeratedType(fields[i].FieldType);
 								Type genericListType = typeof(List<>);
 								Type listOfFieldType = genericListType.MakeGenericType(fields[i].FieldType);
-								List<object> stuff = dict[fields[i].Name] as List<object>;
+								List<object> jsonItems = dict[fields[i].Name] as List<object>;
 								IList genericList = (IList)Activator.CreateInstance(listOfFieldType);
 								// The list is taken from the new instance's field. This works only
 								// if T's constructor has already created that list.
 								genericList = fields[i].GetValue(obj) as IList;
-								for( int j = 0; j < stuff.Count; j++ ) {
-									Dictionary<string, object> dataDict = stuff[j] as Dictionary<string, object>;
+								for( int j = 0; j < jsonItems.Count; j++ ) {
+									Dictionary<string, object> dataDict = jsonItems[j] as Dictionary<string, object>;
 									object fieldObj = Activator.CreateInstance( aType );
 									genericList.Add( DictionaryToObject( dataDict, fieldObj ) );
 								}
@@ -537,12 +537,12 @@ namespace JalsaLio
 								Type aType = TypeHelperExtensions.GetEnumeratedType(fields[i].FieldType);
 								Type genericDictionaryType = typeof(Dictionary<,>);
 								Type dictionaryType = genericDictionaryType.MakeGenericType(fields[i].FieldType.GetGenericArguments());	
-								Dictionary<string, object> stuff = dict[fields[i].Name] as Dictionary<string, object>;
+								Dictionary<string, object> jsonObject = dict[fields[i].Name] as Dictionary<string, object>;
 								IDictionary genericDictionary = (IDictionary)Activator.CreateInstance(dictionaryType);
 								// Entries are added to the dictionary that T's constructor
 								// created. A duplicate key throws ArgumentException.
 								genericDictionary = fields[i].GetValue(obj) as IDictionary;
-								foreach( KeyValuePair< string, object> entry in stuff  ) {
+								foreach( KeyValuePair< string, object> entry in jsonObject  ) {
 									Dictionary<string, object> dataDict = entry.Value as Dictionary<string, object>;
 									object fieldObj = Activator.CreateInstance( aType );
 									genericDictionary.Add( entry.Key, DictionaryToObject( dataDict, fieldObj ) );
@@ -678,12 +678,12 @@ namespace JalsaLio
 						} else if( fields[i].FieldType.IsArray ) {
 							// Struct or some complex object
 							Type aType = TypeHelperExtensions.GetEnumeratedType(fields[i].FieldType);
-							// A missing or non-array value makes stuff null, and stuff.Count then
+							// A missing or non-array value makes jsonItems null, and jsonItems.Count then
 							// throws NullReferenceException.
-							List<object> stuff = dict[fields[i].Name] as List<object>;
-							Array arrayInstance = Array.CreateInstance( aType, stuff.Count );
-							for( int j = 0; j < stuff.Count; j++ ) {
-								Dictionary<string, object> dataDict = stuff[j] as Dictionary<string, object>;
+							List<object> jsonItems = dict[fields[i].Name] as List<object>;
+							Array arrayInstance = Array.CreateInstance( aType, jsonItems.Count );
+							for( int j = 0; j < jsonItems.Count; j++ ) {
+								Dictionary<string, object> dataDict = jsonItems[j] as Dictionary<string, object>;
 								object fieldObj = Activator.CreateInstance( aType );
 								arrayInstance.SetValue( DictionaryToObject( dataDict, fieldObj ), j );
 							}
@@ -695,12 +695,12 @@ namespace JalsaLio
 								Type aType = TypeHelperExtensions.GetEnumeratedType(fields[i].FieldType);
 								Type genericListType = typeof(List<>);
 								Type listOfFieldType = genericListType.MakeGenericType(aType);
-								List<object> stuff = dict[fields[i].Name] as List<object>;
+								List<object> jsonItems = dict[fields[i].Name] as List<object>;
 								// A new list is built here, replacing whatever the field held.
 								// This differs from JSONToMono, which appends.
 								IList genericList = (IList)Activator.CreateInstance(listOfFieldType);
-								for( int j = 0; j < stuff.Count; j++ ) {
-									Dictionary<string, object> dataDict = stuff[j] as Dictionary<string, object>;
+								for( int j = 0; j < jsonItems.Count; j++ ) {
+									Dictionary<string, object> dataDict = jsonItems[j] as Dictionary<string, object>;
 									object fieldObj = Activator.CreateInstance( aType );
 									genericList.Add( DictionaryToObject( dataDict, fieldObj ) );
 								}
@@ -709,11 +709,11 @@ namespace JalsaLio
 								Type aType = TypeHelperExtensions.GetEnumeratedType(fields[i].FieldType);
 								Type genericDictionaryType = typeof(Dictionary<,>);
 								Type dictionaryType = genericDictionaryType.MakeGenericType(fields[i].FieldType.GetGenericArguments());	
-								Dictionary<string, object> stuff = dict[fields[i].Name] as Dictionary<string, object>;
+								Dictionary<string, object> jsonObject = dict[fields[i].Name] as Dictionary<string, object>;
 								// A new dictionary instance is created here rather than reusing
 								// the field's current one.
 								IDictionary genericDictionary = (IDictionary)Activator.CreateInstance(dictionaryType);
-								foreach( KeyValuePair< string, object> entry in stuff  ) {
+								foreach( KeyValuePair< string, object> entry in jsonObject  ) {
 									Dictionary<string, object> dataDict = entry.Value as Dictionary<string, object>;
 									object fieldObj = Activator.CreateInstance( aType );
 									genericDictionary.Add( entry.Key, DictionaryToObject( dataDict, fieldObj ) );
@@ -744,59 +744,59 @@ namespace JalsaLio
 		public static object GetPrimitiveGenericCollection( FieldInfo field, Dictionary<string, object> data ) {
 			if( field.FieldType == typeof(List<string>) ) {
 				
-				List<string> stuff = new List<string>( );
+				List<string> values = new List<string>( );
 				List<object> data2 = data[field.Name] as List<object>;
 				foreach( object obj in data2 ) {
 					// A null element throws NullReferenceException on ToString.
-					stuff.Add( obj.ToString( ) );
+					values.Add( obj.ToString( ) );
 				}
-				return stuff;
+				return values;
 			} else if( field.FieldType == typeof(List<int>) ) {
-				List<int> stuff = new List<int>( );
+				List<int> values = new List<int>( );
 				List<object> data2 = data[field.Name] as List<object>;
 				foreach( object obj in data2 ) {
 					// Goes through text, so 2.0 (which prints as "2") parses, but 2.5 throws
 					// FormatException.
-					stuff.Add( Convert.ToInt32( obj.ToString( ) ) );
+					values.Add( Convert.ToInt32( obj.ToString( ) ) );
 				}
-				return stuff;
+				return values;
 			} else if( field.FieldType == typeof(List<uint>) ) {
-				List<uint> stuff = new List<uint>( );
+				List<uint> values = new List<uint>( );
 				List<object> data2 = data[field.Name] as List<object>;
 				foreach( object obj in data2 ) {
-					stuff.Add( Convert.ToUInt32( obj.ToString( ) ) );
+					values.Add( Convert.ToUInt32( obj.ToString( ) ) );
 				}
-				return stuff;
+				return values;
 			} else if( field.FieldType == typeof(List<long>) ) {
-				List<long> stuff = new List<long>( );
+				List<long> values = new List<long>( );
 				List<object> data2 = data[field.Name] as List<object>;
 				foreach( object obj in data2 ) {
-					stuff.Add( Convert.ToInt64( obj.ToString( ) ) );
+					values.Add( Convert.ToInt64( obj.ToString( ) ) );
 				}
-				return stuff;
+				return values;
 			} else if( field.FieldType == typeof(List<ulong>) ) {
-				List<ulong> stuff = new List<ulong>( );
+				List<ulong> values = new List<ulong>( );
 				List<object> data2 = data[field.Name] as List<object>;
 				foreach( object obj in data2 ) {
-					stuff.Add( Convert.ToUInt64( obj.ToString( ) ) );
+					values.Add( Convert.ToUInt64( obj.ToString( ) ) );
 				}
-				return stuff;
+				return values;
 			} else if( field.FieldType == typeof(List<float>) ) {
-				List<float> stuff = new List<float>( );
+				List<float> values = new List<float>( );
 				List<object> data2 = data[field.Name] as List<object>;
 				foreach( object obj in data2 ) {
-					stuff.Add( float.Parse( obj.ToString( ) ) );
+					values.Add( float.Parse( obj.ToString( ) ) );
 				}
-				return stuff;
+				return values;
 			} else if( field.FieldType == typeof(List<bool>) ) {
-				List<bool> stuff = new List<bool>( );
+				List<bool> values = new List<bool>( );
 				List<object> data2 = data[field.Name] as List<object>;
 				// Each element is unboxed as bool, so any non-bool JSON value throws
 				// InvalidCastException.
 				foreach( bool b in data2 ) {
-					stuff.Add( b );
+					values.Add( b );
 				}
-				return stuff;
+				return values;
 			}
 			
 			return null;
@@ -808,62 +808,62 @@ namespace JalsaLio
 		/// </summary>
 		public static object GetPrimitiveArray( FieldInfo field, Dictionary<string, object> data ) {
 			if( field.FieldType == typeof(string[]) ) {
-				List<string> stuff = new List<string>( );
+				List<string> values = new List<string>( );
 				List<object> data2 = data[field.Name] as List<object>;
 				foreach( object obj in data2 ) {
-					stuff.Add( obj.ToString( ) );
+					values.Add( obj.ToString( ) );
 				}
-				string[] array = stuff.ToArray();
+				string[] array = values.ToArray();
 				return array;
 			} else if( field.FieldType == typeof(int[]) ) {
-				List<int> stuff = new List<int>( );
+				List<int> values = new List<int>( );
 				List<object> data2 = data[field.Name] as List<object>;
 				foreach( object obj in data2 ) {
-					stuff.Add( Convert.ToInt32( obj.ToString( ) ) );
+					values.Add( Convert.ToInt32( obj.ToString( ) ) );
 				}
-				int[] array = stuff.ToArray();
+				int[] array = values.ToArray();
 				return array;
 			} else if( field.FieldType == typeof(uint[]) ) {
-				List<uint> stuff = new List<uint>( );
+				List<uint> values = new List<uint>( );
 				List<object> data2 = data[field.Name] as List<object>;
 				foreach( object obj in data2 ) {
-					stuff.Add( Convert.ToUInt32( obj.ToString( ) ) );
+					values.Add( Convert.ToUInt32( obj.ToString( ) ) );
 				}
-				uint[] array = stuff.ToArray();
+				uint[] array = values.ToArray();
 				return array;
 			} else if( field.FieldType == typeof(long[]) ) {
-				List<long> stuff = new List<long>( );
+				List<long> values = new List<long>( );
 				List<object> data2 = data[field.Name] as List<object>;
 				foreach( object obj in data2 ) {
-					stuff.Add( Convert.ToInt64( obj.ToString( ) ) );
+					values.Add( Convert.ToInt64( obj.ToString( ) ) );
 				}
-				long[] array = stuff.ToArray();
+				long[] array = values.ToArray();
 				return array;
 			} else if( field.FieldType == typeof(ulong[]) ) {
-				List<ulong> stuff = new List<ulong>( );
+				List<ulong> values = new List<ulong>( );
 				List<object> data2 = data[field.Name] as List<object>;
 				foreach( object obj in data2 ) {
-					stuff.Add( Convert.ToUInt64( obj.ToString( ) ) );
+					values.Add( Convert.ToUInt64( obj.ToString( ) ) );
 				}
-				ulong[] array = stuff.ToArray();
+				ulong[] array = values.ToArray();
 				return array;
 			} else if( field.FieldType == typeof(float[]) ) {
-				List<float> stuff = new List<float>( );
+				List<float> values = new List<float>( );
 				List<object> data2 = data[field.Name] as List<object>;
 				foreach( object obj in data2 ) {
-					stuff.Add( float.Parse( obj.ToString( ) ) );
+					values.Add( float.Parse( obj.ToString( ) ) );
 				}
-				float[] array = stuff.ToArray();
+				float[] array = values.ToArray();
 				return array;
 			} else if( field.FieldType == typeof(bool[]) ) {
-				List<bool> stuff = new List<bool>( );
+				List<bool> values = new List<bool>( );
 				List<object> data2 = data[field.Name] as List<object>;
 				// Unboxes each element as bool. A number or string in the JSON array throws
 				// InvalidCastException.
 				foreach( bool b in data2 ) {
-					stuff.Add( b );
+					values.Add( b );
 				}
-				bool[] array = stuff.ToArray();
+				bool[] array = values.ToArray();
 				return array;
 			}
 			
