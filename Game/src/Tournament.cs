@@ -149,9 +149,9 @@ public class Tournament : Singleton<Tournament>
 			}
 
 			List<object> listedDictData = dict["data"] as List<object>;
-			foreach(var utd in listedDictData)
+			foreach(var row in listedDictData)
 			{
-				var genTournDict = utd as Dictionary<string, object>;
+				var genTournDict = row as Dictionary<string, object>;
 				int i = 0;
 
 				if(Convert.ToInt32(genTournDict["userId"]) == Singleton<Player>.Instance.UserInfo.id)
@@ -196,9 +196,9 @@ public class Tournament : Singleton<Tournament>
 		{
 			int i = 0;
 			var listedDictData = dict["data"] as List<object>;
-			foreach(var utd in listedDictData)
+			foreach(var row in listedDictData)
 			{
-				var genLBDict = utd as Dictionary<string, object>;
+				var genLBDict = row as Dictionary<string, object>;
 
 				tournamentLeaderboards.Add(new TournamentLeaderboardEntry(genLBDict));
 			}
