@@ -485,8 +485,7 @@ public class SocialEndpointController : IxraLiaEndpointController
 			{
 				if (input.ContainsKey("error"))
 				{
-					// On a server error, the success callback is the one handed to the popup.
-					ErrorPopup(input["error"].ToString(), callback);
+					ErrorPopup(input["error"].ToString(), failedCallback);
 				}
 				else
 				{
@@ -513,8 +512,7 @@ public class SocialEndpointController : IxraLiaEndpointController
 			{
 				if (input.ContainsKey("error"))
 				{
-					// On a server error, the success callback is the one handed to the popup, as
-					// in ToggleFriends.
+					// On a server error, the success callback is the one handed to the popup.
 					ErrorPopup(input["error"].ToString(), callback);
 				}
 				else

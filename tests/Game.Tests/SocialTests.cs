@@ -24,6 +24,11 @@ public class SocialTests
 			Assert.Contains("a_2_FriendPrefab/nameLabel: Rider Ben", screen);
 			Assert.DoesNotContain("Rider Cai", screen);
 
+			// Removed from another device: the server refuses the toggle, and the row stays no favourite.
+			Singleton<Endpoints>.Instance.DeleteFriends(4);
+			play.Do("wait 2", "send b_4_FriendPrefab ToggleFavorites", "wait 2", "send ErrorPopup OnClickButton", "wait 1");
+			Assert.Contains("b_4_FriendPrefab/nameLabel: Rider Dee", play.Screen);
+
 			play.Do("send OpenFriends CloseFriendsScreen", "wait 2");
 			Assert.DoesNotContain("[OpenFriends]", play.Screen);
 		}
