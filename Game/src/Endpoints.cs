@@ -291,7 +291,8 @@ public class Endpoints : Singleton<Endpoints> {
     }
 
     public void UpdatePlayerExp(int amount, Action callback = null, Action failedCallback = null) {
-        userEndpoint.GetUserLevel( callback, failedCallback );
+        ulong xp = Singleton<Player>.Instance.UserXp + (ulong)amount;
+        userEndpoint.SendUserLevel( xp, Singleton<Game>.Instance.CalculateXpLevel(xp), callback, failedCallback );
     }
 
     public void LoadStartup(Action callback = null, Action failedCallback = null) {
