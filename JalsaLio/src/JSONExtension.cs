@@ -29,7 +29,7 @@ namespace JalsaLio
 				arrayInstance = obj as Array;
 				if( arrayInstance != null ) {
 					for( int i = 0; i < arrayInstance.Length; i++ ) {
-						dictionaries.Add( ObjectToDictionary( arrayInstance.GetValue(i), JSONableOnly ) );
+						dictionaries.Add( ObjectToDictionary( arrayInstance.GetValue(i), excludedFields, JSONableOnly ) );
 					}
 				}
 				// An empty array gives "[]".
@@ -43,7 +43,7 @@ namespace JalsaLio
 					IList genericList = (IList)Activator.CreateInstance(listOfFieldType);
 					genericList = obj as IList;
 					for( int i = 0; i < genericList.Count; i++ ) {
-						dictionaries.Add( ObjectToDictionary( genericList[i], JSONableOnly ) );
+						dictionaries.Add( ObjectToDictionary( genericList[i], excludedFields, JSONableOnly ) );
 					}
 					return Json.Serialize( dictionaries );
 				} else if(obj.GetType().GetGenericTypeDefinition() == typeof(Dictionary<,>)) {
@@ -55,7 +55,7 @@ namespace JalsaLio
 					// Keys are cast to string while enumerating, so a dictionary with non-string
 					// keys throws InvalidCastException here.
 					foreach(String key in genericDictionary.Keys) {
-						dictionaries.Add( key, ObjectToDictionary( genericDictionary[key], JSONableOnly ) );
+						dictionaries.Add( key, ObjectToDictionary( genericDictionary[key], excludedFields, JSONableOnly ) );
 					}
 					return Json.Serialize( dictionaries );
 				}
@@ -160,8 +160,10 @@ namespace JalsaLio
 						Type listOfFieldType = genericListType.MakeGenericType(fields[i].FieldType);
 						IList genericList = (IList)Activator.CreateInstance(listOfFieldType);
 						genericList = fields[i].GetValue(obj) as IList;
-						for( int j = 0; j < genericList.Count; j++ ) {
-							dictionaries.Add( ObjectToDictionary( genericList[j], JSONableOnly ) );
+						if( genericList != null ) {
+							for( int j = 0; j < genericList.Count; j++ ) {
+								dictionaries.Add( ObjectToDictionary( genericList[j], JSONableOnly ) );
+							}
 						}
 						dict.Add( fields[i].Name, dictionaries);
 					} else if(fields[i].FieldType.GetGenericTypeDefinition() == typeof(Dictionary<,>)) {
@@ -170,8 +172,10 @@ namespace JalsaLio
 						Type dictionaryType = genericDictionaryType.MakeGenericType(fields[i].FieldType.GetGenericArguments());
 						IDictionary genericDictionary = (IDictionary)Activator.CreateInstance(dictionaryType);
 						genericDictionary = fields[i].GetValue(obj) as IDictionary;
-						foreach(String key in genericDictionary.Keys) {
-							dictionaries.Add( key, ObjectToDictionary( genericDictionary[key], JSONableOnly ) );
+						if( genericDictionary != null ) {
+							foreach(String key in genericDictionary.Keys) {
+								dictionaries.Add( key, ObjectToDictionary( genericDictionary[key], JSONableOnly ) );
+							}
 						}
 						dict.Add( fields[i].Name, dictionaries);
 					}
@@ -269,8 +273,10 @@ namespace JalsaLio
 						Type listOfFieldType = genericListType.MakeGenericType(fields[i].FieldType);
 						IList genericList = (IList)Activator.CreateInstance(listOfFieldType);
 						genericList = fields[i].GetValue(obj) as IList;
-						for( int j = 0; j < genericList.Count; j++ ) {
-							dictionaries.Add( ObjectToDictionary( genericList[j], JSONableOnly ) );
+						if( genericList != null ) {
+							for( int j = 0; j < genericList.Count; j++ ) {
+								dictionaries.Add( ObjectToDictionary( genericList[j], JSONableOnly ) );
+							}
 						}
 						dict.Add( fields[i].Name, dictionaries);
 					} else if(fields[i].FieldType.GetGenericTypeDefinition() == typeof(Dictionary<,>)) {
@@ -279,8 +285,10 @@ namespace JalsaLio
 						Type dictionaryType = genericDictionaryType.MakeGenericType(fields[i].FieldType.GetGenericArguments());
 						IDictionary genericDictionary = (IDictionary)Activator.CreateInstance(dictionaryType);
 						genericDictionary = fields[i].GetValue(obj) as IDictionary;
-						foreach(String key in genericDictionary.Keys) {
-							dictionaries.Add( key, ObjectToDictionary( genericDictionary[key], JSONableOnly ) );
+						if( genericDictionary != null ) {
+							foreach(String key in genericDictionary.Keys) {
+								dictionaries.Add( key, ObjectToDictionary( genericDictionary[key], JSONableOnly ) );
+							}
 						}
 						dict.Add( fields[i].Name, dictionaries);
 					}
@@ -361,8 +369,6 @@ namespace JalsaLio
 							// collection of primitives, either generic or array
 							if( fields[i].FieldType.IsGenericType  ) {
 								// Dictionary-of-primitive fields also take this path.
-								// GetPrimitiveGenericCollection has no dictionary branch, so those
-								// fields are set to null.
 								fields[i].SetValue( behaviour, GetPrimitiveGenericCollection( fields[i], dict ) );
 							} else if( fields[i].FieldType.IsArray ) {
 								fields[i].SetValue( behaviour, GetPrimitiveArray( fields[i], dict ) );
@@ -399,9 +405,6 @@ namespace JalsaLio
 								Type listOfFieldType = genericListType.MakeGenericType(aType);
 								List<object> jsonItems = dict[fields[i].Name] as List<object>;
 								IList genericList = (IList)Activator.CreateInstance(listOfFieldType);
-								// The deserialized items are appended to the list the component
-								// already holds, so entries that were there before are kept.
-								genericList = fields[i].GetValue(behaviour) as IList;
 								if(jsonItems != null) {
 									for( int j = 0; j < jsonItems.Count; j++ ) {
 										Dictionary<string, object> dataDict = jsonItems[j] as Dictionary<string, object>;
@@ -416,9 +419,6 @@ namespace JalsaLio
 								Type dictionaryType = genericDictionaryType.MakeGenericType(fields[i].FieldType.GetGenericArguments());	
 								Dictionary<string, object> jsonObject = dict[fields[i].Name] as Dictionary<string, object>;
 								IDictionary genericDictionary = (IDictionary)Activator.CreateInstance(dictionaryType);
-								// Entries are added to the component's current dictionary. A key
-								// that already exists makes Add throw ArgumentException.
-								genericDictionary = fields[i].GetValue(behaviour) as IDictionary;
 								if(jsonObject != null) {
 									foreach( KeyValuePair< string, object> entry in jsonObject  ) {
 										Dictionary<string, object> dataDict = entry.Value as Dictionary<string, object>;
@@ -505,9 +505,9 @@ namespace JalsaLio
 					} else if( fields[i].FieldType.IsArray ) {
 							// Struct or some complex object
 							Type aType = TypeHelperExtensions.GetEnumeratedType(fields[i].FieldType);
-							// Unlike JSONToMono, there is no null check. A key whose value is not
-							// an array throws NullReferenceException.
+							// As in JSONToMono, a value that is not an array leaves the field as it was.
 							List<object> jsonItems = dict[fields[i].Name] as List<object>;
+							if( jsonItems == null ) continue;
 							Array arrayInstance = Array.CreateInstance( aType, jsonItems.Count );
 							for( int j = 0; j < jsonItems.Count; j++ ) {
 								Dictionary<string, object> dataDict = jsonItems[j] as Dictionary<string, object>;
@@ -521,12 +521,10 @@ namespace JalsaLio
 							{
 								Type aType = TypeHelperExtensions.GetEnumeratedType(fields[i].FieldType);
 								Type genericListType = typeof(List<>);
-								Type listOfFieldType = genericListType.MakeGenericType(fields[i].FieldType);
+								Type listOfFieldType = genericListType.MakeGenericType(aType);
 								List<object> jsonItems = dict[fields[i].Name] as List<object>;
+								if( jsonItems == null ) continue;
 								IList genericList = (IList)Activator.CreateInstance(listOfFieldType);
-								// The list is taken from the new instance's field. This works only
-								// if T's constructor has already created that list.
-								genericList = fields[i].GetValue(obj) as IList;
 								for( int j = 0; j < jsonItems.Count; j++ ) {
 									Dictionary<string, object> dataDict = jsonItems[j] as Dictionary<string, object>;
 									object fieldObj = Activator.CreateInstance( aType );
@@ -538,10 +536,8 @@ namespace JalsaLio
 								Type genericDictionaryType = typeof(Dictionary<,>);
 								Type dictionaryType = genericDictionaryType.MakeGenericType(fields[i].FieldType.GetGenericArguments());	
 								Dictionary<string, object> jsonObject = dict[fields[i].Name] as Dictionary<string, object>;
+								if( jsonObject == null ) continue;
 								IDictionary genericDictionary = (IDictionary)Activator.CreateInstance(dictionaryType);
-								// Entries are added to the dictionary that T's constructor
-								// created. A duplicate key throws ArgumentException.
-								genericDictionary = fields[i].GetValue(obj) as IDictionary;
 								foreach( KeyValuePair< string, object> entry in jsonObject  ) {
 									Dictionary<string, object> dataDict = entry.Value as Dictionary<string, object>;
 									object fieldObj = Activator.CreateInstance( aType );
@@ -678,9 +674,9 @@ namespace JalsaLio
 						} else if( fields[i].FieldType.IsArray ) {
 							// Struct or some complex object
 							Type aType = TypeHelperExtensions.GetEnumeratedType(fields[i].FieldType);
-							// A missing or non-array value makes jsonItems null, and jsonItems.Count then
-							// throws NullReferenceException.
+							// A value that is not an array leaves the field as it was.
 							List<object> jsonItems = dict[fields[i].Name] as List<object>;
+							if( jsonItems == null ) continue;
 							Array arrayInstance = Array.CreateInstance( aType, jsonItems.Count );
 							for( int j = 0; j < jsonItems.Count; j++ ) {
 								Dictionary<string, object> dataDict = jsonItems[j] as Dictionary<string, object>;
@@ -696,8 +692,8 @@ namespace JalsaLio
 								Type genericListType = typeof(List<>);
 								Type listOfFieldType = genericListType.MakeGenericType(aType);
 								List<object> jsonItems = dict[fields[i].Name] as List<object>;
+								if( jsonItems == null ) continue;
 								// A new list is built here, replacing whatever the field held.
-								// This differs from JSONToMono, which appends.
 								IList genericList = (IList)Activator.CreateInstance(listOfFieldType);
 								for( int j = 0; j < jsonItems.Count; j++ ) {
 									Dictionary<string, object> dataDict = jsonItems[j] as Dictionary<string, object>;
@@ -710,6 +706,7 @@ namespace JalsaLio
 								Type genericDictionaryType = typeof(Dictionary<,>);
 								Type dictionaryType = genericDictionaryType.MakeGenericType(fields[i].FieldType.GetGenericArguments());	
 								Dictionary<string, object> jsonObject = dict[fields[i].Name] as Dictionary<string, object>;
+								if( jsonObject == null ) continue;
 								// A new dictionary instance is created here rather than reusing
 								// the field's current one.
 								IDictionary genericDictionary = (IDictionary)Activator.CreateInstance(dictionaryType);
@@ -737,9 +734,9 @@ namespace JalsaLio
 		
 		#region Helpers
 		/// <summary>
-		/// Converts a JSON array stored under field.Name into a typed List. It returns null for
-		/// types it does not list, including every Dictionary type. A missing or non-array value
-		/// throws NullReferenceException in foreach.
+		/// Converts a JSON array stored under field.Name into a typed List, or a JSON object into a
+		/// typed Dictionary with string keys. It returns null for types it does not list. A missing
+		/// or mismatched value throws NullReferenceException in foreach.
 		/// </summary>
 		public static object GetPrimitiveGenericCollection( FieldInfo field, Dictionary<string, object> data ) {
 			if( field.FieldType == typeof(List<string>) ) {
@@ -795,6 +792,34 @@ namespace JalsaLio
 				// InvalidCastException.
 				foreach( bool b in data2 ) {
 					values.Add( b );
+				}
+				return values;
+			} else if( field.FieldType == typeof(Dictionary<string, string>) ) {
+				Dictionary<string, string> values = new Dictionary<string, string>( );
+				Dictionary<string, object> data2 = data[field.Name] as Dictionary<string, object>;
+				foreach( KeyValuePair<string, object> entry in data2 ) {
+					values.Add( entry.Key, entry.Value.ToString( ) );
+				}
+				return values;
+			} else if( field.FieldType == typeof(Dictionary<string, int>) ) {
+				Dictionary<string, int> values = new Dictionary<string, int>( );
+				Dictionary<string, object> data2 = data[field.Name] as Dictionary<string, object>;
+				foreach( KeyValuePair<string, object> entry in data2 ) {
+					values.Add( entry.Key, Convert.ToInt32( entry.Value.ToString( ) ) );
+				}
+				return values;
+			} else if( field.FieldType == typeof(Dictionary<string, float>) ) {
+				Dictionary<string, float> values = new Dictionary<string, float>( );
+				Dictionary<string, object> data2 = data[field.Name] as Dictionary<string, object>;
+				foreach( KeyValuePair<string, object> entry in data2 ) {
+					values.Add( entry.Key, float.Parse( entry.Value.ToString( ) ) );
+				}
+				return values;
+			} else if( field.FieldType == typeof(Dictionary<string, bool>) ) {
+				Dictionary<string, bool> values = new Dictionary<string, bool>( );
+				Dictionary<string, object> data2 = data[field.Name] as Dictionary<string, object>;
+				foreach( KeyValuePair<string, object> entry in data2 ) {
+					values.Add( entry.Key, (bool)entry.Value );
 				}
 				return values;
 			}
